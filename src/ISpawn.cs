@@ -1,0 +1,1 @@
+using System.Collections; using System.Collections.Generic; using UnityEngine; public interface ISpawn { void Spawn(object type); }

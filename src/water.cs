@@ -1,0 +1,2 @@
+using UnityEngine; using System.Collections; using System.Collections.Generic; public class water: MonoBehaviour { [Header("水波速度")]
+	public float scrollSpeed; private Vector2 offset; private bool isBack; private void Update() { offset=gameObject.GetComponent<Renderer>().material.mainTextureOffset; if(!isBack) { offset.y+=scrollSpeed*Time.deltaTime; if(offset.y>=0.15f) { isBack=true; } }else { offset.y-=scrollSpeed*Time.deltaTime; if(offset.y<=-0.20f) { isBack=false; } }gameObject.GetComponent<Renderer>().material.mainTextureOffset=offset; }}
