@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+namespace Player
+{
+    /// <summary>
+    /// Registers a builder for every scene of the game; a scene that no issue has brought in yet
+    /// is empty.
+    /// </summary>
+    public static class SceneBuilders
+    {
+        public static void RegisterAll()
+        {
+            foreach (ProjectSceneEnum _scene in Enum.GetValues(typeof(ProjectSceneEnum)))
+            {
+                Host.RegisterScene(_scene.ToString(), Empty);
+            }
+            Host.RegisterScene(ProjectSceneEnum.loading.ToString(), LoadingSceneBuilder.Build);
+            Host.RegisterScene(ProjectSceneEnum.主场景.ToString(), MainSceneBuilder.Build);
+        }
+
+        private static void Empty()
+        {
+        }
+    }
+}

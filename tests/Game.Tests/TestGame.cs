@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the game as a new process would, with its saved progress in a fresh folder.
+    /// </summary>
+    public static class TestGame
+    {
+        /// <summary>
+        /// A first run: no saved progress.
+        /// </summary>
+        public static void NewInstall()
+        {
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "party-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Application.persistentDataPath);
+            Restart();
+        }
+
+        /// <summary>
+        /// A new run over the same saved progress: the engine and the game's static state start
+        /// anew, as in a new process.
+        /// </summary>
+        public static void Restart()
+        {
+            foreach (Type _type in typeof(LoadingScene).Assembly.GetTypes().Where(x => !x.ContainsGenericParameters))
+            {
+                foreach (FieldInfo _field in _type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!_field.IsLiteral && !_field.IsInitOnly)
+                    {
+                        _field.SetValue(null, _field.FieldType.IsValueType ? Activator.CreateInstance(_field.FieldType) : null);
+                    }
+                }
+                if (_type.TypeInitializer != null)
+                {
+                    _type.TypeInitializer.Invoke(null, null);
+                }
+            }
+            BabySystem.Language = "zh";
+            BabySystem.IsHuaweiInternationalApp = false;
+            Host.Output = line => { };
+            GamePlayer.Boot();
+        }
+
+        /// <summary>
+        /// Starts the game as the player does and runs until the town has opened.
+        /// </summary>
+        public static void StartGame()
+        {
+            GamePlayer.Start();
+            RunUntil(() => ActiveScene == ProjectSceneEnum.主场景.ToString(), 5);
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds; fails past the time limit.
+        /// </summary>
+        public static void RunUntil(Func<bool> condition, float seconds)
+        {
+            float _end = Time.unscaledTime + seconds;
+            while (!condition())
+            {
+                Assert.True(Time.unscaledTime < _end, "timed out");
+                Host.Step();
+            }
+        }
+
+        /// <summary>
+        /// The error lines printed since the engine started: an exception inside the game.
+        /// </summary>
+        public static string[] Errors
+        {
+            get { return Host.Lines.Where(x => x.StartsWith("[error]")).ToArray(); }
+        }
+
+        /// <summary>
+        /// Opens the scene directly and runs its first frame.
+        /// </summary>
+        public static void Open(ProjectSceneEnum scene)
+        {
+            SceneManager.LoadScene(scene.ToString());
+            Host.Step();
+        }
+
+        public static string ActiveScene
+        {
+            get { return SceneManager.GetActiveScene().name; }
+        }
+
+        /// <summary>
+        /// Whether the line was printed since the engine started, or since the mark.
+        /// </summary>
+        public static bool Printed(string line, int from = 0)
+        {
+            return Host.Lines.Skip(from).Contains(line);
+        }
+
+        public static bool Played(string clip, int from = 0)
+        {
+            return Printed("[sound] " + clip, from);
+        }
+
+        public static int Mark
+        {
+            get { return Host.Lines.Count; }
+        }
+
+        public static GameObject Find(string path)
+        {
+            return GameObject.Find(path);
+        }
+    }
+}
