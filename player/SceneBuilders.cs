@@ -17,6 +17,7 @@ namespace Player
             }
             Host.RegisterScene(ProjectSceneEnum.loading.ToString(), LoadingSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.主场景.ToString(), MainSceneBuilder.Build);
+            Host.RegisterScene(ProjectSceneEnum.WelcomeScene.ToString(), WelcomeSceneBuilder.Build);
         }
 
         private static void Empty()

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -95,6 +96,14 @@ namespace Player
         public static ParticleSystem Effect(string name, Transform parent, Vector3 localPosition = default)
         {
             return Obj<ParticleSystem>(name, parent, localPosition, false);
+        }
+
+        /// <summary>
+        /// Sets a private serialized field, as the scene file does.
+        /// </summary>
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
         }
 
         /// <summary>

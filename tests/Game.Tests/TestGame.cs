@@ -48,6 +48,7 @@ namespace Game.Tests
             }
             BabySystem.Language = "zh";
             BabySystem.IsHuaweiInternationalApp = false;
+            Talmenix.HuaWeiSystem.HuaWeiAccount.Fail = false;
             Host.Output = line => { };
             GamePlayer.Boot();
         }
