@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// State carried from one scene to the next.
 /// </summary>
@@ -12,4 +14,13 @@ public static class CommonData
     /// The party chosen in the town.
     /// </summary>
     public static PartyTypeEnum SelectedParty { get; set; }
+
+    /// <summary>
+    /// What was bought in the supermarket for the party; null when nothing of that kind.
+    /// </summary>
+    public static List<DecorateType> BoughtDecoration { get; set; }
+    public static List<SnackType> BoughtSnack { get; set; }
+    public static List<FruitType> BoughtFruit { get; set; }
+    public static List<ToyType> BoughtItem { get; set; }
+    public static List<Beverage> BoughtBeverage { get; set; }
 }
