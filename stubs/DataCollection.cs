@@ -1,14 +1,10 @@
 // Plain stand-in for the analytics SDK, written for this project: every event is only logged.
 using UnityEngine;
 
-/// <summary>
-/// Analytics events; each is written to the log.
-/// </summary>
+/// <summary>Analytics events; each is written to the log.</summary>
 public static class DataCollection
 {
-    /// <summary>
-    /// The timed events.
-    /// </summary>
+    /// <summary>The timed events.</summary>
     public enum DataCollectionConfig
     {
         场景时长_loading页面,
@@ -20,19 +16,7 @@ public static class DataCollection
         进入沙滩派对_保龄球馆,
     }
 
-    /// <summary>
-    /// Starts timing the event.
-    /// </summary>
-    public static void SendEventBegin(DataCollectionConfig config)
-    {
-        Debug.Log("analytics begin " + config);
-    }
+    public static void SendEventBegin(DataCollectionConfig config) => Debug.Log("analytics begin " + config);
 
-    /// <summary>
-    /// Stops timing the event.
-    /// </summary>
-    public static void SendEventEnd(DataCollectionConfig config)
-    {
-        Debug.Log("analytics end " + config);
-    }
+    public static void SendEventEnd(DataCollectionConfig config) => Debug.Log("analytics end " + config);
 }

@@ -7,13 +7,6 @@ namespace DG.Tweening
     /// <summary>DO* shortcuts on Graphic, Image and RectTransform (DOTween's UI module).</summary>
     public static class DOTweenModuleUI
     {
-        /// <summary>Tweens the graphic's color.</summary>
-        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
-        {
-            return DOTween.Make(() => target.color, x => target.color = x, endValue, duration, ColorOps.Instance, target);
-        }
-
-        /// <summary>Tweens the alpha of the graphic's color.</summary>
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return DOTween.Make(() => target.color.a, x =>
@@ -24,19 +17,11 @@ namespace DG.Tweening
             }, endValue, duration, FloatOps.Instance, target);
         }
 
-        /// <summary>Tweens the image's color.</summary>
-        public static Tweener DOColor(this Image target, Color endValue, float duration)
-        {
-            return DOColor((Graphic)target, endValue, duration);
-        }
-
-        /// <summary>Tweens the alpha of the image's color.</summary>
         public static Tweener DOFade(this Image target, float endValue, float duration)
         {
             return DOFade((Graphic)target, endValue, duration);
         }
 
-        /// <summary>Tweens the image's fill amount (clamped to 0..1 like Image does).</summary>
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
         {
             if (endValue > 1f)
@@ -50,15 +35,6 @@ namespace DG.Tweening
             return DOTween.Make(() => target.fillAmount, x => target.fillAmount = x, endValue, duration, FloatOps.Instance, target);
         }
 
-        /// <summary>Tweens the anchored position.</summary>
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
-        {
-            Tweener t = DOTween.Make(() => target.anchoredPosition, x => target.anchoredPosition = x, endValue, duration,
-                Vector2Ops.Instance, target);
-            return snapping ? t.SetOptions(true) : t;
-        }
-
-        /// <summary>Tweens the anchored position's X.</summary>
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
             Tweener t = DOTween.Make(() => target.anchoredPosition.x, x =>
@@ -70,7 +46,6 @@ namespace DG.Tweening
             return snapping ? t.SetOptions(true) : t;
         }
 
-        /// <summary>Tweens the anchored position's Y.</summary>
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
             Tweener t = DOTween.Make(() => target.anchoredPosition.y, y =>
@@ -79,13 +54,6 @@ namespace DG.Tweening
                 p.y = y;
                 target.anchoredPosition = p;
             }, endValue, duration, FloatOps.Instance, target);
-            return snapping ? t.SetOptions(true) : t;
-        }
-
-        /// <summary>Tweens the size delta.</summary>
-        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
-        {
-            Tweener t = DOTween.Make(() => target.sizeDelta, x => target.sizeDelta = x, endValue, duration, Vector2Ops.Instance, target);
             return snapping ? t.SetOptions(true) : t;
         }
     }

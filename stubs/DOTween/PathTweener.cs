@@ -5,12 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    /// <summary>
-    /// Moves a Transform along waypoints at constant speed. Like DOTween, the path starts at the target's
-    /// position when the tween starts (waypoint 0) followed by the given waypoints (1..n); OnWaypointChange
-    /// receives the index of the last waypoint passed (0 at the start). Linear paths are straight segments,
-    /// CatmullRom paths a curve through every waypoint.
-    /// </summary>
+    /// <summary>Moves a Transform along waypoints at constant speed.</summary>
     internal sealed class PathTweener : Tweener
     {
         private enum LookMode
@@ -84,7 +79,7 @@ namespace DG.Tweening
 
         private Vector3 CurrentPosition
         {
-            get { return isLocal ? transform.localPosition : transform.position; }
+            get => isLocal ? transform.localPosition : transform.position;
             set
             {
                 if (isLocal)

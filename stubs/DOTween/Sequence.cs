@@ -4,12 +4,7 @@ using System.Collections.Generic;
 
 namespace DG.Tweening
 {
-    /// <summary>
-    /// A timeline of tweens, intervals and callbacks (DOTween.Sequence()). Nested tweens leave the global
-    /// update and are driven by the sequence: each starts (reads its start value) when the sequence's time
-    /// reaches it. A nested tween's delay becomes part of its place in the timeline; infinite loops of nested
-    /// tweens count as one loop.
-    /// </summary>
+    /// <summary>A timeline of tweens, intervals and callbacks (DOTween.Sequence()).</summary>
     public sealed class Sequence : Tween
     {
         private sealed class Item
@@ -20,19 +15,13 @@ namespace DG.Tweening
             public double length;
             public bool fired;
 
-            public double End
-            {
-                get { return start + length; }
-            }
+            public double End => start + length;
         }
 
         private readonly List<Item> items = new List<Item>();
         private double lastInsertTime;
 
-        internal Sequence()
-        {
-            easeType = Ease.Linear;
-        }
+        internal Sequence() => easeType = Ease.Linear;
 
         private bool CanChange(Tween t)
         {
@@ -86,34 +75,7 @@ namespace DG.Tweening
             UpdateDuration();
         }
 
-        internal void DoAppend(Tween t)
-        {
-            DoInsert(duration, t);
-        }
-
-        internal void DoJoin(Tween t)
-        {
-            DoInsert(lastInsertTime, t);
-        }
-
-        internal void DoPrepend(Tween t)
-        {
-            if (!CanChange(t))
-            {
-                return;
-            }
-            double shift = t.delay + t.TotalDuration;
-            foreach (Item it in items)
-            {
-                it.start += shift;
-            }
-            t.delay = 0;
-            t.delayComplete = true;
-            Adopt(t);
-            lastInsertTime = 0;
-            items.Insert(0, new Item { tween = t, start = 0, length = t.TotalDuration });
-            UpdateDuration();
-        }
+        internal void DoAppend(Tween t) => DoInsert(duration, t);
 
         internal void DoAppendInterval(float interval)
         {
@@ -123,21 +85,6 @@ namespace DG.Tweening
             }
             lastInsertTime = duration;
             duration += Math.Max(0f, interval);
-        }
-
-        internal void DoPrependInterval(float interval)
-        {
-            if (!active || creationLocked)
-            {
-                return;
-            }
-            interval = Math.Max(0f, interval);
-            foreach (Item it in items)
-            {
-                it.start += interval;
-            }
-            lastInsertTime = 0;
-            duration += interval;
         }
 
         internal void DoInsertCallback(double at, TweenCallback callback)
@@ -151,20 +98,7 @@ namespace DG.Tweening
             UpdateDuration();
         }
 
-        internal void DoAppendCallback(TweenCallback callback)
-        {
-            DoInsertCallback(duration, callback);
-        }
-
-        internal void DoPrependCallback(TweenCallback callback)
-        {
-            if (!active || creationLocked || callback == null)
-            {
-                return;
-            }
-            lastInsertTime = 0;
-            items.Insert(0, new Item { callback = callback, start = 0, length = 0 });
-        }
+        internal void DoAppendCallback(TweenCallback callback) => DoInsertCallback(duration, callback);
 
         internal override void Startup()
         {
@@ -187,10 +121,7 @@ namespace DG.Tweening
             return false;
         }
 
-        private double TimeAt(double fraction)
-        {
-            return EaseAt(fraction) * duration;
-        }
+        private double TimeAt(double fraction) => EaseAt(fraction) * duration;
 
         internal override void Render(int loopIndex, double fraction, int prevLoopIndex, double prevFraction,
             bool wasRendered, bool withCallbacks, bool internalCallbacks)
@@ -375,19 +306,6 @@ namespace DG.Tweening
                     it.tween.DoKill(fireOnKill);
                 }
             }
-        }
-
-        /// <summary>True if a nested tween has this target (DOTween.IsTweening does not look inside).</summary>
-        internal bool HasNested(object targetOrId)
-        {
-            foreach (Item it in items)
-            {
-                if (it.tween != null && TweenManager.Matches(it.tween, targetOrId))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
     }
 }

@@ -3,57 +3,35 @@ using System;
 
 namespace DG.Tweening
 {
-    /// <summary>
-    /// Something that animates over time: a Tweener (one value) or a Sequence (a timeline of tweens).
-    /// Tweens are ticked by the host's frame loop. A new tween starts on its first update: its delay runs
-    /// first, then its start value is read (lazy start), OnStart fires, and each update applies the eased
-    /// value and fires OnUpdate; OnStepComplete fires after each loop and OnComplete once at the end, after
-    /// which an auto-killed tween is killed.
-    /// </summary>
+    /// <summary>Something that animates over time: a Tweener (one value) or a Sequence (a timeline of tweens).</summary>
     public abstract class Tween
     {
         internal const double Epsilon = 1e-5;
 
-        /// <summary>Speed multiplier of this tween.</summary>
         public float timeScale = 1f;
 
-        /// <summary>Always false: playing backwards is not supported by this stand-in.</summary>
-        public bool isBackwards;
-
-        /// <summary>Id used by the DOTween static filters (Kill, IsTweening...).</summary>
         public object id;
 
-        /// <summary>String id (set through SetId with a string).</summary>
         public string stringId;
 
-        /// <summary>Int id (set through SetId with an int).</summary>
         public int intId = -999;
 
-        /// <summary>Target of the tween (set by the shortcuts or SetTarget); used by DOKill and safe mode.</summary>
         public object target;
 
-        /// <summary>Called when the tween starts or resumes playing.</summary>
         public TweenCallback onPlay;
 
-        /// <summary>Called when the tween is paused.</summary>
         public TweenCallback onPause;
 
-        /// <summary>Called when the tween is rewound.</summary>
         public TweenCallback onRewind;
 
-        /// <summary>Called each time the tween updates.</summary>
         public TweenCallback onUpdate;
 
-        /// <summary>Called each time a loop completes.</summary>
         public TweenCallback onStepComplete;
 
-        /// <summary>Called once when the tween completes (all loops).</summary>
         public TweenCallback onComplete;
 
-        /// <summary>Called when the tween is killed.</summary>
         public TweenCallback onKill;
 
-        /// <summary>Called by path tweens when the current waypoint changes.</summary>
         public TweenCallback<int> onWaypointChange;
 
         internal TweenCallback onStart;
@@ -101,28 +79,9 @@ namespace DG.Tweening
             updateType = DOTween.defaultUpdateType;
         }
 
-        /// <summary>Position (delay excluded) across all loops; setting it goes there.</summary>
-        public float fullPosition
-        {
-            get { return (float)position; }
-            set { this.Goto(value, isPlaying); }
-        }
+        internal double TotalDuration => loops < 0 ? double.PositiveInfinity : (double)duration * loops;
 
-        /// <summary>True if the tween loops.</summary>
-        public bool hasLoops
-        {
-            get { return loops == -1 || loops > 1; }
-        }
-
-        internal double TotalDuration
-        {
-            get { return loops < 0 ? double.PositiveInfinity : (double)duration * loops; }
-        }
-
-        internal Ease ResolvedEase
-        {
-            get { return easeType == Ease.Unset ? DOTween.defaultEaseType : easeType; }
-        }
+        internal Ease ResolvedEase => easeType == Ease.Unset ? DOTween.defaultEaseType : easeType;
 
         /// <summary>Evaluates this tween's ease at a linear fraction.</summary>
         internal float EaseAt(double fraction)
@@ -135,13 +94,9 @@ namespace DG.Tweening
             return EaseCurves.Evaluate(ease, (float)fraction, easeOvershootOrAmplitude, easePeriod);
         }
 
-        /// <summary>Reads the start values (lazy start).</summary>
         internal abstract void Startup();
 
-        /// <summary>
-        /// Shows the tween at a loop and a fraction of that loop (already mirrored for yoyo loops).
-        /// prevLoopIndex/prevFraction are the previous rendered state (rendered false before the first).
-        /// </summary>
+        /// <summary>Shows the tween at a loop and a fraction of that loop (already mirrored for yoyo loops).</summary>
         internal abstract void Render(int loopIndex, double fraction, int prevLoopIndex, double prevFraction,
             bool wasRendered, bool withCallbacks, bool internalCallbacks);
 
@@ -184,15 +139,9 @@ namespace DG.Tweening
             }
         }
 
-        private bool Unchanged(int v)
-        {
-            return active && version == v;
-        }
+        private bool Unchanged(int v) => active && version == v;
 
-        /// <summary>
-        /// Goes to a position (delay excluded, across loops). isUpdate marks a normal frame update (OnStart and
-        /// OnPlay fire on the first one). Returns false if the tween was killed on the way.
-        /// </summary>
+        /// <summary>Goes to a position (delay excluded, across loops).</summary>
         internal bool GoTo(double to, bool withCallbacks, bool isUpdate, bool internalCallbacks)
         {
             if (!active)
@@ -374,7 +323,7 @@ namespace DG.Tweening
             Render(0, 0.0, prevLoop, prevFraction, true, false, false);
         }
 
-        /// <summary>Kills the tween. fireOnKill false is the silent kill of safe mode and resets.</summary>
+        /// <summary>Kills the tween.</summary>
         internal virtual void DoKill(bool fireOnKill)
         {
             if (!active)
@@ -458,7 +407,6 @@ namespace DG.Tweening
             Apply(fraction, increment, withCallbacks);
         }
 
-        /// <summary>Applies the value at a linear fraction of a loop plus a number of incremental loops.</summary>
         internal abstract void Apply(double fraction, int increment, bool withCallbacks);
 
         /// <summary>Turns the tween into a FROM tween (the given value becomes the start).</summary>

@@ -5,10 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    /// <summary>
-    /// Keeps the live top-level tweens and ticks them from the host's frame loop (Host.FrameUpdate, after
-    /// Update and coroutines, before LateUpdate; Fixed tweens on Host.FixedStep). Host.Resetting kills all.
-    /// </summary>
+    /// <summary>Keeps the live top-level tweens and ticks them from the host's frame loop.</summary>
     internal static class TweenManager
     {
         private const int ShakeSeed = 12345;
@@ -32,10 +29,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Makes sure the frame hooks are in place (called when DOTween is first used).</summary>
-        internal static void EnsureHooked()
-        {
-            Hook();
-        }
+        internal static void EnsureHooked() => Hook();
 
         internal static void Add(Tween t)
         {
@@ -43,26 +37,11 @@ namespace DG.Tweening
             tweens.Add(t);
         }
 
-        internal static void Remove(Tween t)
-        {
-            tweens.Remove(t);
-        }
+        internal static void Remove(Tween t) => tweens.Remove(t);
 
-        private static void OnFrameUpdate()
-        {
-            Tick(false, false, Time.deltaTime, Time.unscaledDeltaTime);
-        }
+        private static void OnFrameUpdate() => Tick(false, false, Time.deltaTime, Time.unscaledDeltaTime);
 
-        private static void OnFixedStep()
-        {
-            Tick(true, false, Time.fixedDeltaTime, Time.fixedDeltaTime);
-        }
-
-        /// <summary>Advances manual-update tweens (DOTween.ManualUpdate).</summary>
-        internal static void ManualTick(float deltaTime, float unscaledDeltaTime)
-        {
-            Tick(false, true, deltaTime, unscaledDeltaTime);
-        }
+        private static void OnFixedStep() => Tick(true, false, Time.fixedDeltaTime, Time.fixedDeltaTime);
 
         private static void Tick(bool fixedStep, bool manual, float deltaTime, float unscaledDeltaTime)
         {

@@ -7,44 +7,37 @@ namespace DG.Tweening
     /// <summary>Arithmetic a generic value tween needs.</summary>
     internal abstract class ValueOps<T>
     {
-        /// <summary>a + (b - a) * t, unclamped (overshooting eases and incremental loops leave 0..1).</summary>
         public abstract T Lerp(T a, T b, double t);
 
-        /// <summary>a + b (relative end values).</summary>
         public abstract T Add(T a, T b);
 
-        /// <summary>Distance between two values (speed-based tweens).</summary>
         public abstract float Distance(T a, T b);
 
-        /// <summary>Rounds to whole numbers (snapping).</summary>
-        public virtual T Snap(T v)
-        {
-            return v;
-        }
+        public virtual T Snap(T v) => v;
     }
 
     internal sealed class FloatOps : ValueOps<float>
     {
         public static readonly FloatOps Instance = new FloatOps();
 
-        public override float Lerp(float a, float b, double t) { return (float)(a + (b - a) * t); }
+        public override float Lerp(float a, float b, double t) => (float)(a + (b - a) * t);
 
-        public override float Add(float a, float b) { return a + b; }
+        public override float Add(float a, float b) => a + b;
 
-        public override float Distance(float a, float b) { return Math.Abs(b - a); }
+        public override float Distance(float a, float b) => Math.Abs(b - a);
 
-        public override float Snap(float v) { return (float)Math.Round(v); }
+        public override float Snap(float v) => (float)Math.Round(v);
     }
 
     internal sealed class IntOps : ValueOps<int>
     {
         public static readonly IntOps Instance = new IntOps();
 
-        public override int Lerp(int a, int b, double t) { return (int)Math.Round(a + ((double)b - a) * t); }
+        public override int Lerp(int a, int b, double t) => (int)Math.Round(a + ((double)b - a) * t);
 
-        public override int Add(int a, int b) { return a + b; }
+        public override int Add(int a, int b) => a + b;
 
-        public override float Distance(int a, int b) { return Math.Abs((float)b - a); }
+        public override float Distance(int a, int b) => Math.Abs((float)b - a);
     }
 
     internal sealed class Vector2Ops : ValueOps<Vector2>
@@ -56,11 +49,11 @@ namespace DG.Tweening
             return new Vector2((float)(a.x + (b.x - a.x) * t), (float)(a.y + (b.y - a.y) * t));
         }
 
-        public override Vector2 Add(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+        public override Vector2 Add(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 
-        public override float Distance(Vector2 a, Vector2 b) { return Vector2.Distance(a, b); }
+        public override float Distance(Vector2 a, Vector2 b) => Vector2.Distance(a, b);
 
-        public override Vector2 Snap(Vector2 v) { return new Vector2((float)Math.Round(v.x), (float)Math.Round(v.y)); }
+        public override Vector2 Snap(Vector2 v) => new Vector2((float)Math.Round(v.x), (float)Math.Round(v.y));
     }
 
     internal sealed class Vector3Ops : ValueOps<Vector3>
@@ -72,9 +65,9 @@ namespace DG.Tweening
             return new Vector3((float)(a.x + (b.x - a.x) * t), (float)(a.y + (b.y - a.y) * t), (float)(a.z + (b.z - a.z) * t));
         }
 
-        public override Vector3 Add(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+        public override Vector3 Add(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
-        public override float Distance(Vector3 a, Vector3 b) { return Vector3.Distance(a, b); }
+        public override float Distance(Vector3 a, Vector3 b) => Vector3.Distance(a, b);
 
         public override Vector3 Snap(Vector3 v)
         {
@@ -92,7 +85,7 @@ namespace DG.Tweening
                 (float)(a.z + (b.z - a.z) * t), (float)(a.w + (b.w - a.w) * t));
         }
 
-        public override Vector4 Add(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }
+        public override Vector4 Add(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
 
         public override float Distance(Vector4 a, Vector4 b)
         {
@@ -111,7 +104,7 @@ namespace DG.Tweening
                 (float)(a.b + (b.b - a.b) * t), (float)(a.a + (b.a - a.a) * t));
         }
 
-        public override Color Add(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
+        public override Color Add(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
 
         public override float Distance(Color a, Color b)
         {
@@ -196,7 +189,6 @@ namespace DG.Tweening
         private Vector3 startEuler;
         private Vector3 change;
 
-        /// <summary>Euler rotation tween.</summary>
         public RotationTweener(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Vector3 endEuler, float duration,
             RotateMode mode)
         {
@@ -207,17 +199,6 @@ namespace DG.Tweening
             this.mode = mode;
         }
 
-        /// <summary>Quaternion rotation tween (slerp).</summary>
-        public RotationTweener(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Quaternion endValue, float duration)
-        {
-            this.getter = getter;
-            this.setter = setter;
-            this.endQuaternion = endValue;
-            this.duration = duration;
-            this.quaternionMode = true;
-        }
-
-        /// <summary>Rotation tween whose end euler is computed when it starts (DOLookAt).</summary>
         public RotationTweener(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Func<Quaternion, Vector3> endAtStart,
             float duration)
         {
@@ -312,10 +293,7 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>
-    /// Shakes a Vector3 (scale, local position or local euler angles) through random points of decreasing
-    /// strength and ends exactly at the value it started from.
-    /// </summary>
+    /// <summary>Shakes a Vector3 through random points of decreasing strength, ending where it started.</summary>
     internal sealed class ShakeTweener : Tweener
     {
         private readonly DOGetter<Vector3> getter;

@@ -5,24 +5,13 @@ using System;
 
 namespace Talmenix.HuaWeiSystem
 {
-    /// <summary>
-    /// The Huawei account: sign in and sign out.
-    /// </summary>
+    /// <summary>The Huawei account: sign in and sign out.</summary>
     public static class HuaWeiAccount
     {
-        /// <summary>
-        /// When true, sign-in and sign-out answer "0" (failure).
-        /// </summary>
         public static bool Fail;
 
-        public static void SignIn(Action<string> callback)
-        {
-            callback(Fail ? "0" : "1");
-        }
+        public static void SignIn(Action<string> callback) => callback(Fail ? "0" : "1");
 
-        public static void SignOut(Action<string> callback)
-        {
-            callback(Fail ? "0" : "1");
-        }
+        public static void SignOut(Action<string> callback) => callback(Fail ? "0" : "1");
     }
 }

@@ -3,14 +3,9 @@ using UnityEngine;
 
 namespace Talmenix.Framework.Extension
 {
-    /// <summary>
-    /// A short message over the game.
-    /// </summary>
+    /// <summary>A short message over the game.</summary>
     public static class Toast
     {
-        public static void Show(string message, float seconds)
-        {
-            Host.Print("[toast] " + message);
-        }
+        public static void Show(string message, float seconds) => Host.Print("[toast] " + message);
     }
 }

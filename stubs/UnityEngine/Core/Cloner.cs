@@ -7,13 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Clones objects for Instantiate: the whole hierarchy, every component's instance fields (all visibilities,
-    /// base classes too); references to objects inside the original hierarchy (also in arrays and lists) point
-    /// at their clones, other Object references are shared; arrays, lists and [Serializable] plain classes are
-    /// copied. Values Unity cannot serialize (delegates, dictionaries, sets, other plain classes) are not
-    /// shared with the original: the clone keeps what its own constructor gave it, as in Unity.
-    /// </summary>
+    /// <summary>Clones objects for Instantiate.</summary>
     internal static class Cloner
     {
         private static readonly MethodInfo memberwiseClone =
@@ -260,15 +254,9 @@ namespace UnityEngine
         {
             internal static readonly ReferenceComparer Instance = new ReferenceComparer();
 
-            public new bool Equals(object a, object b)
-            {
-                return ReferenceEquals(a, b);
-            }
+            public new bool Equals(object a, object b) => ReferenceEquals(a, b);
 
-            public int GetHashCode(object o)
-            {
-                return RuntimeHelpers.GetHashCode(o);
-            }
+            public int GetHashCode(object o) => RuntimeHelpers.GetHashCode(o);
         }
     }
 }

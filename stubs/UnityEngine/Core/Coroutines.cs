@@ -15,11 +15,7 @@ namespace UnityEngine
     {
         internal readonly float seconds;
 
-        /// <summary>Waits that many seconds.</summary>
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     /// <summary>Waits until the end of the frame (after LateUpdate).</summary>
@@ -50,31 +46,19 @@ namespace UnityEngine
             stack.Add(routine);
         }
 
-        internal void Stop()
-        {
-            finished = true;
-        }
+        internal void Stop() => finished = true;
     }
 
     /// <summary>A yield instruction that waits while keepWaiting is true.</summary>
     public abstract class CustomYieldInstruction : IEnumerator
     {
-        /// <summary>True while the coroutine should keep waiting.</summary>
         public abstract bool keepWaiting { get; }
 
         /// <summary>Always null.</summary>
-        public object Current
-        {
-            get { return null; }
-        }
+        public object Current => null;
 
-        /// <summary>Returns keepWaiting.</summary>
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
+        public bool MoveNext() => keepWaiting;
 
-        /// <summary>Does nothing.</summary>
         public virtual void Reset()
         {
         }
@@ -85,17 +69,7 @@ namespace UnityEngine
     {
         private readonly Func<bool> predicate;
 
-        /// <summary>Waits until the predicate is true.</summary>
-        public WaitUntil(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        /// <summary>True while the predicate is false.</summary>
-        public override bool keepWaiting
-        {
-            get { return !predicate(); }
-        }
+        public override bool keepWaiting => !predicate();
     }
 
     /// <summary>Waits while the predicate is true.</summary>
@@ -103,17 +77,7 @@ namespace UnityEngine
     {
         private readonly Func<bool> predicate;
 
-        /// <summary>Waits while the predicate is true.</summary>
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        /// <summary>True while the predicate is true.</summary>
-        public override bool keepWaiting
-        {
-            get { return predicate(); }
-        }
+        public override bool keepWaiting => predicate();
     }
 
     /// <summary>Waits that many seconds of unscaled time.</summary>
@@ -121,16 +85,8 @@ namespace UnityEngine
     {
         private double until = -1;
 
-        /// <summary>The time to wait.</summary>
         public float waitTime { get; set; }
 
-        /// <summary>Waits that many unscaled seconds.</summary>
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-
-        /// <summary>True until the time has passed (counted from the first query).</summary>
         public override bool keepWaiting
         {
             get
@@ -280,28 +236,6 @@ namespace UnityEngine
             running.RemoveAll(c => c.finished);
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in running)
-            {
-                if (co.owner == owner && co.stack.Count > 0 && ReferenceEquals(co.stack[0], routine))
-                {
-                    co.finished = true;
-                }
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in running)
-            {
-                if (ReferenceEquals(co.owner, owner) && co.methodName == methodName)
-                {
-                    co.finished = true;
-                }
-            }
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine co in running)
@@ -327,18 +261,6 @@ namespace UnityEngine
                     p.Cancelled = true;
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (PendingInvoke p in invokes)
-            {
-                if (!p.Cancelled && ReferenceEquals(p.Owner, owner) && (method == null || p.Method == method))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         /// <summary>Calls the Invokes that are due (after the coroutines of the frame).</summary>

@@ -68,10 +68,7 @@ namespace UnityEngine
             return c;
         }
 
-        internal static bool IsLive(GameObject go)
-        {
-            return !go.dead && go.sceneData != null && go.sceneData != SceneManager.Asset;
-        }
+        internal static bool IsLive(GameObject go) => !go.dead && go.sceneData != null && go.sceneData != SceneManager.Asset;
 
         internal static GameObject GameObjectOf(Object o)
         {
@@ -159,10 +156,7 @@ namespace UnityEngine
 
         #region Activation
 
-        internal static void BeginDefer()
-        {
-            deferDepth++;
-        }
+        internal static void BeginDefer() => deferDepth++;
 
         /// <summary>Ends a deferral; the outermost end runs Awake/OnEnable of the waiting components in creation order.</summary>
         internal static void EndDefer()
@@ -302,10 +296,7 @@ namespace UnityEngine
             return found[argCount];
         }
 
-        /// <summary>
-        /// Calls a message method on the target if it has one; exceptions are logged as Unity does.
-        /// Returns the method's result. With an argument, a one-parameter method is preferred, else a parameterless one.
-        /// </summary>
+        /// <summary>Calls a message method on the target if it has one; exceptions are logged as Unity does.</summary>
         internal static object SendMessage(object target, string name, object arg, bool hasArg)
         {
             MethodInfo m = null;
@@ -367,10 +358,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void LogException(Exception e)
-        {
-            Debug.LogException(e);
-        }
+        internal static void LogException(Exception e) => Debug.LogException(e);
 
         #endregion
 

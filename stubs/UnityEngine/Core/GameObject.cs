@@ -12,12 +12,10 @@ namespace UnityEngine
         internal SceneData sceneData;
         internal bool activeSelfValue = true;
 
-        /// <summary>Creates an active object named "New Game Object" in the active scene.</summary>
         public GameObject() : this("New Game Object")
         {
         }
 
-        /// <summary>Creates an active object in the active scene.</summary>
         public GameObject(string name)
         {
             this.name = name;
@@ -27,7 +25,6 @@ namespace UnityEngine
             components.Add(t);
         }
 
-        /// <summary>Creates an object and adds the given components.</summary>
         public GameObject(string name, params Type[] components) : this(name)
         {
             foreach (Type t in components)
@@ -36,31 +33,16 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The object's Transform (a RectTransform for UI objects).</summary>
-        public Transform transform
-        {
-            get { return (Transform)components[0]; }
-        }
+        public Transform transform => (Transform)components[0];
 
-        /// <summary>The object itself.</summary>
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
+        public GameObject gameObject => this;
 
-        /// <summary>The tag ("Untagged" by default).</summary>
         public string tag { get; set; } = "Untagged";
 
-        /// <summary>The layer (0..31).</summary>
         public int layer { get; set; }
 
-        /// <summary>The object's own active flag.</summary>
-        public bool activeSelf
-        {
-            get { return activeSelfValue; }
-        }
+        public bool activeSelf => activeSelfValue;
 
-        /// <summary>Active itself and all its parents.</summary>
         public bool activeInHierarchy
         {
             get
@@ -70,13 +52,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The scene the object belongs to.</summary>
-        public Scene scene
-        {
-            get { return new Scene(sceneData); }
-        }
+        public Scene scene => new Scene(sceneData);
 
-        /// <summary>Activates or deactivates the object (OnEnable/OnDisable; deactivation stops coroutines).</summary>
         public void SetActive(bool value)
         {
             if (activeSelfValue == value || dead)
@@ -87,27 +64,12 @@ namespace UnityEngine
             Engine.RefreshHierarchy(this);
         }
 
-        /// <summary>Whether the tag matches.</summary>
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         #region Components
 
-        /// <summary>Adds a component (Awake/OnEnable run now unless a scene is being built).</summary>
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)Engine.AddComponent(this, typeof(T), true);
-        }
+        public T AddComponent<T>() where T : Component => (T)Engine.AddComponent(this, typeof(T), true);
 
-        /// <summary>Adds a component of the given type.</summary>
-        public Component AddComponent(Type componentType)
-        {
-            return Engine.AddComponent(this, componentType, true);
-        }
+        public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType, true);
 
-        /// <summary>The first component of that type (classes or interfaces), or null.</summary>
         public T GetComponent<T>()
         {
             foreach (Component c in components)
@@ -120,7 +82,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>The first component of that type, or null.</summary>
         public Component GetComponent(Type type)
         {
             foreach (Component c in components)
@@ -133,7 +94,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>The first component whose class is named so, or null.</summary>
         public Component GetComponent(string type)
         {
             foreach (Component c in components)
@@ -146,14 +106,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Whether a component of that type exists; gives it.</summary>
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
-        /// <summary>All components of that type on this object.</summary>
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -161,35 +113,12 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// <summary>All components of that type on this object.</summary>
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c) && !c.dead)
-                {
-                    list.Add(c);
-                }
-            }
-            return list.ToArray();
-        }
-
-        /// <summary>The first component of that type on this object or a descendant (depth first).</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        /// <summary>The first component of that type on this object or a descendant (depth first).</summary>
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            Component[] all = GetComponentsInChildren(type, includeInactive);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        /// <summary>Components of that type on this object and its descendants, depth first.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> list = new List<T>();
@@ -203,28 +132,12 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// <summary>Components of that type on this object and its descendants, depth first.</summary>
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            foreach (GameObject g in Engine.Subtree(this))
-            {
-                if (includeInactive || g.activeInHierarchy)
-                {
-                    list.AddRange(g.GetComponents(type));
-                }
-            }
-            return list.ToArray();
-        }
-
-        /// <summary>The first component of that type on this object or an ancestor.</summary>
         public T GetComponentInParent<T>(bool includeInactive = false)
         {
             T[] all = GetComponentsInParent<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        /// <summary>Components of that type on this object and its ancestors, nearest first.</summary>
         public T[] GetComponentsInParent<T>(bool includeInactive = false)
         {
             List<T> list = new List<T>();
@@ -253,7 +166,6 @@ namespace UnityEngine
 
         #region Messages
 
-        /// <summary>Calls the named method on every component of this object.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool found = false;
@@ -271,17 +183,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls the named method on every component of this object.</summary>
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         #endregion
 
         #region Find
 
-        /// <summary>The first active object with that name, or that path ("A/B", "/Root/Child").</summary>
         public static GameObject Find(string name)
         {
             string[] parts = name.Split('/');
@@ -309,33 +216,6 @@ namespace UnityEngine
                 t = t.parent;
             }
             return !rooted || t == null;
-        }
-
-        /// <summary>The first active object with that tag, or null.</summary>
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        /// <summary>The first active object with that tag, or null.</summary>
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        /// <summary>Every active object with that tag.</summary>
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.Objects.ToArray())
-            {
-                if (Engine.IsLive(go) && go.activeInHierarchy && go.tag == tag)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
 
         #endregion

@@ -5,11 +5,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// What Unity's player does around the game's scripts: runs frames, loads scenes through registered
-    /// builders, moves fingers and collects printed lines. The game never calls it; the player, the scene
-    /// builders and the tests do.
-    /// </summary>
+    /// <summary>What Unity's player does around the game's scripts.</summary>
     public static class Host
     {
         /// <summary>Number of fingers the host can move (0 is also the mouse).</summary>
@@ -45,16 +41,10 @@ namespace UnityEngine
         private static int buildDepth;
 
         /// <summary>True while a scene builder runs (Awake/OnEnable are deferred until it returns).</summary>
-        public static bool IsBuilding
-        {
-            get { return buildDepth > 0; }
-        }
+        public static bool IsBuilding => buildDepth > 0;
 
         /// <summary>Registers the builder that creates a scene's objects when the scene loads.</summary>
-        public static void RegisterScene(string name, Action build)
-        {
-            builders[name] = build;
-        }
+        public static void RegisterScene(string name, Action build) => builders[name] = build;
 
         /// <summary>Appends a line to Lines and hands it to Output.</summary>
         public static void Print(string line)
@@ -138,10 +128,7 @@ namespace UnityEngine
             AdvanceAsync();
         }
 
-        /// <summary>
-        /// Destroys every object (scenes, DontDestroyOnLoad, assets), clears pending loads, time, fingers and
-        /// Lines, then raises Resetting. Scene builders stay registered.
-        /// </summary>
+        /// <summary>Destroys every object (scenes, DontDestroyOnLoad, assets), clears pending loads, time, fingers and Lines, then raises Resetting.</summary>
         public static void Reset()
         {
             Engine.DestroyEverything();
@@ -167,15 +154,9 @@ namespace UnityEngine
 
         #region Scenes
 
-        internal static void RequestLoad(string name)
-        {
-            pendingScene = name;
-        }
+        internal static void RequestLoad(string name) => pendingScene = name;
 
-        internal static void RequestLoadAsync(AsyncOperation op)
-        {
-            pendingAsync.Add(op);
-        }
+        internal static void RequestLoadAsync(AsyncOperation op) => pendingAsync.Add(op);
 
         private static void DoPendingLoad()
         {
@@ -291,37 +272,21 @@ namespace UnityEngine
         }
 
         /// <summary>Where the finger is (or was last).</summary>
-        public static Vector2 FingerPosition(int finger)
-        {
-            return fingers[finger].Position;
-        }
+        public static Vector2 FingerPosition(int finger) => fingers[finger].Position;
 
         /// <summary>Whether the finger is down.</summary>
-        public static bool IsPressed(int finger)
-        {
-            return fingers[finger].Pressed;
-        }
+        public static bool IsPressed(int finger) => fingers[finger].Pressed;
 
         /// <summary>Whether the finger went down in this frame (touch phase Began).</summary>
-        public static bool FingerDown(int finger)
-        {
-            return fingers[finger].Down;
-        }
+        public static bool FingerDown(int finger) => fingers[finger].Down;
 
         /// <summary>Whether the finger was lifted in this frame (touch phase Ended).</summary>
-        public static bool FingerUp(int finger)
-        {
-            return fingers[finger].Up;
-        }
+        public static bool FingerUp(int finger) => fingers[finger].Up;
 
         /// <summary>How far the finger moved in this frame (touch phase Moved when not zero).</summary>
-        public static Vector2 FingerDelta(int finger)
-        {
-            return fingers[finger].Delta;
-        }
+        public static Vector2 FingerDelta(int finger) => fingers[finger].Delta;
 
-        // Applies queued finger events in order. Once a finger went down or up in a frame, its later events wait
-        // for the next frame, so a press and a release queued together take two frames, as a real tap does.
+        // Queued finger events apply in order; after a down or up, that finger's later events wait a frame (a tap takes two).
         private static void ApplyFingers()
         {
             bool[] changed = new bool[FingerSlots];

@@ -15,36 +15,20 @@ namespace UnityEngine
         /// <summary>Set once the object is really gone (end of the frame of Destroy).</summary>
         internal bool dead;
 
-        /// <summary>The object's name (a component shares its GameObject's name).</summary>
         public string name
         {
-            get { return GetName(); }
-            set { SetName(value); }
+            get => GetName();
+            set => SetName(value);
         }
 
-        internal virtual string GetName()
-        {
-            return objectName;
-        }
+        internal virtual string GetName() => objectName;
 
-        internal virtual void SetName(string value)
-        {
-            objectName = value ?? "";
-        }
+        internal virtual void SetName(string value) => objectName = value ?? "";
 
-        /// <summary>A number unique to this object.</summary>
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
+        public int GetInstanceID() => instanceId;
 
-        /// <summary>"name (Type)".</summary>
-        public override string ToString()
-        {
-            return dead ? "null" : name + " (" + GetType().FullName + ")";
-        }
+        public override string ToString() => dead ? "null" : name + " (" + GetType().FullName + ")";
 
-        /// <summary>Reference equality that treats destroyed objects as null.</summary>
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = ReferenceEquals(a, null) || a.dead;
@@ -56,43 +40,19 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
 
-        /// <summary>Negation of ==.</summary>
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
 
-        /// <summary>True when the object exists and is not destroyed.</summary>
-        public static implicit operator bool(Object o)
-        {
-            return !ReferenceEquals(o, null) && !o.dead;
-        }
+        public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.dead;
 
-        /// <summary>Equal when the same object; a destroyed object also equals null.</summary>
-        public override bool Equals(object other)
-        {
-            return other == null ? dead : ReferenceEquals(this, other);
-        }
+        public override bool Equals(object other) => other == null ? dead : ReferenceEquals(this, other);
 
-        /// <summary>The instance id.</summary>
-        public override int GetHashCode()
-        {
-            return instanceId;
-        }
+        public override int GetHashCode() => instanceId;
 
         #region Instantiate
 
-        /// <summary>Clones an object (a GameObject with its whole hierarchy) into the active scene.</summary>
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, false, null, null);
-        }
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
 
-        /// <summary>Clones under a parent, keeping the original's local transform values.</summary>
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, null, null);
-        }
+        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
 
         /// <summary>Clones under a parent; with instantiateInWorldSpace the world transform is kept instead.</summary>
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
@@ -100,43 +60,33 @@ namespace UnityEngine
             return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
         }
 
-        /// <summary>Clones at a world position and rotation.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Cloner.Clone(original, null, false, position, rotation);
         }
 
-        /// <summary>Clones under a parent at a world position and rotation.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
         {
             return Cloner.Clone(original, parent, false, position, rotation);
         }
 
-        /// <summary>Typed clone.</summary>
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, false, null, null);
-        }
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
 
-        /// <summary>Typed clone under a parent.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Cloner.Clone(original, parent, false, null, null);
         }
 
-        /// <summary>Typed clone under a parent, optionally keeping the world transform.</summary>
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             return (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
         }
 
-        /// <summary>Typed clone at a world position and rotation.</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, null, false, position, rotation);
         }
 
-        /// <summary>Typed clone under a parent at a world position and rotation.</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return (T)Cloner.Clone(original, parent, false, position, rotation);
@@ -146,7 +96,6 @@ namespace UnityEngine
 
         #region Destroy and find
 
-        /// <summary>Destroys the object at the end of the frame (or t seconds of game time later).</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
             if (obj)
@@ -155,16 +104,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys the object now.</summary>
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj)
-            {
-                Engine.DestroyNow(obj);
-            }
-        }
-
-        /// <summary>Keeps the object's root alive across scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = Engine.GameObjectOf(target);
@@ -174,13 +113,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The first live object of that type on an active GameObject.</summary>
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
-        /// <summary>The first live object of that type on an active GameObject.</summary>
         public static Object FindObjectOfType(Type type)
         {
             foreach (Object o in Engine.FindAll(type))
@@ -190,7 +124,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Every live object of that type on active GameObjects.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> list = new List<T>();
@@ -201,25 +134,12 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// <summary>Every live object of that type on active GameObjects.</summary>
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Engine.FindAll(type)).ToArray();
-        }
-
         #endregion
     }
 
     /// <summary>A data asset object.</summary>
     public class ScriptableObject : Object
     {
-        /// <summary>Creates an instance (Awake and OnEnable are sent, as Unity does).</summary>
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        /// <summary>Creates an instance (Awake and OnEnable are sent, as Unity does).</summary>
         public static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);

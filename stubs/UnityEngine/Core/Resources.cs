@@ -13,16 +13,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         /// <summary>The placeholder of type T at that path (the same object each time).</summary>
-        public static T Load<T>(string path) where T : Object
-        {
-            return (T)Load(path, typeof(T));
-        }
-
-        /// <summary>The placeholder at that path.</summary>
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
         /// <summary>The placeholder of that type at that path (the same object each time).</summary>
         public static Object Load(string path, Type systemTypeInstance)
@@ -49,13 +40,6 @@ namespace UnityEngine
             return asset;
         }
 
-        /// <summary>The placeholder at that path, as a one-element array.</summary>
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return new[] { Load<T>(path) };
-        }
-
-        /// <summary>Nothing to unload; the operation is already done.</summary>
         public static AsyncOperation UnloadUnusedAssets()
         {
             AsyncOperation op = new AsyncOperation();
@@ -73,66 +57,32 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Saved key/value preferences, kept in &lt;Application.persistentDataPath&gt;/PlayerPrefs.txt
-    /// (written on every change and on Save, read again after Host.Reset).
-    /// </summary>
+    /// <summary>Saved key/value preferences, kept in &lt;Application.persistentDataPath&gt;/PlayerPrefs.txt.</summary>
     public static class PlayerPrefs
     {
         private static Dictionary<string, object> values;
         private static string loadedFrom;
 
-        private static string FilePath
-        {
-            get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); }
-        }
+        private static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
-        /// <summary>Stores an int.</summary>
-        public static void SetInt(string key, int value)
-        {
-            Set(key, value);
-        }
+        public static void SetInt(string key, int value) => Set(key, value);
 
-        /// <summary>The int stored under key, or defaultValue.</summary>
         public static int GetInt(string key, int defaultValue = 0)
         {
             object v;
             return Data().TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        /// <summary>Stores a float.</summary>
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
+        public static void SetString(string key, string value) => Set(key, value ?? "");
 
-        /// <summary>The float stored under key, or defaultValue.</summary>
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return Data().TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
-
-        /// <summary>Stores a string.</summary>
-        public static void SetString(string key, string value)
-        {
-            Set(key, value ?? "");
-        }
-
-        /// <summary>The string stored under key, or defaultValue.</summary>
         public static string GetString(string key, string defaultValue = "")
         {
             object v;
             return Data().TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
         }
 
-        /// <summary>Whether a value is stored under key.</summary>
-        public static bool HasKey(string key)
-        {
-            return Data().ContainsKey(key);
-        }
+        public static bool HasKey(string key) => Data().ContainsKey(key);
 
-        /// <summary>Removes the value under key.</summary>
         public static void DeleteKey(string key)
         {
             if (Data().Remove(key))
@@ -141,14 +91,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Removes every value.</summary>
-        public static void DeleteAll()
-        {
-            Data().Clear();
-            Save();
-        }
-
-        /// <summary>Writes the values to the file.</summary>
         public static void Save()
         {
             StringBuilder sb = new StringBuilder();

@@ -1,7 +1,6 @@
 // Plain stand-in for part of Unity's engine, written for this project: scenes and AsyncOperation.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -12,22 +11,12 @@ namespace UnityEngine
         internal bool started;
         private bool done;
 
-        /// <summary>0..0.9 while loading, 1 when done.</summary>
         public float progress { get; internal set; }
 
-        /// <summary>True once the operation finished (the scene is active).</summary>
-        public bool isDone
-        {
-            get { return done; }
-        }
+        public bool isDone => done;
 
-        /// <summary>When false, the load holds at progress 0.9.</summary>
         public bool allowSceneActivation { get; set; } = true;
 
-        /// <summary>Scheduling priority (unused).</summary>
-        public int priority { get; set; }
-
-        /// <summary>Raised when the operation is done.</summary>
         public event Action<AsyncOperation> completed;
 
         internal void Complete()
@@ -44,21 +33,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    /// <summary>How a scene is loaded.</summary>
-    public enum LoadSceneMode
-    {
-        /// <summary>Replaces the open scenes.</summary>
-        Single = 0,
-        /// <summary>Adds to the open scenes (treated as Single here).</summary>
-        Additive = 1
-    }
-
     /// <summary>The engine's record of one scene.</summary>
     internal sealed class SceneData
     {
         internal string name;
         internal int handle;
-        internal int buildIndex = -1;
         internal bool loaded = true;
     }
 
@@ -67,42 +46,12 @@ namespace UnityEngine.SceneManagement
     {
         private readonly SceneData data;
 
-        internal Scene(SceneData data)
-        {
-            this.data = data;
-        }
+        internal Scene(SceneData data) => this.data = data;
 
-        /// <summary>The scene's name.</summary>
-        public string name
-        {
-            get { return data == null ? null : data.name; }
-        }
+        public string name => data == null ? null : data.name;
 
-        /// <summary>Build index (-1: scenes here are built by code, not listed in build settings).</summary>
-        public int buildIndex
-        {
-            get { return data == null ? -1 : data.buildIndex; }
-        }
+        public int handle => data == null ? 0 : data.handle;
 
-        /// <summary>A number unique to the scene.</summary>
-        public int handle
-        {
-            get { return data == null ? 0 : data.handle; }
-        }
-
-        /// <summary>Whether the scene is loaded.</summary>
-        public bool isLoaded
-        {
-            get { return data != null && data.loaded; }
-        }
-
-        /// <summary>Whether this handle names a scene.</summary>
-        public bool IsValid()
-        {
-            return data != null;
-        }
-
-        /// <summary>The scene's root objects, in creation order.</summary>
         public GameObject[] GetRootGameObjects()
         {
             List<GameObject> roots = new List<GameObject>();
@@ -116,41 +65,15 @@ namespace UnityEngine.SceneManagement
             return roots.ToArray();
         }
 
-        /// <summary>Number of root objects.</summary>
-        public int rootCount
-        {
-            get { return GetRootGameObjects().Length; }
-        }
+        public bool Equals(Scene other) => ReferenceEquals(data, other.data);
 
-        /// <summary>Same scene.</summary>
-        public bool Equals(Scene other)
-        {
-            return ReferenceEquals(data, other.data);
-        }
+        public override bool Equals(object obj) => obj is Scene && Equals((Scene)obj);
 
-        /// <summary>Same scene.</summary>
-        public override bool Equals(object obj)
-        {
-            return obj is Scene && Equals((Scene)obj);
-        }
+        public override int GetHashCode() => handle;
 
-        /// <summary>The handle.</summary>
-        public override int GetHashCode()
-        {
-            return handle;
-        }
+        public static bool operator ==(Scene a, Scene b) => a.Equals(b);
 
-        /// <summary>Same scene.</summary>
-        public static bool operator ==(Scene a, Scene b)
-        {
-            return a.Equals(b);
-        }
-
-        /// <summary>Different scenes.</summary>
-        public static bool operator !=(Scene a, Scene b)
-        {
-            return !a.Equals(b);
-        }
+        public static bool operator !=(Scene a, Scene b) => !a.Equals(b);
     }
 
     /// <summary>Loads scenes through the builders the host registered.</summary>
@@ -162,19 +85,8 @@ namespace UnityEngine.SceneManagement
         internal static readonly SceneData DontDestroy = NewScene("DontDestroyOnLoad");
         internal static readonly SceneData Asset = NewScene("(assets)");
 
-        /// <summary>Loads the scene at the start of the next frame, replacing the current one.</summary>
-        public static void LoadScene(string sceneName)
-        {
-            Host.RequestLoad(sceneName);
-        }
+        public static void LoadScene(string sceneName) => Host.RequestLoad(sceneName);
 
-        /// <summary>Loads the scene at the start of the next frame.</summary>
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
-            LoadScene(sceneName);
-        }
-
-        /// <summary>Loads the scene over a few frames; progress holds at 0.9 until allowSceneActivation.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             AsyncOperation op = new AsyncOperation();
@@ -183,17 +95,7 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        /// <summary>Loads the scene over a few frames.</summary>
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            return LoadSceneAsync(sceneName);
-        }
-
-        /// <summary>The scene new objects go to.</summary>
-        public static Scene GetActiveScene()
-        {
-            return new Scene(Active);
-        }
+        public static Scene GetActiveScene() => new Scene(Active);
 
         internal static void Activate(string name)
         {
@@ -208,9 +110,6 @@ namespace UnityEngine.SceneManagement
             Active = NewScene("");
         }
 
-        private static SceneData NewScene(string name)
-        {
-            return new SceneData { name = name, handle = ++nextHandle };
-        }
+        private static SceneData NewScene(string name) => new SceneData { name = name, handle = ++nextHandle };
     }
 }

@@ -4,23 +4,17 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    /// <summary>A rotation, as Unity's Quaternion. Euler angles use Unity's order: z, then x, then y (q = qy * qx * qz).</summary>
+    /// <summary>A rotation, as Unity's Quaternion.</summary>
     [Serializable]
     public struct Quaternion : IEquatable<Quaternion>
     {
-        /// <summary>Tolerance used by comparisons.</summary>
         public const float kEpsilon = 0.000001f;
 
-        /// <summary>X component.</summary>
         public float x;
-        /// <summary>Y component.</summary>
         public float y;
-        /// <summary>Z component.</summary>
         public float z;
-        /// <summary>W component.</summary>
         public float w;
 
-        /// <summary>Creates a quaternion from its components.</summary>
         public Quaternion(float x, float y, float z, float w)
         {
             this.x = x;
@@ -29,92 +23,14 @@ namespace UnityEngine
             this.w = w;
         }
 
-        /// <summary>Component by index.</summary>
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
+        public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-        /// <summary>No rotation.</summary>
-        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        /// <summary>This rotation with length 1.</summary>
-        public Quaternion normalized { get { return Normalize(this); } }
-
-        /// <summary>Euler angles in degrees, each in [0,360).</summary>
         public Vector3 eulerAngles
         {
-            get { return ToEuler(this); }
-            set { this = Euler(value); }
+            get => ToEuler(this);
+            set => this = Euler(value);
         }
 
-        /// <summary>Sets the components.</summary>
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
-        /// <summary>Makes this quaternion length 1.</summary>
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
-        /// <summary>Makes this the rotation looking along view.</summary>
-        public void SetLookRotation(Vector3 view)
-        {
-            this = LookRotation(view);
-        }
-
-        /// <summary>Makes this the rotation looking along view with the given up.</summary>
-        public void SetLookRotation(Vector3 view, Vector3 up)
-        {
-            this = LookRotation(view, up);
-        }
-
-        /// <summary>Makes this the rotation from one direction to another.</summary>
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            this = FromToRotation(fromDirection, toDirection);
-        }
-
-        /// <summary>Gives the angle in degrees and the axis of this rotation.</summary>
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            float w1 = Mathf.Clamp(q.w, -1f, 1f);
-            angle = 2f * (float)Math.Acos(w1) * Mathf.Rad2Deg;
-            float s = (float)Math.Sqrt(1f - w1 * w1);
-            if (s < 0.0001f) axis = Vector3.right;
-            else axis = new Vector3(q.x / s, q.y / s, q.z / s);
-        }
-
-        /// <summary>The rotation of the given length-1 form.</summary>
         public static Quaternion Normalize(Quaternion q)
         {
             float mag = (float)Math.Sqrt(Dot(q, q));
@@ -122,17 +38,14 @@ namespace UnityEngine
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
 
-        /// <summary>Dot product.</summary>
-        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+        public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-        /// <summary>Angle in degrees between two rotations.</summary>
         public static float Angle(Quaternion a, Quaternion b)
         {
             float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
             return dot > 1f - kEpsilon ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
         }
 
-        /// <summary>Rotation of angle degrees around axis.</summary>
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;
@@ -142,7 +55,6 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
-        /// <summary>Rotation by Euler angles in degrees: z around z, then x around x, then y around y.</summary>
         public static Quaternion Euler(float x, float y, float z)
         {
             float hx = x * Mathf.Deg2Rad * 0.5f;
@@ -154,13 +66,10 @@ namespace UnityEngine
             return qy * qx * qz;
         }
 
-        /// <summary>Rotation by Euler angles in degrees.</summary>
-        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
+        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-        /// <summary>Rotation whose forward is along forward and whose up is towards up.</summary>
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
+        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
-        /// <summary>Rotation whose forward is along forward and whose up is towards upwards.</summary>
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
@@ -176,7 +85,6 @@ namespace UnityEngine
             return FromBasis(r, u, f);
         }
 
-        /// <summary>Rotation taking fromDirection onto toDirection.</summary>
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
             Vector3 a = fromDirection.normalized;
@@ -193,7 +101,6 @@ namespace UnityEngine
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + dot));
         }
 
-        /// <summary>Inverse rotation.</summary>
         public static Quaternion Inverse(Quaternion rotation)
         {
             float sq = Dot(rotation, rotation);
@@ -201,20 +108,12 @@ namespace UnityEngine
             return new Quaternion(-rotation.x / sq, -rotation.y / sq, -rotation.z / sq, rotation.w / sq);
         }
 
-        /// <summary>Normalized linear interpolation, t clamped to [0,1].</summary>
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        /// <summary>Normalized linear interpolation without clamping.</summary>
         public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
             return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
         }
 
-        /// <summary>Spherical interpolation, t clamped to [0,1].</summary>
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        /// <summary>Spherical interpolation without clamping.</summary>
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             a = Normalize(a);
@@ -233,15 +132,6 @@ namespace UnityEngine
             return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
         }
 
-        /// <summary>Rotates from towards to by at most maxDegreesDelta.</summary>
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f) return to;
-            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
-        }
-
-        /// <summary>Composition: rotate by rhs, then by lhs.</summary>
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
         {
             return new Quaternion(
@@ -251,7 +141,6 @@ namespace UnityEngine
                 lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
         }
 
-        /// <summary>Rotates a point or direction.</summary>
         public static Vector3 operator *(Quaternion rotation, Vector3 point)
         {
             float x2 = rotation.x * 2f;
@@ -272,18 +161,12 @@ namespace UnityEngine
                 (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
         }
 
-        /// <summary>True if the two rotations are (nearly) the same.</summary>
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) > 1f - kEpsilon; }
-        /// <summary>True if the two rotations differ.</summary>
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
+        public static bool operator ==(Quaternion lhs, Quaternion rhs) => Dot(lhs, rhs) > 1f - kEpsilon;
+        public static bool operator !=(Quaternion lhs, Quaternion rhs) => !(lhs == rhs);
 
-        /// <summary>Exact equality.</summary>
-        public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }
-        /// <summary>Exact equality.</summary>
-        public bool Equals(Quaternion other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
-        /// <summary>Hash code.</summary>
+        public override bool Equals(object other) => other is Quaternion && Equals((Quaternion)other);
+        public bool Equals(Quaternion other) => x == other.x && y == other.y && z == other.z && w == other.w;
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-        /// <summary>"(x, y, z, w)".</summary>
         public override string ToString()
         {
             CultureInfo c = CultureInfo.InvariantCulture;

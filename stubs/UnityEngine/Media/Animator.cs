@@ -9,11 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Runs a simple state machine in place of the controller asset: parameters by name or hash, states with
-    /// a length that finish back to the default state, state machine behaviours called on enter, update and exit.
-    /// Animators advance once a frame on Host.FrameUpdate by deltaTime * speed.
-    /// </summary>
+    /// <summary>Runs a simple state machine in place of the controller asset.</summary>
     public class Animator : Behaviour
     {
         #region Static registry
@@ -93,26 +89,17 @@ namespace UnityEngine
 
         #region Unity API
 
-        /// <summary>Playback speed multiplier (1 is normal).</summary>
         public float speed
         {
-            get { return m_Speed; }
-            set { m_Speed = value; }
+            get => m_Speed;
+            set => m_Speed = value;
         }
 
         /// <summary>What to do when not visible (kept, has no effect here).</summary>
         public AnimatorCullingMode cullingMode { get; set; }
 
-        /// <summary>Which clock the Animator follows.</summary>
         public AnimatorUpdateMode updateMode { get; set; }
 
-        /// <summary>Whether root motion moves the object (kept, has no effect here).</summary>
-        public bool applyRootMotion { get; set; }
-
-        /// <summary>Number of layers.</summary>
-        public int layerCount { get { return layers.Count; } }
-
-        /// <summary>Deterministic hash of a state or parameter name (CRC-32 of its UTF-8 bytes, as Unity).</summary>
         public static int StringToHash(string name)
         {
             if (name == null)
@@ -131,49 +118,20 @@ namespace UnityEngine
             return unchecked((int)~crc);
         }
 
-        /// <summary>Sets a trigger; it stays set until a state it enters consumes it.</summary>
         public void SetTrigger(string name) { SetParameter(name, StringToHash(name), AnimatorControllerParameterType.Trigger, 1f); }
-        /// <summary>Sets a trigger by hash.</summary>
-        public void SetTrigger(int id) { SetParameter(null, id, AnimatorControllerParameterType.Trigger, 1f); }
-        /// <summary>Clears a trigger.</summary>
-        public void ResetTrigger(string name) { SetParameter(name, StringToHash(name), AnimatorControllerParameterType.Trigger, 0f); }
-        /// <summary>Clears a trigger by hash.</summary>
-        public void ResetTrigger(int id) { SetParameter(null, id, AnimatorControllerParameterType.Trigger, 0f); }
-        /// <summary>Sets a bool parameter.</summary>
+        public void SetTrigger(int id) => SetParameter(null, id, AnimatorControllerParameterType.Trigger, 1f);
         public void SetBool(string name, bool value) { SetParameter(name, StringToHash(name), AnimatorControllerParameterType.Bool, value ? 1f : 0f); }
-        /// <summary>Sets a bool parameter by hash.</summary>
-        public void SetBool(int id, bool value) { SetParameter(null, id, AnimatorControllerParameterType.Bool, value ? 1f : 0f); }
+        public void SetBool(int id, bool value) => SetParameter(null, id, AnimatorControllerParameterType.Bool, value ? 1f : 0f);
         /// <summary>A bool parameter (false if never set).</summary>
-        public bool GetBool(string name) { return GetValue(StringToHash(name)) != 0f; }
-        /// <summary>A bool parameter by hash.</summary>
-        public bool GetBool(int id) { return GetValue(id) != 0f; }
-        /// <summary>Sets an int parameter.</summary>
+        public bool GetBool(string name) => GetValue(StringToHash(name)) != 0f;
         public void SetInteger(string name, int value) { SetParameter(name, StringToHash(name), AnimatorControllerParameterType.Int, value); }
-        /// <summary>Sets an int parameter by hash.</summary>
-        public void SetInteger(int id, int value) { SetParameter(null, id, AnimatorControllerParameterType.Int, value); }
-        /// <summary>An int parameter (0 if never set).</summary>
-        public int GetInteger(string name) { return (int)GetValue(StringToHash(name)); }
-        /// <summary>An int parameter by hash.</summary>
-        public int GetInteger(int id) { return (int)GetValue(id); }
-        /// <summary>Sets a float parameter.</summary>
-        public void SetFloat(string name, float value) { SetParameter(name, StringToHash(name), AnimatorControllerParameterType.Float, value); }
-        /// <summary>Sets a float parameter by hash.</summary>
-        public void SetFloat(int id, float value) { SetParameter(null, id, AnimatorControllerParameterType.Float, value); }
-        /// <summary>A float parameter (0 if never set).</summary>
-        public float GetFloat(string name) { return GetValue(StringToHash(name)); }
-        /// <summary>A float parameter by hash.</summary>
-        public float GetFloat(int id) { return GetValue(id); }
+        public void SetInteger(int id, int value) => SetParameter(null, id, AnimatorControllerParameterType.Int, value);
 
-        /// <summary>
-        /// Switches to a state (full path or own name) on the next update. With the default normalizedTime
-        /// a state that is already playing goes on; otherwise it starts at normalizedTime.
-        /// </summary>
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             PlayState(stateName != null ? FindState(stateName, layer) : null, normalizedTime);
         }
 
-        /// <summary>Switches to a state by hash (full path or own name) on the next update.</summary>
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             PlayState(FindState(stateNameHash, layer), normalizedTime);
@@ -204,25 +162,11 @@ namespace UnityEngine
             Play(stateName, layer, normalizedTimeOffset);
         }
 
-        /// <summary>Cross-fades to a state by hash; switches at once on the next update, like Play.</summary>
         public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
         {
             Play(stateHashName, layer, normalizedTimeOffset);
         }
 
-        /// <summary>Cross-fade with a duration in seconds; switches at once on the next update, like Play.</summary>
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
-        }
-
-        /// <summary>Cross-fade by hash with a duration in seconds; switches at once on the next update.</summary>
-        public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
-        {
-            Play(stateHashName, layer, float.NegativeInfinity);
-        }
-
-        /// <summary>The state a layer is in (the default state before the first update).</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             if (layerIndex < 0 || layerIndex >= layers.Count)
@@ -238,19 +182,6 @@ namespace UnityEngine
             return Info(s, l.Current == s ? l.Time : 0f);
         }
 
-        /// <summary>Whether a layer is blending between states (never, here: switches are instant).</summary>
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
-        }
-
-        /// <summary>Whether the layer has a state with that full path or name hash.</summary>
-        public bool HasState(int layerIndex, int stateID)
-        {
-            return FindState(stateID, layerIndex) != null;
-        }
-
-        /// <summary>Every behaviour of type T on the states and state machines (this Animator's own instances).</summary>
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour
         {
             List<T> list = new List<T>();
@@ -268,28 +199,11 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// <summary>The first behaviour of type T, or null.</summary>
-        public T GetBehaviour<T>() where T : StateMachineBehaviour
-        {
-            T[] all = GetBehaviours<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
-
         #endregion
 
         #region Host-only setup
 
-        /// <summary>
-        /// Host-only (scene builders; the game never calls it): adds a state in place of the missing controller.
-        /// fullPath starts with the layer name ("Base Layer.Sub.State"); a path without a dot goes under
-        /// "Base Layer". The first state of a layer is its default state. length is in seconds; a finished
-        /// non-loop state (normalizedTime reaching 1) goes to next (a full path or name), else to the default state.
-        /// enterParameter lists conditions joined by '&amp;': "name" (a set trigger, which entering consumes, or a
-        /// true bool), "!name" (a false bool), "name=3", "name&gt;0.5", "name&lt;2" (int or float). A state is
-        /// entered when its conditions hold and it has a trigger, or the layer is in its default state, or one of
-        /// its parameters changed since the last update; it is left for the default state when its non-trigger
-        /// conditions stop holding (e.g. its bool becomes false).
-        /// </summary>
+        /// <summary>Host-only (scene builders; the game never calls it): adds a state in place of the missing controller.</summary>
         public void AddState(string fullPath, float length = 1f, bool loop = false, string enterParameter = null, string next = null)
         {
             if (fullPath.IndexOf('.') < 0)
@@ -336,12 +250,7 @@ namespace UnityEngine
             layer.States.Add(s);
         }
 
-        /// <summary>
-        /// Host-only: attaches a behaviour to the state with that full path, or, when no state has it, to the
-        /// (sub-)state machine with that path (a layer name such as "Base Layer" is the layer's root machine).
-        /// Behaviours on a machine get the enter/update/exit calls of every state inside it, and
-        /// OnStateMachineEnter/Exit when the layer moves into or out of that machine.
-        /// </summary>
+        /// <summary>Host-only: attaches a behaviour to the state (or state machine) with that full path.</summary>
         public void AddBehaviour(string statePath, StateMachineBehaviour behaviour)
         {
             if (statePath.IndexOf('.') < 0 && !IsLayerName(statePath))
@@ -397,12 +306,8 @@ namespace UnityEngine
             live.Remove(this);
         }
 
-        private void OnDestroy()
-        {
-            live.Remove(this);
-        }
+        private void OnDestroy() => live.Remove(this);
 
-        /// <summary>The clone gets its own states, parameters and behaviour instances, and starts fresh.</summary>
         protected internal override void OnCloned(Component source, Func<Object, Object> map)
         {
             base.OnCloned(source, map);

@@ -13,29 +13,13 @@ namespace UnityEngine
         {
         }
 
-        /// <summary>Length in seconds.</summary>
-        public float length { get { return m_Length; } }
+        public float length => m_Length;
 
         /// <summary>Host-only (scene builders and tests; the game never calls it): sets the clip's length in seconds.</summary>
-        public void SetLength(float seconds)
-        {
-            m_Length = Math.Max(0f, seconds);
-        }
-
-        /// <summary>Creates a clip of lengthSamples samples at frequency Hz (length = lengthSamples / frequency).</summary>
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip.m_Length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
-            return clip;
-        }
+        public void SetLength(float seconds) => m_Length = Math.Max(0f, seconds);
     }
 
-    /// <summary>
-    /// Plays clips: a clip "plays" for its length in real (unscaled) time, as audio ignores Time.timeScale;
-    /// a looping one plays until stopped. Each start prints "[sound] CLIPNAME".
-    /// </summary>
+    /// <summary>Plays clips: a clip "plays" for its length in real (unscaled) time, as audio ignores Time.timeScale; a looping one plays until stopped.</summary>
     public class AudioSource : Behaviour
     {
         private bool m_Playing;
@@ -44,32 +28,18 @@ namespace UnityEngine
         private double m_PausedAt;   // clip position while paused
         private double m_OneShotEnd = double.NegativeInfinity;
 
-        /// <summary>The clip Play plays.</summary>
         public AudioClip clip;
-        /// <summary>Whether Play loops the clip.</summary>
         public bool loop;
-        /// <summary>Play the clip when the source becomes enabled (Unity's default is true).</summary>
         public bool playOnAwake = true;
-        /// <summary>Volume 0..1.</summary>
         public float volume = 1f;
-        /// <summary>Pitch (1 is normal); playback speed follows it.</summary>
         public float pitch = 1f;
-        /// <summary>Silences the source (sounds still count as playing).</summary>
         public bool mute;
-        /// <summary>0 for 2D, 1 for 3D.</summary>
         public float spatialBlend;
 
-        private static double Now
-        {
-            get { return Time.unscaledTime; }
-        }
+        private static double Now => Time.unscaledTime;
 
-        private float Rate
-        {
-            get { return Math.Abs(pitch) > 0f ? Math.Abs(pitch) : 0f; }
-        }
+        private float Rate => Math.Abs(pitch) > 0f ? Math.Abs(pitch) : 0f;
 
-        /// <summary>True while the clip (or a one-shot) is playing.</summary>
         public bool isPlaying
         {
             get
@@ -90,35 +60,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Playback position in seconds.</summary>
-        public float time
-        {
-            get
-            {
-                if (clip == null || (!m_Playing && !m_Paused))
-                {
-                    return 0f;
-                }
-                double pos = Position();
-                if (loop && clip.length > 0f)
-                {
-                    pos %= clip.length;
-                }
-                return (float)Math.Min(pos, clip.length);
-            }
-            set
-            {
-                if (m_Paused)
-                {
-                    m_PausedAt = value;
-                }
-                else
-                {
-                    m_Start = Now - value / Math.Max(Rate, 1e-6f);
-                }
-            }
-        }
-
         private double Position()
         {
             if (m_Paused)
@@ -128,7 +69,6 @@ namespace UnityEngine
             return (Now - m_Start) * Rate;
         }
 
-        /// <summary>Plays the clip from the start (prints "[sound] CLIPNAME").</summary>
         public void Play()
         {
             if (clip == null || !isActiveAndEnabled)
@@ -141,13 +81,8 @@ namespace UnityEngine
             Host.Print("[sound] " + clip.name);
         }
 
-        /// <summary>Plays a clip over whatever plays, without changing clip (prints "[sound] CLIPNAME").</summary>
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
+        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 
-        /// <summary>Plays a clip over whatever plays at a volume scale (prints "[sound] CLIPNAME").</summary>
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null || !isActiveAndEnabled)
@@ -162,7 +97,6 @@ namespace UnityEngine
             Host.Print("[sound] " + clip.name);
         }
 
-        /// <summary>Stops the clip and one-shots.</summary>
         public void Stop()
         {
             m_Playing = false;
@@ -170,38 +104,12 @@ namespace UnityEngine
             m_OneShotEnd = double.NegativeInfinity;
         }
 
-        /// <summary>Pauses the clip.</summary>
         public void Pause()
         {
             if (m_Playing && !m_Paused)
             {
                 m_PausedAt = Position();
                 m_Paused = true;
-            }
-        }
-
-        /// <summary>Resumes a paused clip.</summary>
-        public void UnPause()
-        {
-            if (m_Paused)
-            {
-                m_Paused = false;
-                m_Start = Now - m_PausedAt / Math.Max(Rate, 1e-6f);
-            }
-        }
-
-        /// <summary>Plays a clip once at a point in the world (prints "[sound] CLIPNAME").</summary>
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-            PlayClipAtPoint(clip, position, 1f);
-        }
-
-        /// <summary>Plays a clip once at a point in the world at a volume (prints "[sound] CLIPNAME").</summary>
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
-        {
-            if (clip != null)
-            {
-                Host.Print("[sound] " + clip.name);
             }
         }
 
@@ -213,12 +121,8 @@ namespace UnityEngine
             }
         }
 
-        private void OnDisable()
-        {
-            Stop();
-        }
+        private void OnDisable() => Stop();
 
-        /// <summary>A clone does not go on with the original's playback.</summary>
         protected internal override void OnCloned(Component source, Func<Object, Object> map)
         {
             base.OnCloned(source, map);

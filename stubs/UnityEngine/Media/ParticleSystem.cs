@@ -10,30 +10,10 @@ namespace UnityEngine
         private bool m_Playing;
         private bool m_Paused;
 
-        /// <summary>Whether the system starts playing when its object becomes active (Unity's default is true).</summary>
         public bool playOnAwake = true;
 
-        /// <summary>True while playing (not paused, not stopped).</summary>
-        public bool isPlaying { get { return m_Playing && !m_Paused && Active; } }
+        public void Play() => Play(true);
 
-        /// <summary>True when stopped.</summary>
-        public bool isStopped { get { return !m_Playing && !m_Paused; } }
-
-        /// <summary>True when paused.</summary>
-        public bool isPaused { get { return m_Paused; } }
-
-        private bool Active
-        {
-            get { return gameObject.activeInHierarchy; }
-        }
-
-        /// <summary>Starts (or resumes) the system and its child systems.</summary>
-        public void Play()
-        {
-            Play(true);
-        }
-
-        /// <summary>Starts (or resumes) the system, and its child systems when withChildren.</summary>
         public void Play(bool withChildren)
         {
             foreach (ParticleSystem p in Targets(withChildren))
@@ -43,13 +23,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Stops the system and its child systems.</summary>
-        public void Stop()
-        {
-            Stop(true);
-        }
+        public void Stop() => Stop(true);
 
-        /// <summary>Stops the system, and its child systems when withChildren.</summary>
         public void Stop(bool withChildren)
         {
             foreach (ParticleSystem p in Targets(withChildren))
@@ -57,34 +32,6 @@ namespace UnityEngine
                 p.m_Playing = false;
                 p.m_Paused = false;
             }
-        }
-
-        /// <summary>Pauses the system and its child systems.</summary>
-        public void Pause()
-        {
-            Pause(true);
-        }
-
-        /// <summary>Pauses the system, and its child systems when withChildren.</summary>
-        public void Pause(bool withChildren)
-        {
-            foreach (ParticleSystem p in Targets(withChildren))
-            {
-                if (p.m_Playing)
-                {
-                    p.m_Paused = true;
-                }
-            }
-        }
-
-        /// <summary>Removes all particles (nothing to remove here).</summary>
-        public void Clear()
-        {
-        }
-
-        /// <summary>Removes all particles (nothing to remove here).</summary>
-        public void Clear(bool withChildren)
-        {
         }
 
         private ParticleSystem[] Targets(bool withChildren)
@@ -111,7 +58,6 @@ namespace UnityEngine
             m_Paused = false;
         }
 
-        /// <summary>A clone starts from its own play-on-awake state.</summary>
         protected internal override void OnCloned(Component source, Func<Object, Object> map)
         {
             base.OnCloned(source, map);

@@ -1,19 +1,11 @@
 // Plain stand-in for part of Unity's engine (Texture, Texture2D, RenderTexture, Sprite, Mesh), written for this project.
 // Images hold no pixels: only their sizes and names are kept.
-using System;
 
 namespace UnityEngine
 {
     /// <summary>Pixel formats (only names are kept).</summary>
     public enum TextureFormat
     {
-        /// <summary>Alpha only.</summary>
-        Alpha8 = 1,
-        /// <summary>RGB, 8 bits each.</summary>
-        RGB24 = 3,
-        /// <summary>RGBA, 8 bits each.</summary>
-        RGBA32 = 4,
-        /// <summary>ARGB, 8 bits each.</summary>
         ARGB32 = 5
     }
 
@@ -34,18 +26,16 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        /// <summary>Width in pixels.</summary>
         public virtual int width
         {
-            get { return m_Width; }
-            set { m_Width = value; }
+            get => m_Width;
+            set => m_Width = value;
         }
 
-        /// <summary>Height in pixels.</summary>
         public virtual int height
         {
-            get { return m_Height; }
-            set { m_Height = value; }
+            get => m_Height;
+            set => m_Height = value;
         }
     }
 
@@ -57,21 +47,9 @@ namespace UnityEngine
         {
         }
 
-        /// <summary>A texture of that size.</summary>
-        public Texture2D(int width, int height)
-            : base(width, height)
-        {
-            format = TextureFormat.RGBA32;
-        }
-
-        /// <summary>A texture of that size and format.</summary>
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
-            : base(width, height)
-        {
-            format = textureFormat;
-        }
+            : base(width, height) => format = textureFormat;
 
-        /// <summary>Pixel format.</summary>
         public TextureFormat format { get; private set; }
 
         /// <summary>Copies pixels from the active render target (nothing to copy here).</summary>
@@ -79,18 +57,8 @@ namespace UnityEngine
         {
         }
 
-        /// <summary>Copies pixels from the active render target (nothing to copy here).</summary>
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-        {
-        }
-
         /// <summary>Uploads pixel changes (nothing to upload here).</summary>
         public void Apply()
-        {
-        }
-
-        /// <summary>Uploads pixel changes (nothing to upload here).</summary>
-        public void Apply(bool updateMipmaps)
         {
         }
     }
@@ -103,29 +71,13 @@ namespace UnityEngine
         {
         }
 
-        /// <summary>A render texture of that size and depth-buffer bits.</summary>
         public RenderTexture(int width, int height, int depth)
-            : base(width, height)
-        {
-            this.depth = depth;
-        }
+            : base(width, height) => this.depth = depth;
 
         /// <summary>The render target ReadPixels reads (kept, has no effect here).</summary>
         public static RenderTexture active { get; set; }
 
-        /// <summary>Depth-buffer bits.</summary>
         public int depth { get; set; }
-
-        /// <summary>Creates the texture on the GPU (nothing to create here).</summary>
-        public bool Create()
-        {
-            return true;
-        }
-
-        /// <summary>Releases the GPU texture (nothing to release here).</summary>
-        public void Release()
-        {
-        }
     }
 
     /// <summary>A 2D image cut from a texture, as Unity's Sprite.</summary>
@@ -141,35 +93,14 @@ namespace UnityEngine
         }
 
         /// <summary>The sprite's rectangle in its texture, in pixels (100x100 for a blank placeholder).</summary>
-        public Rect rect { get { return m_Rect; } }
+        public Rect rect => m_Rect;
 
-        /// <summary>The texture the sprite is cut from.</summary>
-        public Texture2D texture { get { return m_Texture; } }
+        public Texture2D texture => m_Texture;
 
-        /// <summary>Pivot in pixels from the rectangle's bottom-left corner.</summary>
-        public Vector2 pivot { get { return m_Pivot; } }
+        public float pixelsPerUnit => m_PixelsPerUnit;
 
-        /// <summary>Pixels per world unit.</summary>
-        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
 
-        /// <summary>Bounds in world units around the pivot.</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                Vector2 size = m_Rect.size / m_PixelsPerUnit;
-                Vector2 center = (m_Rect.size * 0.5f - m_Pivot) / m_PixelsPerUnit;
-                return new Bounds(new Vector3(center.x, center.y, 0f), new Vector3(size.x, size.y, 0f));
-            }
-        }
-
-        /// <summary>A sprite from part of a texture; pivot is normalized (0.5,0.5 is the center).</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return Create(texture, rect, pivot, 100f);
-        }
-
-        /// <summary>A sprite from part of a texture with a pixels-per-unit scale.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             Sprite s = new Sprite();
@@ -186,34 +117,17 @@ namespace UnityEngine
     public sealed class Mesh : Object
     {
         private Vector3[] m_Vertices = new Vector3[0];
-        private int[] m_Triangles = new int[0];
 
-        /// <summary>An empty mesh.</summary>
         public Mesh()
         {
         }
 
-        /// <summary>Vertex positions (a copy).</summary>
         public Vector3[] vertices
         {
-            get { return (Vector3[])m_Vertices.Clone(); }
-            set { m_Vertices = value != null ? (Vector3[])value.Clone() : new Vector3[0]; }
+            get => (Vector3[])m_Vertices.Clone();
+            set => m_Vertices = value != null ? (Vector3[])value.Clone() : new Vector3[0];
         }
 
-        /// <summary>Triangle vertex indices (a copy).</summary>
-        public int[] triangles
-        {
-            get { return (int[])m_Triangles.Clone(); }
-            set { m_Triangles = value != null ? (int[])value.Clone() : new int[0]; }
-        }
-
-        /// <summary>Number of vertices.</summary>
-        public int vertexCount { get { return m_Vertices.Length; } }
-
-        /// <summary>Number of blend shapes (none are kept).</summary>
-        public int blendShapeCount { get { return 0; } }
-
-        /// <summary>Box around the vertices.</summary>
         public Bounds bounds
         {
             get
@@ -229,11 +143,6 @@ namespace UnityEngine
                 }
                 return b;
             }
-        }
-
-        /// <summary>Recomputes the bounds (they are always computed on demand here).</summary>
-        public void RecalculateBounds()
-        {
         }
     }
 }

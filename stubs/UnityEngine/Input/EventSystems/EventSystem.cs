@@ -4,16 +4,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
-    /// <summary>
-    /// Turns the fingers into pointer events, as Unity's event system with its touch input module
-    /// does. Each frame, for each finger: a raycast finds the object under it (UI first, then 3D
-    /// colliders through Camera.main); on press OnPointerDown goes to the first handler up from
-    /// that object, and OnInitializePotentialDrag to the drag handler; moving past
-    /// pixelDragThreshold begins a drag (OnBeginDrag, then OnDrag on each move); on release
-    /// OnPointerUp goes to the pressed object, OnPointerClick to the click handler found on press
-    /// if the finger is still over it, OnDrop to the object under the finger, and OnEndDrag to the
-    /// dragged object.
-    /// </summary>
+    /// <summary>Turns the fingers into pointer events, as Unity's event system with its touch input module does.</summary>
     public class EventSystem : UIBehaviour
     {
         private static readonly List<EventSystem> s_EventSystems = new List<EventSystem>();
@@ -22,21 +13,14 @@ namespace UnityEngine.EventSystems
         private readonly List<RaycastResult> m_RaycastResultCache = new List<RaycastResult>();
         private GameObject m_CurrentSelected;
 
-        /// <summary>Pixels a finger must move from its press before a drag begins.</summary>
         public int pixelDragThreshold = 10;
 
-        /// <summary>Whether navigation events are sent; data only.</summary>
         public bool sendNavigationEvents = true;
 
-        /// <summary>The object selected when the system starts.</summary>
         public GameObject firstSelectedGameObject;
 
-        static EventSystem()
-        {
-            Host.Resetting += () => s_EventSystems.Clear();
-        }
+        static EventSystem() => Host.Resetting += () => s_EventSystems.Clear();
 
-        /// <summary>The active event system (the first enabled one).</summary>
         public static EventSystem current
         {
             get
@@ -55,25 +39,6 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        /// <summary>The selected object.</summary>
-        public GameObject currentSelectedGameObject
-        {
-            get { return m_CurrentSelected; }
-        }
-
-        /// <summary>Selects an object (no select/deselect events are sent).</summary>
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            m_CurrentSelected = selected;
-        }
-
-        /// <summary>Selects an object (no select/deselect events are sent).</summary>
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
-        {
-            m_CurrentSelected = selected;
-        }
-
-        /// <summary>Registers the system.</summary>
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -83,14 +48,12 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        /// <summary>Unregisters the system.</summary>
         protected override void OnDisable()
         {
             s_EventSystems.Remove(this);
             base.OnDisable();
         }
 
-        /// <summary>Selects firstSelectedGameObject.</summary>
         protected override void Start()
         {
             base.Start();
@@ -110,27 +73,6 @@ namespace UnityEngine.EventSystems
             ProcessTouches();
         }
 
-        /// <summary>Whether finger 0 is over an object that a raycast finds.</summary>
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(-1);
-        }
-
-        /// <summary>Whether the finger (-1: finger 0, as the mouse) is over an object a raycast finds.</summary>
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            PointerEventData data;
-            if (!m_PointerData.TryGetValue(pointerId < 0 ? 0 : pointerId, out data))
-            {
-                return false;
-            }
-            return data.pointerEnter != null;
-        }
-
-        /// <summary>
-        /// Fills the list with the objects under the pointer's position: UI graphics first (top
-        /// most first), then 3D colliders (nearest first).
-        /// </summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();

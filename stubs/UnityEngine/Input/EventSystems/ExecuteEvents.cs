@@ -3,10 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    /// <summary>
-    /// Sends an event to the handler components of an object: every component on it that
-    /// implements the handler interface and is enabled (a Behaviour) gets the call.
-    /// </summary>
+    /// <summary>Sends an event to the handler components of an object.</summary>
     public static class ExecuteEvents
     {
         /// <summary>Calls one handler with the event data.</summary>
@@ -23,67 +20,26 @@ namespace UnityEngine.EventSystems
         private static readonly EventFunction<IEndDragHandler> s_EndDragHandler = (h, e) => h.OnEndDrag(ValidateEventData<PointerEventData>(e));
         private static readonly EventFunction<IDropHandler> s_DropHandler = (h, e) => h.OnDrop(ValidateEventData<PointerEventData>(e));
 
-        /// <summary>Calls OnPointerEnter.</summary>
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler
-        {
-            get { return s_PointerEnterHandler; }
-        }
+        public static EventFunction<IPointerEnterHandler> pointerEnterHandler => s_PointerEnterHandler;
 
-        /// <summary>Calls OnPointerExit.</summary>
-        public static EventFunction<IPointerExitHandler> pointerExitHandler
-        {
-            get { return s_PointerExitHandler; }
-        }
+        public static EventFunction<IPointerExitHandler> pointerExitHandler => s_PointerExitHandler;
 
-        /// <summary>Calls OnPointerDown.</summary>
-        public static EventFunction<IPointerDownHandler> pointerDownHandler
-        {
-            get { return s_PointerDownHandler; }
-        }
+        public static EventFunction<IPointerDownHandler> pointerDownHandler => s_PointerDownHandler;
 
-        /// <summary>Calls OnPointerUp.</summary>
-        public static EventFunction<IPointerUpHandler> pointerUpHandler
-        {
-            get { return s_PointerUpHandler; }
-        }
+        public static EventFunction<IPointerUpHandler> pointerUpHandler => s_PointerUpHandler;
 
-        /// <summary>Calls OnPointerClick.</summary>
-        public static EventFunction<IPointerClickHandler> pointerClickHandler
-        {
-            get { return s_PointerClickHandler; }
-        }
+        public static EventFunction<IPointerClickHandler> pointerClickHandler => s_PointerClickHandler;
 
-        /// <summary>Calls OnInitializePotentialDrag.</summary>
-        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag
-        {
-            get { return s_InitializePotentialDragHandler; }
-        }
+        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag => s_InitializePotentialDragHandler;
 
-        /// <summary>Calls OnBeginDrag.</summary>
-        public static EventFunction<IBeginDragHandler> beginDragHandler
-        {
-            get { return s_BeginDragHandler; }
-        }
+        public static EventFunction<IBeginDragHandler> beginDragHandler => s_BeginDragHandler;
 
-        /// <summary>Calls OnDrag.</summary>
-        public static EventFunction<IDragHandler> dragHandler
-        {
-            get { return s_DragHandler; }
-        }
+        public static EventFunction<IDragHandler> dragHandler => s_DragHandler;
 
-        /// <summary>Calls OnEndDrag.</summary>
-        public static EventFunction<IEndDragHandler> endDragHandler
-        {
-            get { return s_EndDragHandler; }
-        }
+        public static EventFunction<IEndDragHandler> endDragHandler => s_EndDragHandler;
 
-        /// <summary>Calls OnDrop.</summary>
-        public static EventFunction<IDropHandler> dropHandler
-        {
-            get { return s_DropHandler; }
-        }
+        public static EventFunction<IDropHandler> dropHandler => s_DropHandler;
 
-        /// <summary>Casts the event data to the type a handler expects.</summary>
         public static T ValidateEventData<T>(BaseEventData data) where T : class
         {
             T result = data as T;
@@ -94,10 +50,6 @@ namespace UnityEngine.EventSystems
             return result;
         }
 
-        /// <summary>
-        /// Calls the handler on every enabled component of the object that implements T.
-        /// Returns whether any handler was called. Exceptions are logged, as Unity does.
-        /// </summary>
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             List<T> handlers = GetHandlers<T>(target);
@@ -115,10 +67,6 @@ namespace UnityEngine.EventSystems
             return handlers.Count > 0;
         }
 
-        /// <summary>
-        /// Executes the event on the first object, from the target up its parents, that handles
-        /// it; returns that object, or null.
-        /// </summary>
         public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
         {
             if (root == null)
@@ -137,15 +85,8 @@ namespace UnityEngine.EventSystems
             return null;
         }
 
-        /// <summary>Whether the object has an enabled component implementing T.</summary>
-        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
-        {
-            return GetHandlers<T>(go).Count > 0;
-        }
+        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => GetHandlers<T>(go).Count > 0;
 
-        /// <summary>
-        /// The first object, from the given one up its parents, that can handle T; or null.
-        /// </summary>
         public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
         {
             if (root == null)

@@ -18,32 +18,18 @@ namespace UnityEngine.Events
     /// <summary>A callback with four arguments.</summary>
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
-    /// <summary>
-    /// Base of the events: a list of listeners added from code. (Listeners set in a scene file
-    /// would be added by the scene builders the same way.)
-    /// </summary>
+    /// <summary>Base of the events: a list of listeners added from code.</summary>
     public abstract class UnityEventBase
     {
-        /// <summary>Removes every listener added from code.</summary>
         public abstract void RemoveAllListeners();
-
-        /// <summary>Number of listeners added from the inspector; none here.</summary>
-        public int GetPersistentEventCount()
-        {
-            return 0;
-        }
     }
 
-    /// <summary>
-    /// Keeps listeners in order; Invoke calls them in the order they were added, on a copy of
-    /// the list so a listener may add or remove listeners.
-    /// </summary>
+    /// <summary>Keeps listeners in order; Invoke calls them in the order they were added, on a copy of the list so a listener may add or remove listeners.</summary>
     public abstract class UnityEventCore<TAction> : UnityEventBase where TAction : class
     {
         /// <summary>The listeners, in the order they were added.</summary>
         protected readonly List<TAction> m_Listeners = new List<TAction>();
 
-        /// <summary>Adds a listener.</summary>
         public void AddListener(TAction call)
         {
             if (call != null)
@@ -52,30 +38,16 @@ namespace UnityEngine.Events
             }
         }
 
-        /// <summary>Removes every occurrence of a listener.</summary>
-        public void RemoveListener(TAction call)
-        {
-            m_Listeners.RemoveAll(x => Equals(x, call));
-        }
-
-        /// <summary>Removes every listener.</summary>
-        public override void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
-        }
+        public override void RemoveAllListeners() => m_Listeners.Clear();
 
         /// <summary>A copy of the listeners to call.</summary>
-        protected TAction[] Snapshot()
-        {
-            return m_Listeners.ToArray();
-        }
+        protected TAction[] Snapshot() => m_Listeners.ToArray();
     }
 
     /// <summary>An event without arguments.</summary>
     [System.Serializable]
     public class UnityEvent : UnityEventCore<UnityAction>
     {
-        /// <summary>Calls every listener.</summary>
         public void Invoke()
         {
             UnityAction[] calls = Snapshot();
@@ -90,7 +62,6 @@ namespace UnityEngine.Events
     [System.Serializable]
     public class UnityEvent<T0> : UnityEventCore<UnityAction<T0>>
     {
-        /// <summary>Calls every listener.</summary>
         public void Invoke(T0 arg0)
         {
             UnityAction<T0>[] calls = Snapshot();
@@ -105,7 +76,6 @@ namespace UnityEngine.Events
     [System.Serializable]
     public class UnityEvent<T0, T1> : UnityEventCore<UnityAction<T0, T1>>
     {
-        /// <summary>Calls every listener.</summary>
         public void Invoke(T0 arg0, T1 arg1)
         {
             UnityAction<T0, T1>[] calls = Snapshot();

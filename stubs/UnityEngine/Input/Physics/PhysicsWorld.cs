@@ -3,12 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// The physics step, run on the host's fixed step: moves non-kinematic bodies (gravity, drag,
-    /// velocity, in small sub-steps so fast bodies do not pass through thin colliders), pushes them
-    /// out of the solid colliders they run into (no bounce, some friction), then compares the
-    /// touching pairs with the previous step's and sends the Enter/Stay/Exit messages.
-    /// </summary>
+    /// <summary>The physics step, run on the host's fixed step.</summary>
     internal static class PhysicsWorld
     {
         /// <summary>Distance within which resting shapes still count as touching.</summary>
@@ -46,10 +41,7 @@ namespace UnityEngine
             Host.Resetting += () => s_Previous = new Dictionary<long, Pair>();
         }
 
-        private static long Key(Collider a, Collider b)
-        {
-            return ((long)a.GetInstanceID() << 32) ^ (uint)b.GetInstanceID();
-        }
+        private static long Key(Collider a, Collider b) => ((long)a.GetInstanceID() << 32) ^ (uint)b.GetInstanceID();
 
         private static Vector3 VelocityOf(Collider collider)
         {
@@ -209,10 +201,7 @@ namespace UnityEngine
             }
         }
 
-        private static long KeyOf(Collider a, Collider b)
-        {
-            return a.GetInstanceID() < b.GetInstanceID() ? Key(a, b) : Key(b, a);
-        }
+        private static long KeyOf(Collider a, Collider b) => a.GetInstanceID() < b.GetInstanceID() ? Key(a, b) : Key(b, a);
 
         private static Pair NewPair(Collider a, Collider b)
         {
@@ -369,10 +358,7 @@ namespace UnityEngine
             return collision;
         }
 
-        /// <summary>
-        /// Sends a contact message to every script on the collider's object, and on its body's
-        /// object when that is another one (disabled scripts too, as Unity does).
-        /// </summary>
+        /// <summary>Sends a contact message to every script on the collider's object, and on its body's object when that is another one.</summary>
         private static void Deliver(Collider receiver, string message, object argument)
         {
             GameObject first = receiver.gameObject;

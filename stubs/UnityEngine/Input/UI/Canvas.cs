@@ -6,35 +6,23 @@ namespace UnityEngine
     /// <summary>How a canvas is placed.</summary>
     public enum RenderMode
     {
-        /// <summary>Over the screen: the canvas's world units are screen pixels.</summary>
         ScreenSpaceOverlay = 0,
-        /// <summary>In front of a camera, at planeDistance, filling its view.</summary>
         ScreenSpaceCamera = 1,
-        /// <summary>An object in the world, seen through a camera like any other.</summary>
         WorldSpace = 2
     }
 
-    /// <summary>
-    /// The root of a UI hierarchy. Nothing is drawn, but as in Unity a root canvas in a screen
-    /// space mode drives its own RectTransform: overlay canvases cover the screen in pixels
-    /// (origin bottom left), camera canvases fill their camera's view at planeDistance. The
-    /// rectangle is screen size divided by scaleFactor (a CanvasScaler on the object sets it).
-    /// </summary>
+    /// <summary>The root of a UI hierarchy.</summary>
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
         private RenderMode m_RenderMode = RenderMode.ScreenSpaceOverlay;
         private float m_ScaleFactor = 1f;
 
-        static Canvas()
-        {
-            Host.FrameUpdate += ForceUpdateCanvases;
-        }
+        static Canvas() => Host.FrameUpdate += ForceUpdateCanvases;
 
-        /// <summary>How the canvas is placed.</summary>
         public RenderMode renderMode
         {
-            get { return m_RenderMode; }
+            get => m_RenderMode;
             set
             {
                 m_RenderMode = value;
@@ -42,44 +30,30 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The camera of a screen space camera or world space canvas.</summary>
         public Camera worldCamera;
 
-        /// <summary>Distance of a screen space camera canvas in front of its camera.</summary>
         public float planeDistance = 100f;
 
-        /// <summary>Order among canvases: higher is drawn (and hit) first.</summary>
         public int sortingOrder;
 
-        /// <summary>Whether a nested canvas uses its own sortingOrder.</summary>
         public bool overrideSorting;
 
-        /// <summary>Sorting layer id; data only.</summary>
         public int sortingLayerID;
 
-        /// <summary>Sorting layer name; data only.</summary>
         public string sortingLayerName = "Default";
 
-        /// <summary>Pixels per unit of sprites at scale 1.</summary>
         public float referencePixelsPerUnit = 100f;
 
-        /// <summary>Whether UI snaps to pixels; data only.</summary>
         public bool pixelPerfect;
 
-        /// <summary>Scale of the canvas against screen pixels.</summary>
         public float scaleFactor
         {
-            get { return m_ScaleFactor; }
-            set { m_ScaleFactor = value > 0f ? value : 1f; }
+            get => m_ScaleFactor;
+            set => m_ScaleFactor = value > 0f ? value : 1f;
         }
 
-        /// <summary>Whether no canvas above this one in the hierarchy exists.</summary>
-        public bool isRootCanvas
-        {
-            get { return ParentCanvas() == null; }
-        }
+        public bool isRootCanvas => ParentCanvas() == null;
 
-        /// <summary>The top canvas of this canvas's hierarchy.</summary>
         public Canvas rootCanvas
         {
             get
@@ -95,7 +69,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The canvas's pixel rectangle on the screen (screen space canvases).</summary>
         public Rect pixelRect
         {
             get
@@ -105,10 +78,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// The camera a pointer raycast goes through: none for overlay canvases (or camera
-        /// canvases without a camera), the world camera or else Camera.main for world canvases.
-        /// </summary>
+        /// <summary>The camera a pointer raycast goes through.</summary>
         internal Camera EventCamera
         {
             get
@@ -142,7 +112,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Places every root canvas for the current screen and cameras.</summary>
         public static void ForceUpdateCanvases()
         {
             foreach (Canvas canvas in Object.FindObjectsOfType<Canvas>())
@@ -151,19 +120,11 @@ namespace UnityEngine
             }
         }
 
-        private void Awake()
-        {
-            DriveRoot();
-        }
+        private void Awake() => DriveRoot();
 
-        private void OnEnable()
-        {
-            DriveRoot();
-        }
+        private void OnEnable() => DriveRoot();
 
-        /// <summary>
-        /// Places a root screen space canvas: its rectangle, position, rotation and scale.
-        /// </summary>
+        /// <summary>Places a root screen space canvas: its rectangle, position, rotation and scale.</summary>
         internal void DriveRoot()
         {
             if (this == null || !enabled || m_RenderMode == RenderMode.WorldSpace || !isRootCanvas)
@@ -220,9 +181,6 @@ namespace UnityEngine
             rt.position = position;
         }
 
-        private static float Divide(float a, float b)
-        {
-            return Mathf.Abs(b) > 1e-9f ? a / b : a;
-        }
+        private static float Divide(float a, float b) => Mathf.Abs(b) > 1e-9f ? a / b : a;
     }
 }

@@ -4,17 +4,12 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    /// <summary>
-    /// Finds the UI graphics under a pointer. Every enabled canvas is raycast whether or not it
-    /// has this component; a disabled GraphicRaycaster on a canvas turns that canvas's hits off.
-    /// </summary>
+    /// <summary>Finds the UI graphics under a pointer.</summary>
     [RequireComponent(typeof(Canvas))]
     public class GraphicRaycaster : BaseRaycaster
     {
-        /// <summary>Whether graphics facing away from the camera are skipped.</summary>
         public bool ignoreReversedGraphics = true;
 
-        /// <summary>The camera of the canvas (null for an overlay canvas).</summary>
         public override Camera eventCamera
         {
             get
@@ -24,7 +19,6 @@ namespace UnityEngine.UI
             }
         }
 
-        /// <summary>An overlay canvas's sorting order; others have none.</summary>
         public override int sortOrderPriority
         {
             get
@@ -34,7 +28,6 @@ namespace UnityEngine.UI
             }
         }
 
-        /// <summary>Adds this canvas's graphics under the pointer, top most first.</summary>
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Canvas canvas = GetComponent<Canvas>();
@@ -60,11 +53,7 @@ namespace UnityEngine.UI
             public int Order;
         }
 
-        /// <summary>
-        /// Adds the graphics of every enabled canvas under the pointer, sorted as Unity sorts
-        /// them: by camera depth between cameras, overlay canvases first by sorting order, then
-        /// sorting order, then draw order (later in the hierarchy is on top), then distance.
-        /// </summary>
+        /// <summary>Adds the graphics of every enabled canvas under the pointer, sorted as Unity sorts them.</summary>
         internal static void RaycastCanvases(PointerEventData eventData, List<RaycastResult> results)
         {
             List<Hit> hits = new List<Hit>();

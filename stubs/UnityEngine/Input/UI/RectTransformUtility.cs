@@ -1,13 +1,9 @@
 // A plain stand-in for part of Unity's engine (RectTransformUtility), written for this project.
 namespace UnityEngine
 {
-    /// <summary>
-    /// Screen points against UI rectangles. A null camera means an overlay canvas, whose world
-    /// units are screen pixels.
-    /// </summary>
+    /// <summary>Screen points against UI rectangles.</summary>
     public static class RectTransformUtility
     {
-        /// <summary>The ray through a screen point: the camera's, or straight into an overlay canvas.</summary>
         public static Ray ScreenPointToRay(Camera cam, Vector2 screenPos)
         {
             if (cam != null)
@@ -17,10 +13,6 @@ namespace UnityEngine
             return new Ray(new Vector3(screenPos.x, screenPos.y, -100f), Vector3.forward);
         }
 
-        /// <summary>
-        /// Where the ray through a screen point meets the rectangle's plane, whether inside the
-        /// rectangle or not. False if the ray misses the plane.
-        /// </summary>
         public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
         {
             worldPoint = Vector2.zero;
@@ -34,7 +26,6 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The screen point on the rectangle's plane, in the rectangle's local space.</summary>
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
             localPoint = Vector2.zero;
@@ -48,24 +39,6 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Whether the screen point falls inside the rectangle.</summary>
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
-        {
-            return RectangleContainsScreenPoint(rect, screenPoint, null);
-        }
-
-        /// <summary>Whether the screen point, seen through the camera, falls inside the rectangle.</summary>
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            Vector2 local;
-            if (!ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out local))
-            {
-                return false;
-            }
-            return rect.rect.Contains(local);
-        }
-
-        /// <summary>A world point in screen pixels (an overlay canvas's world point as it is).</summary>
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
             if (cam == null)
