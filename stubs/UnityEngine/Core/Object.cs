@@ -147,5 +147,7 @@ namespace UnityEngine
             Engine.SendMessage(so, "OnEnable", null, false);
             return so;
         }
+
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 }
