@@ -13,7 +13,7 @@ namespace Player
         /// <summary>
         /// Layer names by index.
         /// </summary>
-        public static readonly string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        public static readonly string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player" };
 
         /// <summary>
         /// Puts the settings in force.

@@ -23,4 +23,9 @@ public static class CommonData
     public static List<FruitType> BoughtFruit { get; set; }
     public static List<ToyType> BoughtItem { get; set; }
     public static List<Beverage> BoughtBeverage { get; set; }
+
+    /// <summary>
+    /// The bowling ball buffs unlocked at the party.
+    /// </summary>
+    public static List<BowlingBUFFType> UnlockedBowlingBuffs { get; set; }
 }

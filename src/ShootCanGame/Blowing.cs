@@ -306,6 +306,13 @@ namespace ShootCanGame
             // never add a second.
             if (collision.gameObject.tag != "Player" && GetComponent<LifeTime>() == null)
                 gameObject.AddComponent<LifeTime>();
+            // An ice ball freezes the turntable it hits, or the one under the can it hits.
+            TurnPan m_turnPan = collision.gameObject.GetComponentInParent<TurnPan>();
+            if (m_ballAttribute.m_buffType == BowlingBUFFType.冰球 && m_turnPan != null && m_turnPan.GetComponent<FreezePeriod>() == null)
+            {
+                SoundPlayManager.PlayEffectSound(PartyEffectSounds.冰球冻结);
+                m_turnPan.gameObject.AddComponent<FreezePeriod>().m_effect = m_turnPan.m_freezeEffect;
+            }
         }
 
         public void FixedUpdate()

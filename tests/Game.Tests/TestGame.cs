@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -27,6 +28,12 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Static values and strings as the process first gave them (a type initializer runs only
+        /// once); other static references start empty.
+        /// </summary>
+        private static readonly Dictionary<FieldInfo, object> Initial = new Dictionary<FieldInfo, object>();
+
+        /// <summary>
         /// A new run over the same saved progress: the engine and the game's static state start
         /// anew, as in a new process.
         /// </summary>
@@ -38,12 +45,12 @@ namespace Game.Tests
                 {
                     if (!_field.IsLiteral && !_field.IsInitOnly)
                     {
-                        _field.SetValue(null, _field.FieldType.IsValueType ? Activator.CreateInstance(_field.FieldType) : null);
+                        if (!Initial.ContainsKey(_field))
+                        {
+                            Initial[_field] = _field.FieldType.IsValueType || _field.FieldType == typeof(string) ? _field.GetValue(null) : null;
+                        }
+                        _field.SetValue(null, Initial[_field]);
                     }
-                }
-                if (_type.TypeInitializer != null)
-                {
-                    _type.TypeInitializer.Invoke(null, null);
                 }
             }
             BabySystem.Language = "zh";
