@@ -114,6 +114,8 @@ namespace UnityEngine
             return routine == null ? null : Coroutines.Start(this, routine, methodName);
         }
 
+        public void StopAllCoroutines() => Coroutines.StopAll(this);
+
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null)

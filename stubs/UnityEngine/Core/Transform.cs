@@ -43,6 +43,9 @@ namespace UnityEngine
             set => localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
         }
 
+        /// <summary>Turns by the Euler angles in local space.</summary>
+        public void Rotate(float xAngle, float yAngle, float zAngle) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
+
         public Quaternion rotation
         {
             get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
@@ -161,6 +164,21 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) => children[index];
+
+        /// <summary>A child by name, or a path of names ("A/B"); inactive children count.</summary>
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                t = t.children.Find(child => child.go.name == part);
+                if (t == null)
+                {
+                    return null;
+                }
+            }
+            return t;
+        }
 
         public void SetSiblingIndex(int index)
         {

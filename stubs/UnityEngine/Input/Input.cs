@@ -68,6 +68,8 @@ namespace UnityEngine
 
         public static Touch[] touches => CurrentTouches().ToArray();
 
+        public static bool GetMouseButton(int button) => button == 0 && Host.IsPressed(0);
+
         public static bool GetMouseButtonDown(int button) => button == 0 && Host.FingerDown(0);
 
         public static bool GetMouseButtonUp(int button) => button == 0 && Host.FingerUp(0);

@@ -37,6 +37,12 @@ namespace UnityEngine
             else if (value > max) value = max;
             return value;
         }
+        public static float MoveTowards(float current, float target, float maxDelta)
+        {
+            if (Abs(target - current) <= maxDelta) return target;
+            return current + (target > current ? maxDelta : -maxDelta);
+        }
+
         public static float Clamp01(float value)
         {
             if (value < 0f) return 0f;
