@@ -20,8 +20,8 @@ namespace Shopping
             index = 0;
             for (int i = 0; i < targetNum; i++)
             {
-                // In the PartyType.正片 mode the pictures are drawn 1.28 times larger.
-                if (Singleton<SubSceneManager>.Instance.m_currentPartyTypeNum == PartyType.正片)
+                // In the PartyTypeEnum.正片 mode the pictures are drawn 1.28 times larger.
+                if (Singleton<SubSceneManager>.Instance.m_currentPartyTypeNum == PartyTypeEnum.正片)
                 {
                     m_spriteList[i].gameObject.transform.localScale = Vector3.one * 1.28f;
                 }

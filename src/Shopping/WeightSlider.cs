@@ -16,9 +16,7 @@ namespace Shopping
         public override void EnterState()
         {
             base.EnterState();
-            // m_length is taken from the toy count, not the fruit count; nothing in this class
-            // reads it.
-            m_length = m_baseData.m_toyType.Count;
+            m_length = m_baseData.m_fruitType.Count;
             for (int i = 0; i < m_baseData.m_fruitType.Count; i++)
             {
                 m_fruitType = m_baseData.m_fruitType[i];

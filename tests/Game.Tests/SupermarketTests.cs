@@ -1,0 +1,189 @@
+using System.Linq;
+using Player;
+using Shopping;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SupermarketTests
+    {
+        private static void Open(PartyTypeEnum party)
+        {
+            TestGame.NewInstall();
+            CommonData.SelectedParty = party;
+            TestGame.Open(ProjectSceneEnum.超市室内场景);
+            Host.Run(1);
+        }
+
+        private static bool Playing(string state)
+        {
+            return TestGame.Find("Player").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
+        }
+
+        /// <summary>
+        /// The picture of a list entry, and whether it is ticked.
+        /// </summary>
+        private static Image Picture(string row, int entry)
+        {
+            return TestGame.Find("UICanvas/" + row).transform.Find("Entry" + entry + "/One/Picture").GetComponent<Image>();
+        }
+
+        private static bool Ticked(string row, int entry)
+        {
+            return Picture(row, entry).transform.GetChild(0).gameObject.activeSelf;
+        }
+
+        /// <summary>
+        /// Errors other than the arrows' own debug lines when a tap's walk ends.
+        /// </summary>
+        private static string[] Errors
+        {
+            get { return TestGame.Errors.Where(x => x != "[error] 3" && x != "[error] 4").ToArray(); }
+        }
+
+        private static void Pick(PartyTypeEnum party, bool fruit = true)
+        {
+            var _list = SupermarketSceneBuilder.Lists[party];
+            foreach (string _item in _list.Snack.Select(x => x.ToString()).Concat(_list.Toy.Select(x => x.ToString())))
+            {
+                GamePlayer.Tap(_item);
+            }
+            for (int i = 0; fruit && i < _list.Fruit.Length; i++)
+            {
+                GamePlayer.Drag(_list.Fruit[i].ToString(), GamePlayer.ScreenPointOf(_list.Fruit[i] + "袋"));
+                Host.Run(1);
+            }
+        }
+
+        [Fact]
+        public void ArrowsWalkTheCharacterAlongTheAisleAndHideTheSectionsBehind()
+        {
+            Open(PartyTypeEnum.万圣节派对);
+            Transform _player = TestGame.Find("Player").transform;
+            Assert.False(TestGame.Find("DownShelves"));
+            GamePlayer.Tap("RightArrow");
+            Assert.True(TestGame.Played("03003上下点击"));
+            Assert.True(Playing("走路"));
+            Host.Run(1);
+            Assert.True(_player.position.z > 0.5f);
+            Assert.Equal(_player, Camera.main.transform.parent);
+            Host.Run(0.7f);
+            Assert.True(Playing("待机"));
+            Vector3 _stop = _player.position;
+            Host.Run(0.5f);
+            Assert.Equal(_stop, _player.position);
+
+            Host.Press(0, GamePlayer.ScreenPointOf("RightArrow"));
+            Host.Run(3);
+            Host.Release(0);
+            Host.Run(0.2f);
+            Assert.True(Playing("待机"));
+            Assert.True(TestGame.Find("DownShelves"));
+            Assert.False(TestGame.Find("MiddleShelves"));
+            Assert.Equal(new Vector3(-5.0256f, 1.679f, -0.35618f), Camera.main.transform.localPosition);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void ListShowsThePartysItemsAndTicksEachPick()
+        {
+            Open(PartyTypeEnum.沙滩派对);
+            Assert.Equal("零食1", Picture("SnackRow", 0).sprite.name);
+            Assert.Equal(new[] { "玩具1", "玩具2" }, new[] { 0, 1 }.Select(x => Picture("ToolRow", x).sprite.name));
+            Assert.Equal(new[] { "西瓜", "柠檬" }, new[] { 0, 1 }.Select(x => Picture("WeightRow", x).sprite.name));
+            Assert.False(TestGame.Find("UICanvas/ToolRow/Entry2/One"));
+
+            GamePlayer.Tap("零食1");
+            Assert.True(TestGame.Played("03016正确水果打勾"));
+            Assert.True(Ticked("SnackRow", 0));
+            Assert.False(TestGame.Find("零食1"));
+            GamePlayer.Tap("玩具2");
+            Assert.True(Ticked("ToolRow", 1));
+            Assert.False(Ticked("ToolRow", 0));
+            Assert.False(SubSceneManager.Instance.isEnterSeocondScene);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void FruitGoesIntoItsOwnBagOnlyAndFliesBackOtherwise()
+        {
+            Open(PartyTypeEnum.沙滩派对);
+            Transform _melon = TestGame.Find("西瓜").transform;
+            Vector3 _home = _melon.position;
+            GamePlayer.Drag("西瓜", GamePlayer.ScreenPointOf("柠檬袋"));
+            Assert.True(TestGame.Played("03017错误提示"));
+            Assert.True(Playing("摇头"));
+            Assert.Equal(1, ClickWrong.Instance.fruitNum);
+            Host.Run(0.5f);
+            Assert.Equal(_home, _melon.position);
+
+            int _mark = TestGame.Mark;
+            GamePlayer.Drag("西瓜", new Vector2(960, 1000));
+            Host.Run(0.5f);
+            Assert.Equal(_home, _melon.position);
+            Assert.False(TestGame.Played("03017错误提示", _mark));
+
+            GamePlayer.Drag("西瓜", GamePlayer.ScreenPointOf("西瓜袋"));
+            Assert.True(Playing("正确"));
+            Host.Run(1);
+            Assert.True(TestGame.Played("03015放入袋子"));
+            Assert.Equal(TestGame.Find("西瓜袋").transform, _melon.parent);
+            Assert.True(Ticked("WeightRow", 0));
+            Assert.False(Ticked("WeightRow", 1));
+            Assert.Equal(0, ClickWrong.Instance.fruitNum);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void CompletedListLeavesTheShopWithThePurchasesAndDrivesBackToTheParty()
+        {
+            TestGame.NewInstall();
+            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.沙滩派对);
+            TestGame.Restart();
+            CommonData.SelectedParty = PartyTypeEnum.沙滩派对;
+            TestGame.Open(ProjectSceneEnum.超市室内场景);
+            Host.Run(1);
+            Transform _player = TestGame.Find("Player").transform;
+            Pick(PartyTypeEnum.沙滩派对);
+            Assert.True(Playing("走路"));
+            Host.Run(2);
+            Assert.True(_player.position.z < -1);
+
+            TestGame.RunUntil(() => TestGame.ActiveScene == "loading", 5);
+            Assert.True(CommonData.IsBackFromSuperMarket);
+            var _list = SupermarketSceneBuilder.Lists[PartyTypeEnum.沙滩派对];
+            Assert.Equal(_list.Fruit, CommonData.BoughtFruit);
+            Assert.Equal(_list.Snack, CommonData.BoughtSnack);
+            Assert.Equal(_list.Toy, CommonData.BoughtItem);
+            Assert.Empty(CommonData.BoughtDecoration);
+            TestGame.RunUntil(() => TestGame.ActiveScene == "主场景", 5);
+            TestGame.RunUntil(() => TestGame.ActiveScene == "沙滩派对", 30);
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
+        public void EachRowCompletesOnlyWhenAllItsEntriesAreTicked()
+        {
+            Open(PartyTypeEnum.万圣节派对);
+            GameObject _second = Object.Instantiate(TestGame.Find("苹果"), new Vector3(2, 1, -6.2f), Quaternion.identity);
+            _second.name = "苹果2";
+            Pick(PartyTypeEnum.万圣节派对, false);
+            // One toy and two fruit: the fruit row is not done after the first fruit.
+            GamePlayer.Drag("苹果", GamePlayer.ScreenPointOf("苹果袋"));
+            Host.Run(1);
+            Assert.False(SubSceneManager.Instance.isEnterSeocondScene);
+
+            // A full bag takes no second fruit of its kind, so no entry is ticked twice.
+            GamePlayer.Drag("苹果2", GamePlayer.ScreenPointOf("苹果袋"));
+            Assert.True(Playing("摇头"));
+            Host.Run(1);
+            Assert.False(SubSceneManager.Instance.isEnterSeocondScene);
+            GamePlayer.Drag("葡萄", GamePlayer.ScreenPointOf("葡萄袋"));
+            Host.Run(1);
+            Assert.True(SubSceneManager.Instance.isEnterSeocondScene);
+            Assert.Empty(Errors);
+        }
+    }
+}
