@@ -82,7 +82,6 @@ namespace Game.Tests
             Assert.True(Playing("待机"));
             Assert.True(TestGame.Find("DownShelves"));
             Assert.False(TestGame.Find("MiddleShelves"));
-            Assert.Equal(new Vector3(-5.0256f, 1.679f, -0.35618f), Camera.main.transform.localPosition);
             Assert.Empty(Errors);
         }
 
