@@ -102,11 +102,10 @@ namespace Game.Tests
             GamePlayer.Tap("HuaweiLoginButton");
             Host.Run(0.2f);
             GamePlayer.Tap("LogoutButton");
-            Host.Run(0.1f);
             Transform _window = _panel.exitConfirmWin.transform.GetChild(0);
             Assert.True(_panel.exitConfirmWin.activeSelf);
             Assert.True(_window.localScale.x < 1);
-            Host.Run(0.4f);
+            Host.Run(0.5f);
             Assert.Equal(1, _window.localScale.x, 2);
 
             GamePlayer.Tap("YesButton");
