@@ -13,7 +13,7 @@ namespace Player
         /// <summary>
         /// Layer names by index.
         /// </summary>
-        public static readonly string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player" };
+        public static readonly string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "EventTrigger", "DragObject", "UI3D" };
 
         /// <summary>
         /// Puts the settings in force.

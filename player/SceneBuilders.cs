@@ -18,6 +18,7 @@ namespace Player
             Host.RegisterScene(ProjectSceneEnum.loading.ToString(), LoadingSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.主场景.ToString(), MainSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.WelcomeScene.ToString(), WelcomeSceneBuilder.Build);
+            Host.RegisterScene(ProjectSceneEnum.沙滩派对.ToString(), BeachPartySceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.保龄球场景.ToString(), BowlingSceneBuilder.Build);
         }
 

@@ -28,4 +28,21 @@ public static class CommonData
     /// The bowling ball buffs unlocked at the party.
     /// </summary>
     public static List<BowlingBUFFType> UnlockedBowlingBuffs { get; set; }
+
+    /// <summary>
+    /// Set on the first party visit of a run, whose decorations fly in.
+    /// </summary>
+    public static bool HasEnterPartyBefore { get; set; }
+
+    /// <summary>
+    /// Hearts earned at the party and not yet spent on an unlock.
+    /// </summary>
+    public static int CurrentHeartNumber { get; set; }
+    public static int CurrentUnlockNeedHeartNumber { get; set; }
+
+    /// <summary>
+    /// The rewards unlocked at the party: the dance effect and the bowling toys.
+    /// </summary>
+    public static PartyDanceEffectEnum CurrentDanceEffect { get; set; }
+    public static List<BowlingToys> UnlockedBowlingToys { get; set; }
 }

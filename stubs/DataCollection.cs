@@ -19,4 +19,29 @@ public static class DataCollection
     public static void SendEventBegin(DataCollectionConfig config) => Debug.Log("analytics begin " + config);
 
     public static void SendEventEnd(DataCollectionConfig config) => Debug.Log("analytics end " + config);
+
+    /// <summary>The timed scene event begun last.</summary>
+    public static DataCollectionConfig CurrentBeginScene { get; set; }
+
+    public static void SendEnterParty() => Debug.Log("analytics enter party");
+
+    public static void SendEnterPartyBuildingAfterAllUnlock() => Debug.Log("analytics enter party after all unlocked");
+
+    public static void SendClickCharacterUI() => Debug.Log("analytics click character list");
+
+    public static void SendEnterPartyBuilding(object building) => Debug.Log("analytics enter " + building);
+
+    public static void SendEnterPartyBuildingByClick(object building) => Debug.Log("analytics enter by tap " + building);
+
+    public static void SendEnterPartyBuildingByDragCharacter(object building) => Debug.Log("analytics enter by drop " + building);
+
+    public static void BeginPartyBuilding(object building) => Debug.Log("analytics begin " + building);
+
+    public static void CompletePartyBuilding(object building) => Debug.Log("analytics complete " + building);
+
+    public static void EndPartyBuilding(object building) => Debug.Log("analytics end " + building);
+
+    public static void SendUnlockBuilding(object building) => Debug.Log("analytics unlock " + building);
+
+    public static void SendUnlockItem(string item) => Debug.Log("analytics unlock " + item);
 }

@@ -134,11 +134,11 @@ namespace Party
 
                     // Applies at most one reward per item, checking dance effect first, then
                     // bowling toy, then bowling buff.
-                    if (LockedItems[index].DanceEffect != AnimationType.Null)
+                    if (LockedItems[index].DanceEffect != PartyDanceEffectEnum.None)
                     {
                         CommonData.CurrentDanceEffect = LockedItems[index].DanceEffect;
                     }
-                    else if (LockedItems[index].BowlingToy != BowlingToys.Null)
+                    else if (LockedItems[index].BowlingToy != BowlingToys.None)
                     {
                         if (CommonData.UnlockedBowlingToys == null)
                         {
@@ -149,7 +149,7 @@ namespace Party
                         // than once.
                         CommonData.UnlockedBowlingToys.Add(LockedItems[index].BowlingToy);
                     }
-                    else if (LockedItems[index].BowlingBallBuff != BowlingBUFFType.Null)
+                    else if (LockedItems[index].BowlingBallBuff != BowlingBUFFType.None)
                     {
                         if (CommonData.UnlockedBowlingBuffs == null)
                         {
@@ -212,15 +212,15 @@ namespace Party
         {
             // Stays empty when the item sets none of the three reward fields.
             string Item = string.Empty;
-            if (data.BowlingToy != BowlingToys.Null)
+            if (data.BowlingToy != BowlingToys.None)
             {
                 Item = CommonData.SelectedParty.ToString() + "保龄球玩具" + data.BowlingToy.ToString();
             }
-            else if (data.BowlingBallBuff != BowlingBUFFType.Null)
+            else if (data.BowlingBallBuff != BowlingBUFFType.None)
             {
                 Item = CommonData.SelectedParty.ToString() + "保龄球增益效果" + data.BowlingBallBuff.ToString();
             }
-            else if (data.DanceEffect != AnimationType.Null)
+            else if (data.DanceEffect != PartyDanceEffectEnum.None)
             {
                 Item = "跳舞特效" + data.DanceEffect.ToString();
             }

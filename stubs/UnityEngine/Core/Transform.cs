@@ -225,6 +225,8 @@ namespace UnityEngine
         }
 
         #endregion
+
+        public Vector3 right => rotation * Vector3.right;
     }
 
     /// <summary>A UI transform: a rectangle placed by anchors, pivot and size inside its parent's rectangle.</summary>
