@@ -27,12 +27,15 @@ namespace Player
         {
             GameObject _terrain = SceneKit.Obj(TagsName.Terrain, null, new Vector3(0, -0.5f, 5));
             _terrain.tag = TagsName.Terrain;
-            SceneKit.Box(_terrain, new Vector3(40, 1, 40));
+            SceneKit.Box(_terrain, new Vector3(30, 1, 30));
             NavMesh.AreaMin = GroundMin;
             NavMesh.AreaMax = GroundMax;
+            PartySceneManager _manager = SceneKit.Obj<PartySceneManager>("PartySceneManager");
+            // Made before the event system, so TouchScript sees the fingers first, as in Unity.
+            _manager.InputManager = SceneKit.Obj<PartyInputManager>("InputManager");
+            _manager.InputManager.DragGesture = _manager.InputManager.gameObject.AddComponent<ScreenTransformGesture>();
             SceneKit.Events();
 
-            PartySceneManager _manager = SceneKit.Obj<PartySceneManager>("PartySceneManager");
             PartyCameraController _rig = SceneKit.Obj<PartyCameraController>("CameraRig");
             _rig.MainCamera = SceneKit.MainCamera(new Vector3(0, 12, -16), false, 40);
             _rig.MainCamera.transform.SetParent(_rig.transform, false);
@@ -41,8 +44,6 @@ namespace Player
             _rig.MinPosition = GroundMin;
             _rig.MaxPosition = GroundMax;
             _manager.CameraController = _rig;
-            _manager.InputManager = SceneKit.Obj<PartyInputManager>("InputManager");
-            _manager.InputManager.DragGesture = _manager.InputManager.gameObject.AddComponent<ScreenTransformGesture>();
             _manager.TargetManager = SceneKit.Obj<PartyCharacterTargetManager>("TargetManager");
 
             PartyCharacterManager _characters = SceneKit.Obj<PartyCharacterManager>("CharacterManager");

@@ -1,13 +1,15 @@
 // Plain stand-in for TouchScript's ScreenTransformGesture, written for this project. It watches
-// every finger on the screen, as a gesture on a fullscreen layer: one finger moves, two turn.
+// every finger on the screen, as a gesture on a fullscreen layer: one finger moves, two turn. As
+// TouchScript's, it begins past a threshold and handles the fingers before the event system does
+// when its object was made first.
 using System;
 using UnityEngine;
 
 namespace TouchScript.Gestures
 {
     /// <summary>
-    /// Raises TransformStarted when the fingers first move, Transformed on each move, and
-    /// TransformCompleted when the last finger lifts.
+    /// Raises TransformStarted once the fingers moved 20 pixels or turned 5 degrees, Transformed on
+    /// each move after, and TransformCompleted when the last finger lifts.
     /// </summary>
     public class ScreenTransformGesture : MonoBehaviour
     {
@@ -24,6 +26,8 @@ namespace TouchScript.Gestures
         private int fingers;
         private float angle;
         private bool started;
+        private Vector2 pressCentre;
+        private float turned;
 
         private void Update()
         {
@@ -58,14 +62,21 @@ namespace TouchScript.Gestures
                 }
                 return;
             }
-            Vector2 position = new Vector2(sum.x / count / Screen.width, sum.y / count / Screen.height);
+            Vector2 centre = sum / count;
+            Vector2 position = new Vector2(centre.x / Screen.width, centre.y / Screen.height);
             bool same = count == fingers;
+            if (!same)
+            {
+                pressCentre = centre;
+                turned = 0f;
+            }
             PreviousNormalizedScreenPosition = same ? NormalizedScreenPosition : position;
             DeltaRotation = same ? ((turn - angle) % 360f + 540f) % 360f - 180f : 0f;
+            turned += DeltaRotation;
             NormalizedScreenPosition = position;
             angle = turn;
             fingers = count;
-            if (position == PreviousNormalizedScreenPosition && DeltaRotation == 0f)
+            if (!started && (centre - pressCentre).magnitude < 20f && Mathf.Abs(turned) < 5f)
             {
                 return;
             }
@@ -74,7 +85,10 @@ namespace TouchScript.Gestures
                 started = true;
                 Raise(TransformStarted);
             }
-            Raise(Transformed);
+            if (position != PreviousNormalizedScreenPosition || DeltaRotation != 0f)
+            {
+                Raise(Transformed);
+            }
         }
 
         private void Raise(EventHandler<EventArgs> handler)

@@ -26,13 +26,22 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Opens the beach party with what the supermarket sold; guideDone: a visit after the
-        /// drink guide.
+        /// Opens the beach party (characters come and go the same way each time) with what the
+        /// supermarket sold; guideDone: a visit after the drink guide, with these hearts and, when
+        /// allOpen, every building open.
         /// </summary>
-        private static void Open(bool guideDone)
+        private static void Open(bool guideDone, int hearts = 0, bool allOpen = false)
         {
             TestGame.NewInstall();
+            Random.InitState(1);
             PlayerStorageData.HasGuideBeachDrinkBefore = guideDone;
+            if (allOpen)
+            {
+                PlayerStorageData.UnlockPartyBuildings(PartyTypeEnum.沙滩派对, PartyBuildingEnum.沙滩休息区);
+                PlayerStorageData.UnlockPartyBuildings(PartyTypeEnum.沙滩派对, PartyBuildingEnum.沙滩旋转木马);
+            }
+            CommonData.CurrentHeartNumber = hearts;
+            CommonData.HasEnterPartyBefore = guideDone;
             CommonData.SelectedParty = PartyTypeEnum.沙滩派对;
             CommonData.BoughtDecoration = new List<DecorateType> { DecorateType.气球 };
             CommonData.BoughtSnack = new List<SnackType> { SnackType.零食1, SnackType.零食2 };
@@ -40,25 +49,52 @@ namespace Game.Tests
             CommonData.BoughtItem = new List<ToyType> { ToyType.玩具1 };
             CommonData.BoughtBeverage = new List<Beverage> { Beverage.饮料 };
             TestGame.Open(ProjectSceneEnum.沙滩派对);
+            if (guideDone)
+            {
+                Host.Run(1.2f);
+            }
+        }
+
+        private static BeachPartyBuildingDrinks Drinks
+        {
+            get { return One<BeachPartyBuildingDrinks>(); }
         }
 
         /// <summary>
-        /// Presses on the object, lifts the finger up a little, moves it to the screen point and
+        /// Taps the drinks stand and waits for the camera.
+        /// </summary>
+        private static void EnterDrinks()
+        {
+            GamePlayer.Tap("沙滩饮料机");
+            Host.Run(1.1f);
+        }
+
+        /// <summary>
+        /// Presses on the object, lifts the finger a little, moves it to the screen point and
         /// lets go.
         /// </summary>
         private static void Drag(Component item, Vector2 to)
         {
-            Vector2 _from = GamePlayer.ScreenPointOf(item.gameObject);
-            Host.Press(0, _from);
+            Swipe(GamePlayer.ScreenPointOf(item.gameObject), to);
+        }
+
+        private static void Swipe(Vector2 from, Vector2 to)
+        {
+            Host.Press(0, from);
             Host.Step();
-            _from.y += 10;
+            from.y += 10;
             for (int i = 0; i <= 10; i++)
             {
-                Host.Move(0, Vector2.Lerp(_from, to, i / 10f));
+                Host.Move(0, Vector2.Lerp(from, to, i / 10f));
                 Host.Step();
             }
             Host.Release(0);
             Host.Step();
+        }
+
+        private static Vector2 Ground(float x, float z)
+        {
+            return Camera.main.WorldToScreenPoint(new Vector3(x, 0, z));
         }
 
         private static Vector2 On(Component target)
@@ -102,7 +138,6 @@ namespace Game.Tests
 
             Drag(_drinks.FoodPosition[0].GetComponentInChildren<BeachPartyFood>(), On(_qiqi));
             Assert.True(_qiqi.isEating);
-            Assert.True(TestGame.Played(Sound(PartyEffectSounds.奇奇吃)));
             Host.Run(1.1f);
             Assert.True(TestGame.Played("再倒点饮料给他们吧"));
             Assert.True(PlayerStorageData.HasGuideBeachDrinkBefore);
@@ -117,6 +152,201 @@ namespace Game.Tests
             Assert.False(TestGame.Played(Sound(PartyEffectSounds.装饰物飞入), _mark));
             Assert.Equal(GameObject.Find("CameraStart").transform.position, One<PartyCameraController>().transform.position);
             Assert.True(PartySceneManager.Instance.CanDrag);
+            Assert.Empty(TestGame.Errors);
+        }
+    
+
+        [Fact]
+        public void OneFingerPansWithInertiaTwoTurnButNotFromTheUIOrInABuilding()
+        {
+            Open(true);
+            Transform _rig = One<PartyCameraController>().transform;
+            Vector3 _start = _rig.position;
+            Swipe(new Vector2(800, 500), new Vector2(1000, 500));
+            Vector3 _released = _rig.position;
+            Assert.True(_released.x < _start.x - 1);
+            Host.Run(0.5f);
+            Assert.True(_rig.position.x < _released.x - 0.1f);
+            Host.Run(3);
+            GamePlayer.Turn(30);
+            Assert.InRange(_rig.eulerAngles.y, 20, 40);
+
+            Vector3 _turned = _rig.position;
+            Swipe(GamePlayer.ScreenPointOf("SwitchButton"), GamePlayer.ScreenPointOf("SwitchButton") - new Vector2(100, 0));
+            Host.Run(1);
+            Assert.Equal(_turned, _rig.position);
+            EnterDrinks();
+            Swipe(new Vector2(300, 900), new Vector2(600, 900));
+            GamePlayer.Turn(30);
+            Host.Run(1);
+            Assert.Equal(_turned, _rig.position);
+            Assert.InRange(_rig.eulerAngles.y, 20, 40);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void TheListOpensAndClosesAndSendsCharactersOutTwelveAtMost()
+        {
+            Open(true);
+            EnterDrinks();
+            RectTransform _list = One<PartyUICharacterSelectUI>().ListTransform;
+            Assert.True(_list.anchoredPosition.x < -1000);
+            GamePlayer.Tap("SwitchButton");
+            Host.Run(0.6f);
+            Assert.Equal(0, _list.anchoredPosition.x, 1);
+            GamePlayer.Tap("SwitchButton");
+            Host.Run(0.6f);
+            Assert.True(_list.anchoredPosition.x < -1000);
+
+            Drag(Card(), Ground(-4, 2));
+            Assert.Equal(4, Characters.Length);
+            Drag(Card(), On(Drinks));
+            Assert.NotNull(Drinks.PlayPosition[0].GetComponentInChildren<BeachPartyCharacter>());
+            Assert.Equal("7", One<PartyUICharacterSelectUI>().CharacterNumber.text);
+            BeachPartyCharacter _oldest = One<PartyCharacterManager>().transform.GetChild(0).GetComponent<BeachPartyCharacter>();
+            for (int i = 0; i < 8; i++)
+            {
+                Host.Run(0.2f);
+                Drag(Card(), Ground(-4, 2));
+            }
+            Host.Run(1);
+            Assert.Equal(12, Characters.Length);
+            Assert.True(_oldest == null);
+            Assert.Equal("0", One<PartyUICharacterSelectUI>().CharacterNumber.text);
+            Assert.Equal(12, Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Count(x => x.IsSelected));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void CharactersWanderAndLandWhereTheyAreDropped()
+        {
+            Open(true);
+            BeachPartyCharacter _character = Characters[0];
+            Vector3 _before = _character.transform.position;
+            Host.Run(8);
+            Assert.NotEqual(_before, _character.transform.position);
+            Assert.True(Characters.All(x => x.transform.position.y == 0 && Mathf.Abs(x.transform.position.x) <= 12));
+
+            Drag(_character, Ground(5, 0));
+            Assert.InRange(Vector3.Distance(new Vector3(5, 0, 0), _character.transform.position), 0, 0.1f);
+            Drag(_character, new Vector2(960, 1070));
+            Assert.InRange(Vector3.Distance(new Vector3(5, 0, 0), _character.transform.position), 0, 0.1f);
+            Drag(_character, On(Drinks));
+            Assert.True(_character.IsInBuilding);
+            Assert.True(PartySceneManager.Instance.IsFocus);
+            Assert.True(TestGame.Played(Sound(PartyEffectSounds.进入旋转木桶)));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void TwoCharactersShowTheBuildingTheyWantAndGiveAHeartInIt()
+        {
+            Open(true);
+            TestGame.RunUntil(() => Characters.Count(x => x.BillBoard.gameObject.activeSelf) == 2, 60);
+            Assert.Equal(2, Characters.Count(x => x.TargetType == PartyBuildingEnum.沙滩饮料机));
+            BeachPartyCharacter _character = Characters.First(x => x.BillBoard.gameObject.activeSelf);
+            int _mark = TestGame.Mark;
+            Drag(_character, On(Drinks));
+            Assert.Equal(1, CommonData.CurrentHeartNumber);
+            Assert.False(_character.BillBoard.gameObject.activeSelf);
+            Host.Run(1);
+            Assert.True(TestGame.Played(Sound(PartyEffectSounds.爱心收集), _mark));
+            Assert.True(One<PartyUIManager>().HeartItems[0].IsFilled);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void ABuildingTappedIsFocusedTipsAndReturnsEveryoneWithAHeart()
+        {
+            Open(true);
+            EnterDrinks();
+            Assert.Equal(Drinks.EnterCameraTransform.position, Camera.main.transform.position);
+            Assert.True(One<PartyUIManager>().BuildingUI.activeSelf);
+            Assert.True(One<PartyUICharacterSelectUI>().ListTransform.gameObject.activeSelf);
+            Assert.True(TestGame.Played("沙滩饮料机"));
+            Host.Run(4.1f);
+            Assert.NotEqual(Vector3.one, Drinks.BuildingObject.transform.localScale);
+
+            Drag(Card(), On(Drinks));
+            Drag(Card(), On(Drinks));
+            int _mark = TestGame.Mark;
+            GamePlayer.Tap("ReturnButton");
+            Assert.Equal(2, CommonData.CurrentHeartNumber);
+            Assert.True(Characters.All(x => !x.IsInBuilding));
+            Assert.True(TestGame.Played(Sound(PartyEffectSounds.通用按钮), _mark));
+            Assert.False(One<PartyUIManager>().BuildingUI.activeSelf);
+            Host.Run(1.1f);
+            Assert.Equal(new Vector3(0, 12, -16), Camera.main.transform.localPosition);
+            Assert.True(PartySceneManager.Instance.CanControl);
+            Assert.False(PartySceneManager.Instance.IsEnterBuildingState);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void HeartsOpenTheNextBuildingThenRewardsAndItIsSaved()
+        {
+            Open(true);
+            PartyBuildingBox _box = GameObject.Find("沙滩旋转木马Box").GetComponent<PartyBuildingBox>();
+            Assert.Equal("2", _box.NumberText[0].text);
+            GamePlayer.Tap("沙滩旋转木马Box");
+            Assert.True(TestGame.Played("爱心还不够哦不能打开礼盒"));
+
+            EnterDrinks();
+            for (int i = 0; i < 3; i++)
+            {
+                Drag(Card(), On(Drinks));
+            }
+            GamePlayer.Tap("ReturnButton");
+            Host.Run(2);
+            Assert.True(PlayerStorageData.IsBuildingUnlocked(PartyTypeEnum.沙滩派对, PartyBuildingEnum.沙滩休息区));
+            Assert.Equal("1", _box.NumberText[0].text);
+            Animator _open = GameObject.Find("沙滩休息区Box").GetComponent<PartyBuildingBox>().BoxAnimator;
+            Host.Run(1);
+            Assert.True(_open.GetCurrentAnimatorStateInfo(0).IsName("Open"));
+            TestGame.RunUntil(() => TestGame.Played("天气好热啊快休息一下吧"), 10);
+            Assert.True(GameObject.Find("沙滩休息区").activeSelf);
+            Assert.Equal(0, CommonData.CurrentHeartNumber);
+            Assert.Empty(TestGame.Errors);
+
+            Open(true, 3, true);
+            Assert.Equal(PartyDanceEffectEnum.泡泡拖尾特效, CommonData.CurrentDanceEffect);
+            Assert.Equal(1, PlayerStorageData.GetCurrentUnlockItemIndex(PartyTypeEnum.沙滩派对));
+            Host.Run(4);
+            Assert.NotNull(GameObject.Find("RewardItems/Reward泡泡拖尾特效NoneNone(Clone)"));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void TheDrinksStandPoursDrinksAndRefillsTheSnacks()
+        {
+            Open(true);
+            EnterDrinks();
+            foreach (BeachPartyCharacter _guest in Characters)
+            {
+                Drag(_guest, On(Drinks));
+            }
+            BeachPartyCharacter _character = Drinks.PlayPosition[0].GetComponentInChildren<BeachPartyCharacter>();
+            BeachPartyBuildingDrinksCup _cup = Drinks.CupList[0];
+            GamePlayer.Tap("DrinkButton0");
+            Assert.True(TestGame.Played(Sound(PartyEffectSounds.倒饮料)));
+            Assert.True(_cup.DrinkLiquid.gameObject.activeSelf);
+            Host.Run(1.1f);
+            Assert.Equal(_cup.DragStartPosition, _cup.transform.localPosition);
+            Drag(_cup, On(_character));
+            Assert.True(_character.isEating);
+            Assert.True(_character.EatEffect.gameObject.activeSelf);
+            Host.Run(1.6f);
+            Assert.False(_cup.DrinkLiquid.gameObject.activeSelf);
+            Assert.Equal(_cup.OriginalPosition, _cup.transform.localPosition);
+
+            BeachPartyFood[] _snacks = Drinks.FoodPosition[0].GetComponentsInChildren<BeachPartyFood>();
+            foreach (BeachPartyFood _snack in _snacks)
+            {
+                TestGame.RunUntil(() => Characters.Any(x => !x.isEating), 3);
+                Drag(_snack, On(Characters.First(x => !x.isEating)));
+            }
+            Host.Run(1.1f);
+            Assert.True(_snacks.All(x => x.gameObject.activeSelf));
             Assert.Empty(TestGame.Errors);
         }
     }

@@ -147,6 +147,8 @@ namespace UnityEngine
         }
 
         public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
+
+        public static void InitState(int seed) => rng = new System.Random(seed);
     }
 
     /// <summary>A set of layers as a bit mask; converts to and from int.</summary>
