@@ -19,14 +19,14 @@ namespace Player
         /// </summary>
         private static readonly (PartyBuildingEnum Type, int Hearts, Vector3 Position, int Seats)[] Locked =
         {
-            (PartyBuildingEnum.沙滩休息区, 3, new Vector3(-7, 0, 6), 3),
-            (PartyBuildingEnum.沙滩旋转木马, 3, new Vector3(7, 0, 6), 4),
+            (PartyBuildingEnum.沙滩休息区, 3, new Vector3(-5, 0, 7), 3),
+            (PartyBuildingEnum.沙滩旋转木马, 3, new Vector3(5, 0, 7), 4),
         };
 
         public static void Build()
         {
             PartyUIManager _ui;
-            PartySceneManager _manager = PartySceneKit.Core<BeachPartyCharacter, BeachPartyCharacterAnimatorController>(CharacterStates, out _ui);
+            PartySceneManager _manager = PartySceneKit.Core<BeachPartyCharacter, BeachPartyCharacterAnimatorController>(CharacterStates, new[] { CharacterClothesEnum.Default, CharacterClothesEnum.套装1, CharacterClothesEnum.套装2 }, out _ui);
             BeachPartyBuildingDrinks _drinks = Drinks();
             List<PartyBuildingItem> _buildings = new List<PartyBuildingItem> { _drinks };
 

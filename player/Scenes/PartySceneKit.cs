@@ -17,13 +17,13 @@ namespace Player
     {
         public static readonly Vector3 GroundMin = new Vector3(-12, 0, -6);
         public static readonly Vector3 GroundMax = new Vector3(12, 0, 16);
-        private static readonly CharacterClothesEnum[] Clothes = { CharacterClothesEnum.Default, CharacterClothesEnum.套装1, CharacterClothesEnum.套装2 };
 
         /// <summary>
         /// The party manager wired to the camera, input, characters and target manager, with the
-        /// cloth manager and the UI; states gives the characters' Animators their states.
+        /// cloth manager and the UI; states gives the characters' Animators their states, and the
+        /// list has a card for each character in each of the clothes (the first is the default).
         /// </summary>
-        public static PartySceneManager Core<TCharacter, TController>(Action<Animator> states, out PartyUIManager ui) where TCharacter : PartyCharacter where TController : PartyCharacterAnimatorController
+        public static PartySceneManager Core<TCharacter, TController>(Action<Animator> states, CharacterClothesEnum[] clothes, out PartyUIManager ui) where TCharacter : PartyCharacter where TController : PartyCharacterAnimatorController
         {
             GameObject _terrain = SceneKit.Obj(TagsName.Terrain, null, new Vector3(0, -0.5f, 5));
             _terrain.tag = TagsName.Terrain;
@@ -55,21 +55,21 @@ namespace Player
             foreach (CharactersEnum _type in Enum.GetValues(typeof(CharactersEnum)))
             {
                 _characters.CharacterPrefab.Add(Character<TCharacter, TController>(_type, states));
-                for (int i = 1; i < Clothes.Length; i++)
+                for (int i = 1; i < clothes.Length; i++)
                 {
-                    _clothes.HighClothes.Add(Cloth(_type, Clothes[i]));
-                    _clothes.LowClothes.Add(Cloth(_type, Clothes[i]));
+                    _clothes.HighClothes.Add(Cloth(_type, clothes[i]));
+                    _clothes.LowClothes.Add(Cloth(_type, clothes[i]));
                 }
             }
             _manager.CharacterManager = _characters;
             SceneKit.Obj<PartyCharacterClothManager>("ClothManager").ClothesData = _clothes;
-            ui = UI();
+            ui = UI(clothes);
             return _manager;
         }
 
         /// <summary>
-        /// A character prefab: its Animator, agent, collider, billboard, hat place, shadow and,
-        /// when it has one, its eat effect.
+        /// A character prefab: its Animator, agent, collider, billboard, hat place, hand, shadow and
+        /// eat effect.
         /// </summary>
         private static PartyCharacter Character<TCharacter, TController>(CharactersEnum type, Action<Animator> states) where TCharacter : PartyCharacter where TController : PartyCharacterAnimatorController
         {
@@ -102,7 +102,7 @@ namespace Player
         /// The UI camera and canvas with the character list, the hearts counter, the building UI,
         /// the cheer effect, the decorations strip and the guide finger.
         /// </summary>
-        private static PartyUIManager UI()
+        private static PartyUIManager UI(CharacterClothesEnum[] clothes)
         {
             Camera _camera = SceneKit.Obj<Camera>("UICamera", null, new Vector3(0, 0, -1000));
             _camera.orthographic = true;
@@ -131,7 +131,7 @@ namespace Player
             }
             _ui.HeartPrefab = Host.AsAsset(SceneKit.UIImage("FlyHeart", null, Vector2.zero, new Vector2(40, 40)).gameObject).AddComponent<PartyUIHeartHeartObject>();
             _ui.HeartPrefab.TrailingEffect = SceneKit.Effect("Trail", _ui.HeartPrefab.transform);
-            _ui.CharacterSelectUI = CharacterList(_canvas.transform, _ui.AllUI.transform);
+            _ui.CharacterSelectUI = CharacterList(_canvas.transform, _ui.AllUI.transform, clothes);
 
             _ui.DecorationManager = SceneKit.Obj<PartyUIDecorationManager>("DecorationManager", _canvas.transform);
             _ui.DecorationManager.DecorationContents = Panel("DecorationContents", _ui.DecorationManager.transform, new Vector2(-400, 250), Vector2.zero);
@@ -152,7 +152,7 @@ namespace Player
         /// The list that slides in from the right edge, one card per character and outfit, and its
         /// switch button with the count of characters that may still come.
         /// </summary>
-        private static PartyUICharacterSelectUI CharacterList(Transform canvas, Transform allUI)
+        private static PartyUICharacterSelectUI CharacterList(Transform canvas, Transform allUI, CharacterClothesEnum[] clothes)
         {
             PartyUICharacterSelectUI _list = Panel("CharacterSelectUI", canvas, new Vector2(768f * ProjectSettings.ScreenWidth / ProjectSettings.ScreenHeight / 2, -290), Vector2.zero).gameObject.AddComponent<PartyUICharacterSelectUI>();
             _list.SwitchButton = SceneKit.UIImage("SwitchButton", allUI, new Vector2(600, -200), new Vector2(100, 100)).gameObject;
@@ -177,7 +177,7 @@ namespace Player
             _list.PlayerOrderData = ScriptableObject.CreateInstance<PartyPlayerOrderData>();
             List<PartyPlayerOrderData.PlayerWithCloth> _order = new List<PartyPlayerOrderData.PlayerWithCloth>();
             _list.Characters = new List<PartyUICharacterSelectUICharacter>();
-            foreach (CharacterClothesEnum _cloth in Clothes)
+            foreach (CharacterClothesEnum _cloth in clothes)
             {
                 foreach (CharactersEnum _type in Enum.GetValues(typeof(CharactersEnum)))
                 {

@@ -28,9 +28,9 @@ namespace Game.Tests
         /// <summary>
         /// Opens the beach party (characters come and go the same way each time) with what the
         /// supermarket sold; guideDone: a visit after the drink guide, with these hearts and, when
-        /// allOpen, every building open.
+        /// allOpen, every building open and the rewards at that one.
         /// </summary>
-        private static void Open(bool guideDone, int hearts = 0, bool allOpen = false)
+        private static void Open(bool guideDone, int hearts = 0, bool allOpen = false, int reward = 0)
         {
             TestGame.NewInstall();
             Random.InitState(1);
@@ -40,6 +40,7 @@ namespace Game.Tests
                 PlayerStorageData.UnlockPartyBuildings(PartyTypeEnum.沙滩派对, PartyBuildingEnum.沙滩休息区);
                 PlayerStorageData.UnlockPartyBuildings(PartyTypeEnum.沙滩派对, PartyBuildingEnum.沙滩旋转木马);
             }
+            PlayerStorageData.UnlockItemUpdateIndex(PartyTypeEnum.沙滩派对, reward);
             CommonData.CurrentHeartNumber = hearts;
             CommonData.HasEnterPartyBefore = guideDone;
             CommonData.SelectedParty = PartyTypeEnum.沙滩派对;
@@ -347,6 +348,40 @@ namespace Game.Tests
             }
             Host.Run(1.1f);
             Assert.True(_snacks.All(x => x.gameObject.activeSelf));
+            Assert.Empty(TestGame.Errors);
+        }
+    
+
+        [Fact]
+        public void AFullBuildingSendsItsFirstGuestOutAndADropOnAnotherLandsOnTheGround()
+        {
+            Open(true, 0, true);
+            EnterDrinks();
+            for (int i = 0; i < 3; i++)
+            {
+                Drag(Card(), On(Drinks));
+            }
+            BeachPartyCharacter _first = Drinks.PlayPosition[0].GetComponentInChildren<BeachPartyCharacter>();
+            Drag(Card(), On(Drinks));
+            Assert.False(_first.IsInBuilding);
+            Assert.Equal(3, Characters.Count(x => x.IsInBuilding));
+
+            BeachPartyCharacter _guest2 = Drinks.PlayPosition[1].GetComponentInChildren<BeachPartyCharacter>();
+            Drag(_guest2, On(GameObject.Find("沙滩休息区").GetComponent<Collider>()));
+            Assert.False(_guest2.IsInBuilding);
+            Assert.Equal(0, _guest2.transform.position.y);
+            Assert.True(PartySceneManager.Instance.IsFocus);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void RewardsComeRoundAgainAfterTheLast()
+        {
+            Open(true, 3, true, 2);
+            Assert.Equal(new List<BowlingBUFFType> { BowlingBUFFType.冰球 }, CommonData.UnlockedBowlingBuffs);
+            Assert.Equal(0, PlayerStorageData.GetCurrentUnlockItemIndex(PartyTypeEnum.沙滩派对));
+            Assert.True(PlayerStorageData.IsPartyItemUnlocked(PartyTypeEnum.沙滩派对, "沙滩派对保龄球增益效果冰球"));
+            Assert.Equal(PartyDanceEffectEnum.None, CommonData.CurrentDanceEffect);
             Assert.Empty(TestGame.Errors);
         }
     }
