@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Party;
 
 /// <summary>
 /// State carried from one scene to the next.
@@ -45,4 +46,9 @@ public static class CommonData
     /// </summary>
     public static PartyDanceEffectEnum CurrentDanceEffect { get; set; }
     public static List<BowlingToys> UnlockedBowlingToys { get; set; }
+
+    /// <summary>
+    /// The character and cloth that go from a party building to the stage or the bowling alley.
+    /// </summary>
+    public static PartyPlayerClothItem CurrentSelectToPlayCharacterCloth { get; set; }
 }
