@@ -16,6 +16,7 @@ namespace Game.Tests
         private static void OpenAlley(params BowlingBUFFType[] buffs)
         {
             TestGame.NewInstall();
+            TestGame.BoughtNothing();
             CommonData.UnlockedBowlingBuffs = buffs.Length > 0 ? new List<BowlingBUFFType>(buffs) : null;
             TestGame.Open(ProjectSceneEnum.保龄球场景);
             Host.Run(2);

@@ -91,6 +91,18 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// What a supermarket visit hands on to the party, as DataProcess does: nothing bought.
+        /// </summary>
+        public static void BoughtNothing()
+        {
+            CommonData.BoughtDecoration = new List<DecorateType>();
+            CommonData.BoughtSnack = new List<SnackType>();
+            CommonData.BoughtFruit = new List<FruitType>();
+            CommonData.BoughtItem = new List<ToyType>();
+            CommonData.BoughtBeverage = new List<Beverage>();
+        }
+
+        /// <summary>
         /// Opens the scene directly and runs its first frame.
         /// </summary>
         public static void Open(ProjectSceneEnum scene)
