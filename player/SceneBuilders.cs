@@ -21,6 +21,8 @@ namespace Player
             Host.RegisterScene(ProjectSceneEnum.沙滩派对.ToString(), BeachPartySceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.保龄球场景.ToString(), BowlingSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.超市室内场景.ToString(), SupermarketSceneBuilder.Build);
+            Host.RegisterScene(ProjectSceneEnum.沙滩舞台.ToString(), () => DanceStageSceneBuilder.Build(PartyTypeEnum.沙滩派对));
+            Host.RegisterScene(ProjectSceneEnum.万圣节舞台.ToString(), () => DanceStageSceneBuilder.Build(PartyTypeEnum.万圣节派对));
         }
 
         private static void Empty()

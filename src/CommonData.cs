@@ -51,4 +51,18 @@ public static class CommonData
     /// The character and cloth that go from a party building to the stage or the bowling alley.
     /// </summary>
     public static PartyPlayerClothItem CurrentSelectToPlayCharacterCloth { get; set; }
+
+    /// <summary>
+    /// The songs played on each stage, by scene name, since its list last came round.
+    /// </summary>
+    public static Dictionary<string, List<int>> PartyDancePlayedSound
+    {
+        get { return partyDancePlayedSound ?? (partyDancePlayedSound = new Dictionary<string, List<int>>()); }
+    }
+    private static Dictionary<string, List<int>> partyDancePlayedSound;
+
+    /// <summary>
+    /// The game's time scale: 0 while a dance guide pauses the song.
+    /// </summary>
+    public static float currentTimeScale { get; set; } = 1;
 }

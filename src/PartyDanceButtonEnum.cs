@@ -12,13 +12,13 @@ public enum PartyDanceButtonEnum
   按钮4,
   按钮5,
   按钮6,
-  滑动14,
+  LeftDrag,
   滑动16,
   滑动31,
   滑动34,
   滑动36,
   滑动64,
-  滑动圆14,
+  MoveLeftCricle,
   滑动圆36
 }
 /// <summary>

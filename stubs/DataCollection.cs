@@ -44,4 +44,14 @@ public static class DataCollection
     public static void SendUnlockBuilding(object building) => Debug.Log("analytics unlock " + building);
 
     public static void SendUnlockItem(string item) => Debug.Log("analytics unlock " + item);
+
+    public static void SendDanceControl() => Debug.Log("analytics dance control");
+
+    public static void DanceClick() => Debug.Log("analytics dance tap");
+
+    public static void DanceDrag() => Debug.Log("analytics dance drag");
+
+    public static void DanceDragCircle() => Debug.Log("analytics dance circle");
+
+    public static void SendDanceGetHeart(int hearts) => Debug.Log("analytics dance hearts " + hearts);
 }

@@ -49,22 +49,33 @@ namespace Player
             PartyCharacterManager _characters = SceneKit.Obj<PartyCharacterManager>("CharacterManager");
             _characters.AnimHashs = _characters.gameObject.AddComponent<PartyCharacterAnimationHashs>();
             _characters.CharacterPrefab = new List<PartyCharacter>();
+            foreach (CharactersEnum _type in Enum.GetValues(typeof(CharactersEnum)))
+            {
+                _characters.CharacterPrefab.Add(Character<TCharacter, TController>(_type, states));
+            }
+            _manager.CharacterManager = _characters;
+            ClothManager(clothes);
+            ui = UI(clothes);
+            return _manager;
+        }
+
+        /// <summary>
+        /// The cloth manager with each character's clothes; the first, the default, has no model.
+        /// </summary>
+        public static void ClothManager(CharacterClothesEnum[] clothes)
+        {
             PartyPlayerClothesData _clothes = ScriptableObject.CreateInstance<PartyPlayerClothesData>();
             _clothes.HighClothes = new List<PartyPlayerClothItem>();
             _clothes.LowClothes = new List<PartyPlayerClothItem>();
             foreach (CharactersEnum _type in Enum.GetValues(typeof(CharactersEnum)))
             {
-                _characters.CharacterPrefab.Add(Character<TCharacter, TController>(_type, states));
-                for (int i = 1; i < clothes.Length; i++)
+                for (int i = 0; i < clothes.Length; i++)
                 {
-                    _clothes.HighClothes.Add(Cloth(_type, clothes[i]));
-                    _clothes.LowClothes.Add(Cloth(_type, clothes[i]));
+                    _clothes.HighClothes.Add(Cloth(_type, clothes[i], i > 0));
+                    _clothes.LowClothes.Add(Cloth(_type, clothes[i], i > 0));
                 }
             }
-            _manager.CharacterManager = _characters;
             SceneKit.Obj<PartyCharacterClothManager>("ClothManager").ClothesData = _clothes;
-            ui = UI(clothes);
-            return _manager;
         }
 
         /// <summary>
@@ -89,12 +100,12 @@ namespace Player
             return Host.AsAsset(_character.gameObject).GetComponent<PartyCharacter>();
         }
 
-        private static PartyPlayerClothItem Cloth(CharactersEnum type, CharacterClothesEnum cloth)
+        private static PartyPlayerClothItem Cloth(CharactersEnum type, CharacterClothesEnum cloth, bool model)
         {
             PartyPlayerClothItem _item = new PartyPlayerClothItem();
             _item.PlayerType = type;
             _item.ClothType = cloth;
-            _item.Cloth = Host.AsAsset(SceneKit.Obj(type + "_" + cloth));
+            _item.Cloth = model ? Host.AsAsset(SceneKit.Obj(type + "_" + cloth)) : null;
             return _item;
         }
 
@@ -104,17 +115,8 @@ namespace Player
         /// </summary>
         private static PartyUIManager UI(CharacterClothesEnum[] clothes)
         {
-            Camera _camera = SceneKit.Obj<Camera>("UICamera", null, new Vector3(0, 0, -1000));
-            _camera.orthographic = true;
-            _camera.orthographicSize = 384;
-            Canvas _canvas = SceneKit.OverlayCanvas("UICanvas");
-            _canvas.renderMode = RenderMode.ScreenSpaceCamera;
-            _canvas.worldCamera = _camera;
-            CanvasScaler _scaler = _canvas.gameObject.AddComponent<CanvasScaler>();
-            _scaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
-            _scaler.referenceResolution = new Vector2(768f * ProjectSettings.ScreenWidth / ProjectSettings.ScreenHeight, 768);
-            _scaler.matchWidthOrHeight = 1;
-
+            Camera _camera;
+            Canvas _canvas = UICanvas(out _camera);
             PartyUIManager _ui = SceneKit.Obj<PartyUIManager>("PartyUIManager");
             _ui.UICamera = _camera;
             _ui.AllUI = Panel("AllUI", _canvas.transform, Vector2.zero, Vector2.zero).gameObject;
@@ -131,7 +133,7 @@ namespace Player
             }
             _ui.HeartPrefab = Host.AsAsset(SceneKit.UIImage("FlyHeart", null, Vector2.zero, new Vector2(40, 40)).gameObject).AddComponent<PartyUIHeartHeartObject>();
             _ui.HeartPrefab.TrailingEffect = SceneKit.Effect("Trail", _ui.HeartPrefab.transform);
-            _ui.CharacterSelectUI = CharacterList(_canvas.transform, _ui.AllUI.transform, clothes);
+            _ui.CharacterSelectUI = CharacterList<PartyUICharacterSelectUIItem>(_canvas.transform, _ui.AllUI.transform, clothes);
 
             _ui.DecorationManager = SceneKit.Obj<PartyUIDecorationManager>("DecorationManager", _canvas.transform);
             _ui.DecorationManager.DecorationContents = Panel("DecorationContents", _ui.DecorationManager.transform, new Vector2(-400, 250), Vector2.zero);
@@ -141,18 +143,45 @@ namespace Player
             _ui.DecorationManager.ItemList = new List<PartyUIDecorationItem>();
             _ui.DecorationManager.DrinkList = new List<PartyUIDecorationItem>();
 
-            PartyGuideManager _guide = SceneKit.Obj<PartyGuideManager>("GuideManager", _canvas.transform);
+            Guide(_canvas.transform);
+            return _ui;
+        }
+
+        /// <summary>
+        /// The UI camera and its canvas, scaled to a screen 768 high.
+        /// </summary>
+        public static Canvas UICanvas(out Camera camera)
+        {
+            camera = SceneKit.Obj<Camera>("UICamera", null, new Vector3(0, 0, -1000));
+            camera.orthographic = true;
+            camera.orthographicSize = 384;
+            Canvas _canvas = SceneKit.OverlayCanvas("UICanvas");
+            _canvas.renderMode = RenderMode.ScreenSpaceCamera;
+            _canvas.worldCamera = camera;
+            CanvasScaler _scaler = _canvas.gameObject.AddComponent<CanvasScaler>();
+            _scaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
+            _scaler.referenceResolution = new Vector2(768f * ProjectSettings.ScreenWidth / ProjectSettings.ScreenHeight, 768);
+            _scaler.matchWidthOrHeight = 1;
+            return _canvas;
+        }
+
+        /// <summary>
+        /// The guide's finger and spotlight mask.
+        /// </summary>
+        public static PartyGuideManager Guide(Transform canvas)
+        {
+            PartyGuideManager _guide = SceneKit.Obj<PartyGuideManager>("GuideManager", canvas);
             _guide.GuideFunger = SceneKit.UIImage("GuideFinger", _guide.transform, Vector2.zero, new Vector2(80, 80), false).gameObject.AddComponent<PartyGuideFinger>();
             _guide.GuideFunger.FingerAnimator = _guide.GuideFunger.gameObject.AddComponent<Animator>();
             _guide.MaskImage = SceneKit.UIImage("GuideMask", _guide.transform, Vector2.zero, new Vector2(200, 200), false);
-            return _ui;
+            return _guide;
         }
 
         /// <summary>
         /// The list that slides in from the right edge, one card per character and outfit, and its
         /// switch button with the count of characters that may still come.
         /// </summary>
-        private static PartyUICharacterSelectUI CharacterList(Transform canvas, Transform allUI, CharacterClothesEnum[] clothes)
+        public static PartyUICharacterSelectUI CharacterList<TItem>(Transform canvas, Transform allUI, CharacterClothesEnum[] clothes) where TItem : PartyUICharacterSelectUIItem
         {
             PartyUICharacterSelectUI _list = Panel("CharacterSelectUI", canvas, new Vector2(768f * ProjectSettings.ScreenWidth / ProjectSettings.ScreenHeight / 2, -290), Vector2.zero).gameObject.AddComponent<PartyUICharacterSelectUI>();
             _list.SwitchButton = SceneKit.UIImage("SwitchButton", allUI, new Vector2(600, -200), new Vector2(100, 100)).gameObject;
@@ -168,7 +197,7 @@ namespace Player
             _list.ContentTransform.anchorMin = _list.ContentTransform.anchorMax = new Vector2(0, 0.5f);
             _list.ItemScrollRect.content = _list.ContentTransform;
 
-            _list.ItemPrefab = Panel("Item", _list.ContentTransform, Vector2.zero, new Vector2(128, 128)).gameObject.AddComponent<PartyUICharacterSelectUIItem>();
+            _list.ItemPrefab = Panel("Item", _list.ContentTransform, Vector2.zero, new Vector2(128, 128)).gameObject.AddComponent<TItem>();
             _list.ItemPrefab.FrontImage = SceneKit.UIImage("Front", _list.ItemPrefab.transform, Vector2.zero, new Vector2(120, 120)).gameObject;
             _list.ItemPrefab.BackImage = SceneKit.UIImage("Back", _list.ItemPrefab.transform, Vector2.zero, new Vector2(120, 120), false).gameObject;
             _list.ItemPrefab.CharacterParent = Panel("CharacterParent", _list.ItemPrefab.transform, Vector2.zero, Vector2.zero);

@@ -119,8 +119,9 @@ namespace Party
             _tweenTime = ((0 - ListTransform.anchoredPosition.x) / listOpenPosition) * 0.5f;
             ListTransform.DOAnchorPosX(0f, _tweenTime).OnComplete(() =>
             {
-                // Stays active after closing while a building is focused, so it can reopen.
-                if (!Singleton<PartySceneManager>.Instance.IsFocus)
+                // Stays active after closing while a building is focused, so it can reopen; the
+                // stages have no party manager.
+                if (Singleton<PartySceneManager>.Instance == null || !Singleton<PartySceneManager>.Instance.IsFocus)
                 {
                     ListTransform.gameObject.SetActive(false);
                 }
