@@ -4,7 +4,7 @@
 public enum PartyDanceButtonEnum
 {
   /// <summary>
-  /// 按钮1 to 按钮6 are 0 to 5, and the 滑动 entries start at 6.
+  /// 按钮1 to 按钮6 are 0 to 5, and the 滑动 entries start at 6 (LeftDrag is 滑动14, MoveLeftCricle 滑动圆14).
   /// </summary>
   按钮1,
   按钮2,

@@ -41,8 +41,11 @@ namespace Player
             (PartyDanceButtonEnum.MoveLeftCricle, 1, 4, -1), (PartyDanceButtonEnum.滑动圆36, 3, 6, 1),
         };
 
-        public static readonly Vector3 CameraStart = new Vector3(0, 2, -8);
+        private static readonly Vector3 CameraStart = new Vector3(0, 2, -8);
 
+        /// <summary>
+        /// The stage of the party, with that party's clothes in the list.
+        /// </summary>
         public static void Build(PartyTypeEnum party)
         {
             CharacterClothesEnum[] _clothes = party == PartyTypeEnum.沙滩派对 ? BeachClothes : HalloweenClothes;

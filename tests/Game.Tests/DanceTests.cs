@@ -27,7 +27,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Opens the stage as the party's stage building does, with Rabbit in 套装1 (南瓜装); guidesDone: a
-        /// dance was played before with hearts and its guides; song: the one still to play.
+        /// dance was played before with hearts and its guides; song: the one still to play (-1: both).
         /// </summary>
         private static void Open(bool guidesDone = true, int song = 0, PartyTypeEnum party = PartyTypeEnum.沙滩派对, PartyDanceEffectEnum effect = PartyDanceEffectEnum.None, bool newInstall = true)
         {
@@ -41,7 +41,10 @@ namespace Game.Tests
                 PlayerStorageData.HasGuideDanceClick = PlayerStorageData.HasGuideDanceDrag = PlayerStorageData.HasGuideDanceCircleDrag = true;
             }
             ProjectSceneEnum _stage = party == PartyTypeEnum.沙滩派对 ? ProjectSceneEnum.沙滩舞台 : ProjectSceneEnum.万圣节舞台;
-            CommonData.PartyDancePlayedSound[_stage.ToString()] = new List<int> { 1 - song };
+            if (song >= 0)
+            {
+                CommonData.PartyDancePlayedSound[_stage.ToString()] = new List<int> { 1 - song };
+            }
             CommonData.SelectedParty = party;
             CommonData.CurrentDanceEffect = effect;
             CommonData.CurrentSelectToPlayCharacterCloth = new PartyPlayerClothItem { PlayerType = CharactersEnum.兔子, ClothType = party == PartyTypeEnum.沙滩派对 ? CharacterClothesEnum.套装1 : CharacterClothesEnum.南瓜装 };
@@ -335,6 +338,63 @@ namespace Game.Tests
             TestGame.RunUntil(() => TestGame.ActiveScene == "万圣节派对", 5);
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(PartyDanceEffectEnum.None, CommonData.CurrentDanceEffect);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void AStageRepeatsNoSongUntilEachHasPlayed()
+        {
+            Open(song: -1);
+            PartyDanceSongData _first = Confirm();
+            GamePlayer.Tap("ReturnButton");
+            TestGame.RunUntil(() => TestGame.ActiveScene == "沙滩派对", 10);
+            TestGame.Open(ProjectSceneEnum.沙滩舞台);
+            Host.Run(1.5f);
+            PartyDanceSongData _second = Confirm();
+            Assert.NotEqual(_first.Song.name, _second.Song.name);
+            Assert.Empty(CommonData.PartyDancePlayedSound["沙滩舞台"]);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void AReversedLineIsDraggedFromItsEndAndUnfinishedDragsMissOnTimeout()
+        {
+            Open(song: 1);
+            Confirm();
+            PartyDanceUIButtonDragItem _line = Line(PartyDanceButtonEnum.滑动36);
+            TestGame.RunUntil(() => _line.SlideObject.activeSelf, 8);
+            Assert.True(_line.DragStart.DragEndImage.gameObject.activeSelf);
+            Trace(false, On(_line.DragStart), On(_line.DragEnd));
+            Assert.True(_line.SlideObject.activeSelf);
+            TestGame.RunUntil(() => !_line.SlideObject.activeSelf, 4);
+            Assert.True(_line.DragEnd.MissImage.gameObject.activeSelf);
+            PartyDanceUIButtonCircleDragItem _circle = Circle(PartyDanceButtonEnum.滑动圆36);
+            TestGame.RunUntil(() => _circle.SlideObject.activeSelf, 8);
+            Trace(true, Path(_circle, 4));
+            TestGame.RunUntil(() => !_circle.SlideObject.activeSelf, 5);
+            Assert.True(_circle.DragStart.MissImage.gameObject.activeSelf);
+            Host.Release(0);
+            Host.Step();
+            Assert.Equal("0", UI.HeartProgress.HeartNumber.text);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void ASongWithoutHeartsLeavesTheDancersDancingAndBringsTheGuidesBack()
+        {
+            Open();
+            Confirm();
+            TestGame.RunUntil(() => TestGame.Played(Sound(PartyEffectSounds.观众喝彩)), 25);
+            Assert.Equal(0, PlayerStorageData.LastDanceHeartNumber);
+            Assert.False(TestGame.Played("跳舞真好玩呀爱心送给你"));
+            Host.Run(3);
+            Assert.Equal("Base Layer.Dance", State(0));
+            TestGame.RunUntil(() => TestGame.ActiveScene == "沙滩派对", 10);
+            TestGame.Restart();
+            Open(false, newInstall: false);
+            Confirm();
+            TestGame.RunUntil(() => Time.timeScale == 0, 5);
+            Assert.False(PlayerStorageData.HasGuideDanceClick);
             Assert.Empty(TestGame.Errors);
         }
     }
