@@ -4,7 +4,7 @@
 public enum PartyDanceButtonEnum
 {
   /// <summary>
-  /// 按钮1 to 按钮6 are 0 to 5, and the 滑动 entries start at 6.
+  /// 按钮1 to 按钮6 are 0 to 5, and the 滑动 entries start at 6 (LeftDrag is 滑动14, MoveLeftCricle 滑动圆14).
   /// </summary>
   按钮1,
   按钮2,
@@ -12,13 +12,13 @@ public enum PartyDanceButtonEnum
   按钮4,
   按钮5,
   按钮6,
-  滑动14,
+  LeftDrag,
   滑动16,
   滑动31,
   滑动34,
   滑动36,
   滑动64,
-  滑动圆14,
+  MoveLeftCricle,
   滑动圆36
 }
 /// <summary>
