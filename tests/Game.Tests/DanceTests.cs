@@ -45,6 +45,7 @@ namespace Game.Tests
             {
                 CommonData.PartyDancePlayedSound[_stage.ToString()] = new List<int> { 1 - song };
             }
+            TestGame.BoughtNothing();
             CommonData.SelectedParty = party;
             CommonData.CurrentDanceEffect = effect;
             CommonData.CurrentSelectToPlayCharacterCloth = new PartyPlayerClothItem { PlayerType = CharactersEnum.兔子, ClothType = party == PartyTypeEnum.沙滩派对 ? CharacterClothesEnum.套装1 : CharacterClothesEnum.南瓜装 };
