@@ -18,6 +18,8 @@ public static class DataCollection
 
     public static void SendEventBegin(DataCollectionConfig config) => Debug.Log("analytics begin " + config);
 
+    public static void SendEvent(DataCollectionConfig config) => Debug.Log("analytics " + config);
+
     public static void SendEventEnd(DataCollectionConfig config) => Debug.Log("analytics end " + config);
 
     /// <summary>The timed scene event begun last.</summary>

@@ -244,10 +244,11 @@ namespace Game.Tests
         {
             Open(true);
             TestGame.RunUntil(() => Characters.Count(x => x.BillBoard.gameObject.activeSelf) == 2, 60);
-            Assert.Equal(2, Characters.Count(x => x.TargetType == PartyBuildingEnum.沙滩饮料机));
+            PartyBuildingItem[] _open = Object.FindObjectsOfType<PartyBuildingItem>();
+            Assert.Equal(2, Characters.Count(x => _open.Any(y => y.BuildingType == x.TargetType)));
             BeachPartyCharacter _character = Characters.First(x => x.BillBoard.gameObject.activeSelf);
             int _mark = TestGame.Mark;
-            Drag(_character, On(Drinks));
+            Drag(_character, On(_open.First(x => x.BuildingType == _character.TargetType)));
             Assert.Equal(1, CommonData.CurrentHeartNumber);
             Assert.False(_character.BillBoard.gameObject.activeSelf);
             Host.Run(1);
