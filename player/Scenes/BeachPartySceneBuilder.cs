@@ -242,8 +242,8 @@ namespace Player
         }
 
         /// <summary>
-        /// The pool: its slide, a buoy under each of three places, and in the water two balls and
-        /// a toy sailing its path.
+        /// The pool: its slide, a buoy under each of three places, and in the water beside them two
+        /// balls and a toy sailing its path.
         /// </summary>
         private static BeachPartyBuildingSwimmingPool SwimmingPool()
         {
@@ -255,10 +255,10 @@ namespace Player
             {
                 _pool.BuoyList.Add(Floating("Buoy", _pool.PlayPosition[i]));
             }
-            BeachPartyBuildingSwimmingPoolShip _water = SceneKit.Obj<BeachPartyBuildingSwimmingPoolShip>("Water", _pool.transform, new Vector3(0, 0.3f, -3.5f));
+            BeachPartyBuildingSwimmingPoolShip _water = SceneKit.Obj<BeachPartyBuildingSwimmingPoolShip>("Water", _pool.transform, new Vector3(3.5f, 0.3f, -1));
             for (int i = 0; i < 2; i++)
             {
-                BeachPartyBuildingSwimmingPoolBall _ball = Prop<BeachPartyBuildingSwimmingPoolBall>("Ball" + i, _water.transform, new Vector3(i * 3 - 1.5f, 0, 0));
+                BeachPartyBuildingSwimmingPoolBall _ball = Prop<BeachPartyBuildingSwimmingPoolBall>("Ball" + i, _water.transform, new Vector3(i * 1.8f - 0.9f, 0, 0));
                 _ball.WaterEffect = SceneKit.Effect("BallWaterEffect", _ball.transform);
                 _ball.gameObject.AddComponent<BeachPartySwimmingPoolBall>().Ball = Floating("Model", _ball.transform);
             }
@@ -270,7 +270,7 @@ namespace Player
             _water.PathPoint = new Transform[4];
             for (int i = 0; i < 4; i++)
             {
-                _water.PathPoint[i] = SceneKit.Obj("PathPoint" + i, _water.transform, Quaternion.Euler(0, 90 * i, 0) * new Vector3(1, 0, 0)).transform;
+                _water.PathPoint[i] = SceneKit.Obj("PathPoint" + i, _water.transform, Quaternion.Euler(0, 90 * i, 0) * new Vector3(0.4f, 0, 0)).transform;
             }
             return _pool;
         }
