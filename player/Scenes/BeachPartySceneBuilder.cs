@@ -9,7 +9,7 @@ namespace Player
 {
     /// <summary>
     /// The beach party: the party's core parts with beach characters, the drinks stand of the
-    /// first-visit guide, the locked buildings with the hearts that open them, the rewards, the
+    /// first-visit guide and the other buildings, the two that hearts open, the rewards, the
     /// stage and the places the supermarket's things fly to.
     /// </summary>
     public static class BeachPartySceneBuilder
@@ -127,6 +127,7 @@ namespace Player
         {
             AudioSource _source = owner.gameObject.AddComponent<AudioSource>();
             _source.clip = SoundPlayManager.GetEffectSound(sound);
+            _source.playOnAwake = false;
             return _source;
         }
 
