@@ -19,6 +19,7 @@ namespace Player
             Host.RegisterScene(ProjectSceneEnum.主场景.ToString(), MainSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.WelcomeScene.ToString(), WelcomeSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.沙滩派对.ToString(), BeachPartySceneBuilder.Build);
+            Host.RegisterScene(ProjectSceneEnum.万圣节派对.ToString(), HalloweenPartySceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.保龄球场景.ToString(), BowlingSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.超市室内场景.ToString(), SupermarketSceneBuilder.Build);
         }

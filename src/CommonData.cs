@@ -51,4 +51,9 @@ public static class CommonData
     /// The character and cloth that go from a party building to the stage or the bowling alley.
     /// </summary>
     public static PartyPlayerClothItem CurrentSelectToPlayCharacterCloth { get; set; }
+
+    /// <summary>
+    /// The bottles' materials, one for each MaterialColor.
+    /// </summary>
+    public static UnityEngine.Material[] BottlesMaterial { get; set; }
 }

@@ -14,3 +14,7 @@ namespace PartyAudioEnum
 namespace PartyGuideAudioEnum
 {
 }
+
+namespace Party.Halloween.Data
+{
+}

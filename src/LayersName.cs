@@ -9,4 +9,5 @@ public static class LayersName
     public const string DragObject = "DragObject";
     public const string UI3D = "UI3D";
     public const string Player = "Player";
+    public const string TransparentFX = "TransparentFX";
 }

@@ -55,7 +55,7 @@ namespace Player
             foreach (CharactersEnum _type in Enum.GetValues(typeof(CharactersEnum)))
             {
                 _characters.CharacterPrefab.Add(Character<TCharacter, TController>(_type, states));
-                for (int i = 1; i < clothes.Length; i++)
+                for (int i = 0; i < clothes.Length; i++)
                 {
                     _clothes.HighClothes.Add(Cloth(_type, clothes[i]));
                     _clothes.LowClothes.Add(Cloth(_type, clothes[i]));

@@ -39,6 +39,7 @@ namespace Party
         private float normalFieldOfView;
         private Vector2 inertia;
         private Transform followTarget;
+        private Action rotatingCallback;
 
         void Awake()
         {
@@ -101,6 +102,15 @@ namespace Party
         public void RotateCamera(float delta)
         {
             transform.Rotate(0, delta, 0);
+            if (rotatingCallback != null) rotatingCallback();
+        }
+
+        /// <summary>
+        /// Called each time the camera turns.
+        /// </summary>
+        public void SetRotatingCallback(Action callback)
+        {
+            rotatingCallback = callback;
         }
 
         private void Pan(Vector2 delta)

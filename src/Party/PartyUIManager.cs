@@ -76,6 +76,15 @@ namespace Party
         }
 
         /// <summary>
+        /// Shows or hides the list and its switch button.
+        /// </summary>
+        public void SetCharacterSelectUIVisible(bool visible)
+        {
+            CharacterSelectUI.gameObject.SetActive(visible);
+            CharacterSelectUI.SwitchButton.SetActive(visible);
+        }
+
+        /// <summary>
         /// Takes the character's card of the list and brings it to the party at once.
         /// </summary>
         public void AddACharacterToSceneByType(CharactersEnum type)
