@@ -37,14 +37,14 @@ namespace Player
                 _list.SetValue(_places, Activator.CreateInstance(_list.FieldType));
             }
 
-            HalloweenPartyBuildingStage _stage = PartySceneKit.Building<HalloweenPartyBuildingStage>(PartyBuildingEnum.万圣节舞台, new Vector3(0, 0, 11), 1);
+            HalloweenPartyBuildingStage _stage = PartySceneKit.Building<HalloweenPartyBuildingStage>(PartyBuildingEnum.万圣节舞台, new Vector3(0, 0, 15), 1);
             _manager.Stage = SceneKit.Obj<PartyStage>("PartyStage", _stage.transform);
             _manager.Stage.StageAnimator = _manager.Stage.gameObject.AddComponent<Animator>();
             _manager.Stage.LightEffects = new[] { SceneKit.Effect("Light", _manager.Stage.transform) };
-            List<PartyBuildingItem> _buildings = new List<PartyBuildingItem> { Drinks(new Vector3(-7, 0, 1)), _stage };
+            List<PartyBuildingItem> _buildings = new List<PartyBuildingItem> { Drinks(new Vector3(-7, 0, -3)), _stage };
             PartyHeartProgressManager _hearts = SceneKit.Obj<PartyHeartProgressManager>("HeartProgressManager");
             _hearts.LockedBuildings = new List<PartyHeartProgressUnlockBuildingData>();
-            foreach (PartyBuildingItem _building in new PartyBuildingItem[] { TV(new Vector3(0, 0, 1)), Train(new Vector3(7, 0, 1)), Toilet(new Vector3(-7, 0, 6)), Photo(new Vector3(0, 0, 6), _ui.AllUI.transform.parent), Gifts(new Vector3(7, 0, 6)), Candy(new Vector3(-7, 0, 11)), Dressing(new Vector3(7, 0, 11)) })
+            foreach (PartyBuildingItem _building in new PartyBuildingItem[] { TV(new Vector3(0, 0, -3)), Train(new Vector3(7, 0, -3)), Toilet(new Vector3(-7, 0, 6)), Photo(new Vector3(0, 0, 6), _ui.AllUI.transform.parent), Gifts(new Vector3(7, 0, 6)), Candy(new Vector3(-7, 0, 15)), Dressing(new Vector3(7, 0, 15)) })
             {
                 PartyHeartProgressUnlockBuildingData _data = new PartyHeartProgressUnlockBuildingData();
                 _data.Building = _building;
@@ -129,9 +129,9 @@ namespace Player
                 _tv.PartyTV.TVItems.Add(_item);
             }
             _tv.PartyTV.TVCamera = SceneKit.Obj<Camera>("TVCamera", _tv.PartyTV.transform, default, false);
-            _tv.PartyTV.TVScreen = SceneKit.Obj("TVScreen", _tv.transform, new Vector3(0, 2.8f, 0), false);
+            _tv.PartyTV.TVScreen = SceneKit.Obj("TVScreen", _tv.transform, new Vector3(1.3f, 1.6f, -1), false);
             _tv.PartyTV.TVEffect = SceneKit.Effect("TVEffect", _tv.transform);
-            _tv.TVClickObject = Item<Transform>("TVClickObject", _tv.transform, new Vector3(0, 2.8f, 0), 1).gameObject;
+            _tv.TVClickObject = Item<Transform>("TVClickObject", _tv.transform, new Vector3(1.3f, 1.6f, -1), 0.8f).gameObject;
             _tv.Foods = new List<HalloweenPartyFood>();
             for (int i = 0; i < 3; i++)
             {
@@ -218,9 +218,9 @@ namespace Player
             _candy.CandyMachineAnimator = SceneKit.Obj<Animator>("Machine", _candy.transform);
             _candy.CandyMachineAnimator.AddState("Idle", 1, true);
             _candy.CandyMachineAnimator.AddState("Play", 1, false, "Play");
-            _candy.CandyMachineObject = Item<Transform>("CandyMachineObject", _candy.transform, new Vector3(0, 2.8f, 0), 1).gameObject;
-            _candy.CandyParent = SceneKit.Obj("CandyParent", _candy.transform, new Vector3(1.2f, 2.3f, -0.5f));
-            _candy.CandyBall = SceneKit.Obj("CandyBall", _candy.transform, new Vector3(0, 2.8f, 0), false);
+            _candy.CandyMachineObject = Item<Transform>("CandyMachineObject", _candy.transform, new Vector3(1.3f, 1.6f, -1), 0.8f).gameObject;
+            _candy.CandyParent = SceneKit.Obj("CandyParent", _candy.transform, new Vector3(-1.2f, 2.3f, -0.5f));
+            _candy.CandyBall = SceneKit.Obj("CandyBall", _candy.transform, new Vector3(1.3f, 1.6f, -1), false);
             _candy.CandyPrefabs = new List<GameObject>();
             for (int i = 0; i < 2; i++)
             {
