@@ -65,4 +65,9 @@ public static class CommonData
     /// The game's time scale: 0 while a dance guide pauses the song.
     /// </summary>
     public static float currentTimeScale { get; set; } = 1;
+
+    /// <summary>
+    /// The bottles' materials, one for each MaterialColor.
+    /// </summary>
+    public static UnityEngine.Material[] BottlesMaterial { get; set; }
 }
