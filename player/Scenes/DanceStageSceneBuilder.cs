@@ -49,12 +49,6 @@ namespace Player
         public static void Build(PartyTypeEnum party)
         {
             CharacterClothesEnum[] _clothes = party == PartyTypeEnum.沙滩派对 ? BeachClothes : HalloweenClothes;
-            if (CommonData.CurrentSelectToPlayCharacterCloth == null)
-            {
-                // Opened directly: as the party's stage building does on a tap, Qiqi comes.
-                CommonData.SelectedParty = party;
-                CommonData.CurrentSelectToPlayCharacterCloth = new PartyPlayerClothItem { PlayerType = CharactersEnum.奇奇 };
-            }
             Camera _main = SceneKit.MainCamera(CameraStart, false, 40);
             SceneKit.Events();
             PartySceneKit.ClothManager(_clothes);
