@@ -1,20 +1,14 @@
-using System;
 using UnityEngine;
 
 namespace Player
 {
     /// <summary>
-    /// Registers a builder for every scene of the game; a scene that no issue has brought in yet
-    /// is empty.
+    /// Registers a builder for every scene of the game.
     /// </summary>
     public static class SceneBuilders
     {
         public static void RegisterAll()
         {
-            foreach (ProjectSceneEnum _scene in Enum.GetValues(typeof(ProjectSceneEnum)))
-            {
-                Host.RegisterScene(_scene.ToString(), Empty);
-            }
             Host.RegisterScene(ProjectSceneEnum.loading.ToString(), LoadingSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.主场景.ToString(), MainSceneBuilder.Build);
             Host.RegisterScene(ProjectSceneEnum.WelcomeScene.ToString(), WelcomeSceneBuilder.Build);
@@ -26,8 +20,5 @@ namespace Player
             Host.RegisterScene(ProjectSceneEnum.万圣节舞台.ToString(), () => DanceStageSceneBuilder.Build(PartyTypeEnum.万圣节派对));
         }
 
-        private static void Empty()
-        {
-        }
     }
 }
