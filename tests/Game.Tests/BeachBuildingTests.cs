@@ -64,17 +64,7 @@ namespace Game.Tests
 
         private static void Drag(Component item, Vector2 to)
         {
-            Vector2 _from = GamePlayer.ScreenPointOf(item.gameObject);
-            Host.Press(0, _from);
-            Host.Step();
-            _from.y += 10;
-            for (int i = 0; i <= 10; i++)
-            {
-                Host.Move(0, Vector2.Lerp(_from, to, i / 10f));
-                Host.Step();
-            }
-            Host.Release(0);
-            Host.Step();
+            TestGame.Swipe(GamePlayer.ScreenPointOf(item.gameObject), to);
         }
 
         private static Vector2 On(Component target)

@@ -76,22 +76,9 @@ namespace Game.Tests
         /// </summary>
         private static void Drag(Component item, Vector2 to)
         {
-            Swipe(GamePlayer.ScreenPointOf(item.gameObject), to);
+            TestGame.Swipe(GamePlayer.ScreenPointOf(item.gameObject), to);
         }
 
-        private static void Swipe(Vector2 from, Vector2 to)
-        {
-            Host.Press(0, from);
-            Host.Step();
-            from.y += 10;
-            for (int i = 0; i <= 10; i++)
-            {
-                Host.Move(0, Vector2.Lerp(from, to, i / 10f));
-                Host.Step();
-            }
-            Host.Release(0);
-            Host.Step();
-        }
 
         private static Vector2 Ground(float x, float z)
         {
@@ -163,7 +150,7 @@ namespace Game.Tests
             Open(true);
             Transform _rig = One<PartyCameraController>().transform;
             Vector3 _start = _rig.position;
-            Swipe(new Vector2(800, 500), new Vector2(1000, 500));
+            TestGame.Swipe(new Vector2(800, 500), new Vector2(1000, 500));
             Vector3 _released = _rig.position;
             Assert.True(_released.x < _start.x - 1);
             Host.Run(0.5f);
@@ -173,11 +160,11 @@ namespace Game.Tests
             Assert.InRange(_rig.eulerAngles.y, 20, 40);
 
             Vector3 _turned = _rig.position;
-            Swipe(GamePlayer.ScreenPointOf("SwitchButton"), GamePlayer.ScreenPointOf("SwitchButton") - new Vector2(100, 0));
+            TestGame.Swipe(GamePlayer.ScreenPointOf("SwitchButton"), GamePlayer.ScreenPointOf("SwitchButton") - new Vector2(100, 0));
             Host.Run(1);
             Assert.Equal(_turned, _rig.position);
             EnterDrinks();
-            Swipe(new Vector2(300, 900), new Vector2(600, 900));
+            TestGame.Swipe(new Vector2(300, 900), new Vector2(600, 900));
             GamePlayer.Turn(30);
             Host.Run(1);
             Assert.Equal(_turned, _rig.position);

@@ -103,6 +103,23 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Presses at the point, lifts the finger a little, moves it to the target and lets go.
+        /// </summary>
+        public static void Swipe(Vector2 from, Vector2 to)
+        {
+            Host.Press(0, from);
+            Host.Step();
+            from.y += 10;
+            for (int i = 0; i <= 10; i++)
+            {
+                Host.Move(0, Vector2.Lerp(from, to, i / 10f));
+                Host.Step();
+            }
+            Host.Release(0);
+            Host.Step();
+        }
+
+        /// <summary>
         /// Opens the scene directly and runs its first frame.
         /// </summary>
         public static void Open(ProjectSceneEnum scene)
