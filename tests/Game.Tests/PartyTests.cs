@@ -79,7 +79,6 @@ namespace Game.Tests
             TestGame.Swipe(GamePlayer.ScreenPointOf(item.gameObject), to);
         }
 
-
         private static Vector2 Ground(float x, float z)
         {
             return Camera.main.WorldToScreenPoint(new Vector3(x, 0, z));
