@@ -137,12 +137,21 @@ namespace Player
         /// </summary>
         public static void Drag(string name, Vector2 target)
         {
-            Vector2 _start = ScreenPointOf(name);
-            Host.Press(0, _start);
+            Drag(ScreenPointOf(name), target);
+        }
+
+        /// <summary>
+        /// Presses at the point, lifts the finger a little (as a hand does, so a card lifts its
+        /// character), moves it to the target and releases it.
+        /// </summary>
+        public static void Drag(Vector2 start, Vector2 target)
+        {
+            Host.Press(0, start);
             Host.Step();
-            for (int i = 1; i <= MoveSteps; i++)
+            start.y += 10;
+            for (int i = 0; i <= MoveSteps; i++)
             {
-                Host.Move(0, Vector2.Lerp(_start, target, i / (float)MoveSteps));
+                Host.Move(0, Vector2.Lerp(start, target, i / (float)MoveSteps));
                 Host.Step();
             }
             Host.Release(0);

@@ -116,6 +116,7 @@ namespace Party
         {
             returnAction = onReturn;
             BuildingUI.SetActive(true);
+            ReturnButton.SetActive(true);
         }
 
         private void ReturnButtonOnClick(GameObject target)

@@ -294,6 +294,8 @@ namespace Game.Tests
             TestGame.RunUntil(() => TestGame.Played("天气好热啊快休息一下吧"), 10);
             Assert.True(GameObject.Find("沙滩休息区").activeSelf);
             Assert.Equal(0, CommonData.CurrentHeartNumber);
+            GamePlayer.Tap("ReturnButton");
+            Assert.False(PartySceneManager.Instance.IsFocus);
             Assert.Empty(TestGame.Errors);
 
             Open(true, 3, true);

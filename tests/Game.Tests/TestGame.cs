@@ -107,16 +107,7 @@ namespace Game.Tests
         /// </summary>
         public static void Swipe(Vector2 from, Vector2 to)
         {
-            Host.Press(0, from);
-            Host.Step();
-            from.y += 10;
-            for (int i = 0; i <= 10; i++)
-            {
-                Host.Move(0, Vector2.Lerp(from, to, i / 10f));
-                Host.Step();
-            }
-            Host.Release(0);
-            Host.Step();
+            GamePlayer.Drag(from, to);
         }
 
         /// <summary>
