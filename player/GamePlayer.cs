@@ -126,7 +126,15 @@ namespace Player
         /// </summary>
         public static void Tap(string name)
         {
-            Host.Press(0, ScreenPointOf(name));
+            Tap(ScreenPointOf(name));
+        }
+
+        /// <summary>
+        /// Presses and releases the finger at the screen point.
+        /// </summary>
+        public static void Tap(Vector2 point)
+        {
+            Host.Press(0, point);
             Host.Step();
             Host.Release(0);
             Host.Step();

@@ -87,10 +87,7 @@ namespace Game.Tests
 
         private static void Tap(Component item)
         {
-            Host.Press(0, On(item));
-            Host.Step();
-            Host.Release(0);
-            Host.Step();
+            GamePlayer.Tap(On(item));
         }
 
         private static bool InState(PartyCharacter character, string state)
