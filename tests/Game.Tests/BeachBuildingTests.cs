@@ -64,7 +64,7 @@ namespace Game.Tests
 
         private static void Drag(Component item, Vector2 to)
         {
-            TestGame.Swipe(GamePlayer.ScreenPointOf(item.gameObject), to);
+            GamePlayer.Drag(GamePlayer.ScreenPointOf(item.gameObject), to);
         }
 
         private static Vector2 On(Component target)

@@ -72,7 +72,7 @@ namespace Game.Tests
         /// </summary>
         private static void Drag(Component item, Vector2 to)
         {
-            TestGame.Swipe(GamePlayer.ScreenPointOf(item.gameObject), to);
+            GamePlayer.Drag(GamePlayer.ScreenPointOf(item.gameObject), to);
         }
 
         private static void Drag(string item, Component to)

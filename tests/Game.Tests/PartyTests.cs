@@ -76,7 +76,7 @@ namespace Game.Tests
         /// </summary>
         private static void Drag(Component item, Vector2 to)
         {
-            TestGame.Swipe(GamePlayer.ScreenPointOf(item.gameObject), to);
+            GamePlayer.Drag(GamePlayer.ScreenPointOf(item.gameObject), to);
         }
 
         private static Vector2 Ground(float x, float z)
@@ -149,7 +149,7 @@ namespace Game.Tests
             Open(true);
             Transform _rig = One<PartyCameraController>().transform;
             Vector3 _start = _rig.position;
-            TestGame.Swipe(new Vector2(800, 500), new Vector2(1000, 500));
+            GamePlayer.Drag(new Vector2(800, 500), new Vector2(1000, 500));
             Vector3 _released = _rig.position;
             Assert.True(_released.x < _start.x - 1);
             Host.Run(0.5f);
@@ -159,11 +159,11 @@ namespace Game.Tests
             Assert.InRange(_rig.eulerAngles.y, 20, 40);
 
             Vector3 _turned = _rig.position;
-            TestGame.Swipe(GamePlayer.ScreenPointOf("SwitchButton"), GamePlayer.ScreenPointOf("SwitchButton") - new Vector2(100, 0));
+            GamePlayer.Drag(GamePlayer.ScreenPointOf("SwitchButton"), GamePlayer.ScreenPointOf("SwitchButton") - new Vector2(100, 0));
             Host.Run(1);
             Assert.Equal(_turned, _rig.position);
             EnterDrinks();
-            TestGame.Swipe(new Vector2(300, 900), new Vector2(600, 900));
+            GamePlayer.Drag(new Vector2(300, 900), new Vector2(600, 900));
             GamePlayer.Turn(30);
             Host.Run(1);
             Assert.Equal(_turned, _rig.position);

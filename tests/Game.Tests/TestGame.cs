@@ -103,14 +103,6 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Presses at the point, lifts the finger a little, moves it to the target and lets go.
-        /// </summary>
-        public static void Swipe(Vector2 from, Vector2 to)
-        {
-            GamePlayer.Drag(from, to);
-        }
-
-        /// <summary>
         /// Opens the scene directly and runs its first frame.
         /// </summary>
         public static void Open(ProjectSceneEnum scene)
