@@ -59,14 +59,10 @@ namespace Player
         }
 
         /// <summary>
-        /// The states of the beach characters' Animators.
+        /// The beach characters' own Animator states, beside the shared ones the kit adds.
         /// </summary>
         private static void CharacterStates(Animator animator)
         {
-            animator.AddState("Idle", 1, true);
-            animator.AddState("走", 1, true, "走");
-            animator.AddState("拿起", 1, true, "PickUp");
-            animator.AddState("欢呼", 1, true, "欢呼");
             animator.AddState("挥手", 2, false, "挥手");
             animator.AddState("开心", 2, false, "开心");
             animator.AddState("吃", 2, false, "吃");

@@ -65,14 +65,10 @@ namespace Player
         }
 
         /// <summary>
-        /// The states of the Halloween characters' Animators.
+        /// The Halloween characters' own Animator states, beside the shared ones the kit adds.
         /// </summary>
         private static void CharacterStates(Animator animator)
         {
-            animator.AddState("Idle", 1, true);
-            animator.AddState("走", 1, true, "走");
-            animator.AddState("拿起", 1, true, "PickUp");
-            animator.AddState("欢呼", 1, true, "欢呼");
             animator.AddState("吃东西", 2, false, "吃东西");
             animator.AddState("吃糖果", 1, false, "吃糖果", "Base Layer.吃糖果.吹泡泡");
             animator.AddState("Base Layer.吃糖果.吹泡泡", 2);

@@ -91,7 +91,13 @@ namespace Player
             _character.CharacterAgent = _character.gameObject.AddComponent<NavMeshAgent>();
             _character.AnimController = _character.gameObject.AddComponent<TController>();
             _character.AnimController.CharacterAnimator = SceneKit.Obj<Animator>("Model", _character.transform);
-            states(_character.AnimController.CharacterAnimator);
+            Animator _animator = _character.AnimController.CharacterAnimator;
+            // The states every party character has, that PartyCharacterAnimatorController drives.
+            _animator.AddState("Idle", 1, true);
+            _animator.AddState("走", 1, true, "走");
+            _animator.AddState("拿起", 1, true, "PickUp");
+            _animator.AddState("欢呼", 1, true, "欢呼");
+            states(_animator);
             _character.HatParent = SceneKit.Obj("HatParent", _character.AnimController.transform, new Vector3(0, 1.6f, 0)).transform;
             _character.RightHand = SceneKit.Obj("RightHand", _character.AnimController.transform, new Vector3(0.4f, 0.8f, 0)).transform;
             _character.Shadow = SceneKit.Obj("Shadow", _character.transform);
