@@ -27,11 +27,11 @@ namespace Player
         }
 
         /// <summary>
-        /// Starts the game as the welcome screen's play button does.
+        /// Starts the game as the built game does: the welcome scene, its first scene.
         /// </summary>
         public static void Start()
         {
-            LoadingScene.Load(ProjectSceneEnum.主场景);
+            SceneManager.LoadScene(ProjectSceneEnum.WelcomeScene.ToString());
             Host.Step();
         }
 

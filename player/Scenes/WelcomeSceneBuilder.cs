@@ -1,9 +1,10 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Player
 {
     /// <summary>
-    /// The welcome scene: the welcome objects and the Huawei sign-in panel with its daemon.
+    /// The welcome scene: the welcome objects, the play button and the Huawei sign-in panel with its daemon.
     /// </summary>
     public static class WelcomeSceneBuilder
     {
@@ -14,10 +15,13 @@ namespace Player
             GameObject[] _welcome =
             {
                 SceneKit.UIImage("Title", _canvas.transform, new Vector2(0, 300), new Vector2(800, 300), false).gameObject,
-                SceneKit.UIImage("PlayButton", _canvas.transform, new Vector2(0, -200), new Vector2(300, 300), false).gameObject,
             };
+            WelcomeSceneUIManager _ui = SceneKit.Obj<WelcomeSceneUIManager>("WelcomeSceneUIManager");
+            _ui.PlayButton = SceneKit.UIImage("PlayButton", _canvas.transform, new Vector2(0, -50), new Vector2(300, 300));
 
+            // The panel lies over the play button; only its buttons and its confirm window catch the finger.
             GameObject _panelObject = SceneKit.UIImage("HuaweiLoginPanel", _canvas.transform, Vector2.zero, new Vector2(1920, 1080), false).gameObject;
+            _panelObject.GetComponent<Image>().raycastTarget = false;
             HuaweiLoginPanel _panel = _panelObject.AddComponent<HuaweiLoginPanel>();
             SceneKit.Set(_panel, "zhConf", Config("zh"));
             SceneKit.Set(_panel, "enConf", Config("en"));

@@ -32,7 +32,7 @@ namespace Game.Tests
             Assert.Equal("huaweiLogin_" + language, _panel.huaweiLogin.transform.GetChild(0).GetComponent<Image>().sprite.name);
             Assert.True(Shown("VisitorLoginButton"));
             Assert.False(Shown("LogoutButton"));
-            Assert.False(Shown("PlayButton"));
+            Assert.False(Shown("Title"));
         }
 
         [Fact]

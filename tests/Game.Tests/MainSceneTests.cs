@@ -155,12 +155,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReturnButtonOpensTheWelcomeScene()
+        public void ReturnButtonOpensTheWelcomeSceneAndPlayComesBack()
         {
             StartAfterFirstRun();
+            int _mark = TestGame.Mark;
             GamePlayer.Tap("ReturnButton");
-            Assert.True(TestGame.Played("05027通用按钮"));
+            Assert.True(TestGame.Played("05027通用按钮", _mark));
             TestGame.RunUntil(() => TestGame.ActiveScene == "WelcomeScene", 5);
+            GamePlayer.Tap("PlayButton");
+            TestGame.RunUntil(() => TestGame.ActiveScene == "主场景", 5);
         }
     }
 }

@@ -61,11 +61,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Starts the game as the player does and runs until the town has opened.
+        /// Starts the game as the player does, taps play and runs until the town has opened.
         /// </summary>
         public static void StartGame()
         {
             GamePlayer.Start();
+            GamePlayer.Tap("PlayButton");
             RunUntil(() => ActiveScene == ProjectSceneEnum.主场景.ToString(), 5);
         }
 
