@@ -12,29 +12,16 @@ namespace Player
 {
     /// <summary>
     /// The supermarket: the aisle curve and its three sections, the character with the camera at
-    /// its side, the fruit stand and its bags, the snack and toy shelves, the arrows, the shopping
-    /// list and the way out.
+    /// its side, the fruit stand and its bags, the snack, toy and decoration shelves for the lists
+    /// the SubSceneManager holds, the arrows, the shopping list and the way out.
     /// </summary>
     public static class SupermarketSceneBuilder
     {
-        /// <summary>
-        /// The list to buy for each party.
-        /// </summary>
-        public static readonly Dictionary<PartyTypeEnum, (FruitType[] Fruit, SnackType[] Snack, ToyType[] Toy)> Lists = new Dictionary<PartyTypeEnum, (FruitType[], SnackType[], ToyType[])>
-        {
-            { PartyTypeEnum.沙滩派对, (new[] { FruitType.西瓜, FruitType.柠檬 }, new[] { SnackType.零食1 }, new[] { ToyType.玩具1, ToyType.玩具2 }) },
-            { PartyTypeEnum.万圣节派对, (new[] { FruitType.苹果, FruitType.葡萄 }, new[] { SnackType.零食2, SnackType.零食3 }, new[] { ToyType.玩具3 }) },
-        };
-
         public static void Build()
         {
-            var _list = Lists[CommonData.SelectedParty];
             SceneKit.Events();
             GameObject _managerObject = SceneKit.Obj("SubSceneManager");
             SubSceneManager _manager = _managerObject.AddComponent<SubSceneManager>();
-            _manager.m_fruitTypeArray = _list.Fruit;
-            _manager.m_snackTypeArray = _list.Snack;
-            _manager.m_toyTypeArray = _list.Toy;
             GDataManager _data = _managerObject.AddComponent<GDataManager>();
             _managerObject.AddComponent<DataProcess>();
             _managerObject.AddComponent<ClickWrong>();
@@ -42,6 +29,7 @@ namespace Player
             _manager.m_imageManager.m_fruitSprite = Sprites<FruitType>();
             _manager.m_imageManager.m_snackSprite = Sprites<SnackType>();
             _manager.m_imageManager.m_toolSprite = Sprites<ToyType>();
+            _manager.m_imageManager.m_decorateSprite = Sprites<DecorateType>();
 
             GameObject _player = SceneKit.Obj("Player");
             Animator _animator = _player.AddComponent<Animator>();
@@ -77,9 +65,10 @@ namespace Player
             _curver.m_leftArrow.transform.localScale = _curver.m_rightArrow.transform.localScale = Vector3.zero;
             _manager.m_sliders = new BaseSlider[]
             {
-                Row<SnackSlider, SnackAttribute, Shopping.SnacksMessage>("SnackRow", _canvas.transform, 440, _data),
-                Row<ToolSlider, ToolAttribute, ItemToolMessage>("ToolRow", _canvas.transform, 320, _data),
-                Row<WeightSlider, WeighAttribute, WeightMessage>("WeightRow", _canvas.transform, 200, _data),
+                Row<SnackSlider, SnackAttribute, Shopping.SnacksMessage>("SnackRow", _canvas.transform, 470, _data),
+                Row<ToolSlider, ToolAttribute, ItemToolMessage>("ToolRow", _canvas.transform, 360, _data),
+                Row<WeightSlider, WeighAttribute, WeightMessage>("WeightRow", _canvas.transform, 250, _data),
+                Row<DecorateSlider, DecorateAttribute, DecorateMessages>("DecorateRow", _canvas.transform, 140, _data),
             };
 
             SubFruitManager _fruit = _managerObject.AddComponent<SubFruitManager>();
@@ -87,24 +76,21 @@ namespace Player
             _fruit.m_baseSlider = _manager.m_sliders[2];
             _fruit.m_targetPoint = new[] { SceneKit.Obj("BagMouth", null, new Vector3(2, 1.5f, 0)).transform, SceneKit.Obj("BagSlot", null, new Vector3(2, 0.5f, 0)).transform };
             _fruit.m_bagsManager = SceneKit.Obj<BagsManager>("Bags");
-            for (int i = 0; i < _list.Fruit.Length; i++)
+            // The shelves hold what every party's list may want; the list shows the party's own.
+            FruitType[] _fruits = SubSceneManager.m_partyLists.Values.SelectMany(x => x.Fruit).Distinct().ToArray();
+            for (int i = 0; i < _fruits.Length; i++)
             {
-                FruitClick _click = SceneKit.Obj<FruitClick>(_list.Fruit[i].ToString(), null, new Vector3(2, 1, -5 + 1.5f * i));
-                _click.m_type = _list.Fruit[i];
+                FruitClick _click = SceneKit.Obj<FruitClick>(_fruits[i].ToString(), null, new Vector3(2, 1, -5 + 1.5f * i));
+                _click.m_type = _fruits[i];
                 SceneKit.Box(_click.gameObject, Vector3.one * 0.8f);
-                FruitTag _bag = SceneKit.Obj<FruitTag>(_list.Fruit[i] + "袋", _fruit.m_bagsManager.transform, new Vector3(2, 0, -1.5f + 1.5f * i));
-                _bag.m_fruitTag = _list.Fruit[i];
+                FruitTag _bag = SceneKit.Obj<FruitTag>(_fruits[i] + "袋", _fruit.m_bagsManager.transform, new Vector3(2, 0, -1.5f + 1.5f * i));
+                _bag.m_fruitTag = _fruits[i];
                 SceneKit.Box(_bag.gameObject, Vector3.one);
                 SceneKit.Obj("Mark", _bag.transform, Vector3.up, false);
             }
-            for (int i = 0; i < _list.Snack.Length; i++)
-            {
-                Item(_list.Snack[i].ToString(), 0, (int)_list.Snack[i], new Vector3(2, 1.5f, 2 + i));
-            }
-            for (int i = 0; i < _list.Toy.Length; i++)
-            {
-                Item(_list.Toy[i].ToString(), 1, (int)_list.Toy[i], new Vector3(2, 1.5f, 4.5f + i));
-            }
+            Shelf(SubSceneManager.m_partyLists.Values.SelectMany(x => x.Snack), 0, new Vector3(2, 1.5f, 2));
+            Shelf(SubSceneManager.m_partyLists.Values.SelectMany(x => x.Toy), 1, new Vector3(2, 1.5f, 5));
+            Shelf(SubSceneManager.m_partyLists.Values.SelectMany(x => x.Decorate), 3, new Vector3(2, 2.5f, 2));
 
             FlyTo _fly = _managerObject.AddComponent<FlyTo>();
             _fly.m_transform = _fly.m_packetTransform = _fly.m_basketTransform = _fly.m_nextToTransform = new Transform[0];
@@ -123,6 +109,18 @@ namespace Player
             GameObject _section = SceneKit.Obj(name, null, position);
             SceneKit.Obj("Shelf", _section.transform);
             return _section;
+        }
+
+        /// <summary>
+        /// A shelf of items, one of each type, the finger taps to pick for the list row.
+        /// </summary>
+        private static void Shelf<T>(IEnumerable<T> types, int row, Vector3 start) where T : Enum
+        {
+            T[] _types = types.Distinct().ToArray();
+            for (int i = 0; i < _types.Length; i++)
+            {
+                Item(_types[i].ToString(), row, Convert.ToInt32(_types[i]), start + new Vector3(0, 0, i));
+            }
         }
 
         /// <summary>

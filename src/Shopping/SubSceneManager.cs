@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Shopping
@@ -8,6 +9,14 @@ namespace Shopping
     /// </summary>
     public class SubSceneManager : Singleton<SubSceneManager>
     {
+        /// <summary>
+        /// Each party's lists to buy. Drinks have no list row: they are bought with the rest.
+        /// </summary>
+        public static readonly Dictionary<PartyTypeEnum, (FruitType[] Fruit, SnackType[] Snack, ToyType[] Toy, DecorateType[] Decorate, Beverage[] Beverage)> m_partyLists = new Dictionary<PartyTypeEnum, (FruitType[], SnackType[], ToyType[], DecorateType[], Beverage[])>
+        {
+            { PartyTypeEnum.沙滩派对, (new[] { FruitType.西瓜, FruitType.柠檬 }, new[] { SnackType.零食1 }, new[] { ToyType.玩具1, ToyType.玩具2 }, new[] { DecorateType.沙滩装饰1, DecorateType.气球 }, new[] { Beverage.饮料 }) },
+            { PartyTypeEnum.万圣节派对, (new[] { FruitType.苹果, FruitType.葡萄 }, new[] { SnackType.零食2, SnackType.零食3 }, new[] { ToyType.玩具3 }, new[] { DecorateType.万圣节装饰1, DecorateType.万圣节装饰2 }, new[] { Beverage.饮料 }) },
+        };
         /// <summary>The party being shopped for.</summary>
         public PartyTypeEnum m_currentPartyTypeNum;
         /// <summary>Set when the character leaves the aisle; the walk stops.</summary>
@@ -28,9 +37,21 @@ namespace Shopping
         public BaseSlider[] m_sliders;
         private int m_rowNum;
 
+        /// <summary>
+        /// Takes the lists of the party being shopped for; a party without lists buys nothing.
+        /// </summary>
         private void Awake()
         {
             m_currentPartyTypeNum = CommonData.SelectedParty;
+            if (m_partyLists.ContainsKey(m_currentPartyTypeNum))
+            {
+                var _list = m_partyLists[m_currentPartyTypeNum];
+                m_fruitTypeArray = _list.Fruit;
+                m_snackTypeArray = _list.Snack;
+                m_toyTypeArray = _list.Toy;
+                m_decorateTypeArray = _list.Decorate;
+                m_beverageArray = _list.Beverage;
+            }
         }
 
         private void Start()

@@ -43,20 +43,6 @@ namespace Game.Tests
             get { return TestGame.Errors.Where(x => x != "[error] 3" && x != "[error] 4").ToArray(); }
         }
 
-        private static void Pick(PartyTypeEnum party, bool fruit = true)
-        {
-            var _list = SupermarketSceneBuilder.Lists[party];
-            foreach (string _item in _list.Snack.Select(x => x.ToString()).Concat(_list.Toy.Select(x => x.ToString())))
-            {
-                GamePlayer.Tap(_item);
-            }
-            for (int i = 0; fruit && i < _list.Fruit.Length; i++)
-            {
-                GamePlayer.Drag(_list.Fruit[i].ToString(), GamePlayer.ScreenPointOf(_list.Fruit[i] + "袋"));
-                Host.Run(1);
-            }
-        }
-
         [Fact]
         public void ArrowsWalkTheCharacterAlongTheAisleAndHideTheSectionsBehind()
         {
@@ -92,6 +78,7 @@ namespace Game.Tests
             Assert.Equal("零食1", Picture("SnackRow", 0).sprite.name);
             Assert.Equal(new[] { "玩具1", "玩具2" }, new[] { 0, 1 }.Select(x => Picture("ToolRow", x).sprite.name));
             Assert.Equal(new[] { "西瓜", "柠檬" }, new[] { 0, 1 }.Select(x => Picture("WeightRow", x).sprite.name));
+            Assert.Equal(new[] { "沙滩装饰1", "气球" }, new[] { 0, 1 }.Select(x => Picture("DecorateRow", x).sprite.name));
             Assert.False(TestGame.Find("UICanvas/ToolRow/Entry2/One"));
 
             GamePlayer.Tap("零食1");
@@ -101,6 +88,10 @@ namespace Game.Tests
             GamePlayer.Tap("玩具2");
             Assert.True(Ticked("ToolRow", 1));
             Assert.False(Ticked("ToolRow", 0));
+            GamePlayer.Tap("气球");
+            Assert.True(Ticked("DecorateRow", 1));
+            Assert.False(Ticked("DecorateRow", 0));
+            Assert.False(TestGame.Find("气球"));
             Assert.False(SubSceneManager.Instance.isEnterSeocondScene);
             Assert.Empty(Errors);
         }
@@ -145,18 +136,19 @@ namespace Game.Tests
             TestGame.Open(ProjectSceneEnum.超市室内场景);
             Host.Run(1);
             Transform _player = TestGame.Find("Player").transform;
-            Pick(PartyTypeEnum.沙滩派对);
+            SubSceneManager _shop = SubSceneManager.Instance;
+            TestGame.PickEveryRow();
             Assert.True(Playing("走路"));
             Host.Run(2);
             Assert.True(_player.position.z < -1);
 
             TestGame.RunUntil(() => TestGame.ActiveScene == "loading", 5);
             Assert.True(CommonData.IsBackFromSuperMarket);
-            var _list = SupermarketSceneBuilder.Lists[PartyTypeEnum.沙滩派对];
-            Assert.Equal(_list.Fruit, CommonData.BoughtFruit);
-            Assert.Equal(_list.Snack, CommonData.BoughtSnack);
-            Assert.Equal(_list.Toy, CommonData.BoughtItem);
-            Assert.Empty(CommonData.BoughtDecoration);
+            Assert.Equal(_shop.m_fruitTypeArray, CommonData.BoughtFruit);
+            Assert.Equal(_shop.m_snackTypeArray, CommonData.BoughtSnack);
+            Assert.Equal(_shop.m_toyTypeArray, CommonData.BoughtItem);
+            Assert.Equal(_shop.m_decorateTypeArray, CommonData.BoughtDecoration);
+            Assert.Equal(new[] { Beverage.饮料 }, CommonData.BoughtBeverage);
             TestGame.RunUntil(() => TestGame.ActiveScene == "主场景", 5);
             TestGame.RunUntil(() => TestGame.ActiveScene == "沙滩派对", 30);
             Assert.Empty(Errors);
@@ -168,7 +160,7 @@ namespace Game.Tests
             Open(PartyTypeEnum.万圣节派对);
             GameObject _second = Object.Instantiate(TestGame.Find("苹果"), new Vector3(2, 1, -6.2f), Quaternion.identity);
             _second.name = "苹果2";
-            Pick(PartyTypeEnum.万圣节派对, false);
+            TestGame.PickEveryRow(false);
             // One toy and two fruit: the fruit row is not done after the first fruit.
             GamePlayer.Drag("苹果", GamePlayer.ScreenPointOf("苹果袋"));
             Host.Run(1);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Player;
+using Shopping;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -101,6 +102,38 @@ namespace Game.Tests
             CommonData.BoughtFruit = new List<FruitType>();
             CommonData.BoughtItem = new List<ToyType>();
             CommonData.BoughtBeverage = new List<Beverage>();
+        }
+
+        /// <summary>
+        /// In the supermarket: taps every snack, toy and decoration of the list on the shelves
+        /// and, when fruit, drags every fruit to its bag.
+        /// </summary>
+        public static void PickEveryRow(bool fruit = true)
+        {
+            SubSceneManager _shop = SubSceneManager.Instance;
+            foreach (Enum _item in _shop.m_snackTypeArray.Cast<Enum>().Concat(_shop.m_toyTypeArray.Cast<Enum>()).Concat(_shop.m_decorateTypeArray.Cast<Enum>()))
+            {
+                GamePlayer.Tap(_item.ToString());
+            }
+            for (int i = 0; fruit && i < _shop.m_fruitTypeArray.Length; i++)
+            {
+                GamePlayer.Drag(_shop.m_fruitTypeArray[i].ToString(), GamePlayer.ScreenPointOf(_shop.m_fruitTypeArray[i] + "袋"));
+                Host.Run(1);
+            }
+        }
+
+        /// <summary>
+        /// The journey from the town (the game started, the party open there) to the party after
+        /// a supermarket visit: taps the party, picks every row of its list and runs until the
+        /// party has opened.
+        /// </summary>
+        public static void ShopAndOpenParty(PartyTypeEnum party)
+        {
+            GamePlayer.Tap(party.ToString());
+            RunUntil(() => ActiveScene == ProjectSceneEnum.超市室内场景.ToString(), 30);
+            Host.Run(1);
+            PickEveryRow();
+            RunUntil(() => ActiveScene == party.ToString(), 60);
         }
 
         /// <summary>
