@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Party;
 using Party.BeachParty;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Player
 {
@@ -55,7 +54,7 @@ namespace Player
             _manager.Stage = SceneKit.Obj<PartyStage>("Stage", null, new Vector3(0, 0, 14));
             _manager.Stage.StageAnimator = _manager.Stage.gameObject.AddComponent<Animator>();
             _manager.Stage.LightEffects = new[] { SceneKit.Effect("Light0", _manager.Stage.transform), SceneKit.Effect("Light1", _manager.Stage.transform) };
-            Decorations(_ui.DecorationManager, _drinks.FoodPosition[0]);
+            PartySceneKit.Decorations<BeachPartyFood>(_ui.DecorationManager, _drinks.FoodPosition[0]);
         }
 
         /// <summary>
@@ -322,96 +321,6 @@ namespace Player
             _reward.BowlingBallBuff = buff;
             _reward.RewardItem = Host.AsAsset(SceneKit.Obj("Reward" + effect + toy + buff));
             return _reward;
-        }
-
-        /// <summary>
-        /// An icon of the decorations strip for each thing the supermarket sells, and the places
-        /// in the party each kind flies to: decorations round the stage, snacks on the drinks
-        /// stand's counter, toys, fruit and drinks on the sand.
-        /// </summary>
-        private static void Decorations(PartyUIDecorationManager icons, Transform counter)
-        {
-            PartyItemPositionManager _places = SceneKit.Obj<PartyItemPositionManager>("ItemPositionManager");
-            _places.DecorationPositions = new List<PartyDecorationPosition>();
-            foreach (DecorateType _type in Enum.GetValues(typeof(DecorateType)))
-            {
-                if (_type != DecorateType.None)
-                {
-                    PartyDecorationPosition _place = new PartyDecorationPosition();
-                    _place.DecorationType = _type;
-                    _place.Positions = Places(_type.ToString(), null, new Vector3((int)_type - 8, 0, 15), 1);
-                    _places.DecorationPositions.Add(_place);
-                    Icon(icons.DecorationList, icons, _type.ToString(), x => x.DecorationType = _type);
-                }
-            }
-            PartyFoodPosition _food = new PartyFoodPosition();
-            _food.FoodType = Icons<SnackType>(icons.FoodList, icons, (x, type) => x.FoodType = type);
-            _food.Positions = Places("Food", counter, Vector3.zero, 4, 0.6f);
-            _places.FoodPositions = new List<PartyFoodPosition> { _food };
-            PartyItemPosition _toys = new PartyItemPosition();
-            _toys.ItemType = Icons<ToyType>(icons.ItemList, icons, (x, type) => x.ItemType = type);
-            _toys.Positions = Places("Toy", null, new Vector3(-9, 0, 10), 4);
-            _places.ItemPositions = new List<PartyItemPosition> { _toys };
-            PartyFruitPosition _fruit = new PartyFruitPosition();
-            _fruit.FuiteType = Icons<FruitType>(icons.FruitList, icons, (x, type) => x.Fruit = type);
-            _fruit.Positions = Places("Fruit", null, new Vector3(4, 0, 10), 2);
-            _places.FruitPositions = new List<PartyFruitPosition> { _fruit };
-            PartyDrinkPosition _drink = new PartyDrinkPosition();
-            _drink.DrinkType = Icons<Beverage>(icons.DrinkList, icons, (x, type) => x.DrinkType = type);
-            _drink.Positions = Places("Drink", null, new Vector3(8, 0, 10), 1);
-            _places.DrinkPositions = new List<PartyDrinkPosition> { _drink };
-        }
-
-        /// <summary>
-        /// An icon for each value of the enum but None; returns those values.
-        /// </summary>
-        private static List<T> Icons<T>(List<PartyUIDecorationItem> list, PartyUIDecorationManager icons, Action<PartyUIDecorationItem, T> setType) where T : Enum
-        {
-            List<T> _types = new List<T>();
-            foreach (T _type in Enum.GetValues(typeof(T)))
-            {
-                if (_type.ToString() != "None")
-                {
-                    _types.Add(_type);
-                    Icon(list, icons, _type.ToString(), x => setType(x, _type));
-                }
-            }
-            return _types;
-        }
-
-        private static void Icon(List<PartyUIDecorationItem> list, PartyUIDecorationManager icons, string name, Action<PartyUIDecorationItem> setType)
-        {
-            PartyUIDecorationItem _icon = SceneKit.UIImage(name, icons.DecorationContents, Vector2.zero, new Vector2(100, 100), false).gameObject.AddComponent<PartyUIDecorationItem>();
-            _icon.IconImage = _icon.GetComponent<Image>();
-            _icon.DecorationType = DecorateType.None;
-            _icon.FoodType = SnackType.None;
-            _icon.ItemType = ToyType.None;
-            _icon.Fruit = FruitType.None;
-            _icon.DrinkType = Beverage.None;
-            setType(_icon);
-            _icon.FlyEffectPrefab = Host.AsAsset(SceneKit.Effect("FlyEffect", null).gameObject).GetComponent<ParticleSystem>();
-            _icon.ItemPrefab = SceneKit.Obj(name);
-            if (_icon.FoodType != SnackType.None)
-            {
-                _icon.ItemPrefab.AddComponent<BeachPartyFood>();
-                _icon.ItemPrefab.layer = LayerMask.NameToLayer(LayersName.EventTrigger);
-                SceneKit.Box(_icon.ItemPrefab, new Vector3(0.5f, 0.5f, 0.5f));
-            }
-            Host.AsAsset(_icon.ItemPrefab);
-            list.Add(_icon);
-        }
-
-        /// <summary>
-        /// Places spacing apart in a row from start.
-        /// </summary>
-        private static List<GameObject> Places(string name, Transform parent, Vector3 start, int count, float spacing = 1)
-        {
-            List<GameObject> _places = new List<GameObject>();
-            for (int i = 0; i < count; i++)
-            {
-                _places.Add(SceneKit.Obj(name + "Place" + i, parent, start + new Vector3(i * spacing, 0, 0)));
-            }
-            return _places;
         }
     }
 }

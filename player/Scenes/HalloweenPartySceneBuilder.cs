@@ -9,7 +9,7 @@ namespace Player
     /// <summary>
     /// The Halloween party: the party's core parts with Halloween characters, the juicer and the
     /// stage open, the other buildings locked until hearts open them, the coconut milk, the walls
-    /// and pillars round the room, and the rewards.
+    /// and pillars round the room, the rewards and the places the supermarket's things fly to.
     /// </summary>
     public static class HalloweenPartySceneBuilder
     {
@@ -30,12 +30,7 @@ namespace Player
             {
                 CommonData.BottlesMaterial[i] = Resources.Load<Material>("Materials/Bottle" + (MaterialColor)i);
             }
-            // No places for the supermarket's things: the lists are empty, as Unity leaves them.
-            PartyItemPositionManager _places = SceneKit.Obj<PartyItemPositionManager>("ItemPositionManager");
-            foreach (System.Reflection.FieldInfo _list in typeof(PartyItemPositionManager).GetFields())
-            {
-                _list.SetValue(_places, Activator.CreateInstance(_list.FieldType));
-            }
+            PartySceneKit.Decorations<HalloweenPartyFood>(_ui.DecorationManager, SceneKit.Obj("SnackTable", null, new Vector3(-4, 0.8f, 10)).transform);
 
             HalloweenPartyBuildingStage _stage = PartySceneKit.Building<HalloweenPartyBuildingStage>(PartyBuildingEnum.万圣节舞台, new Vector3(0, 0, 15), 1);
             _manager.Stage = SceneKit.Obj<PartyStage>("PartyStage", _stage.transform);

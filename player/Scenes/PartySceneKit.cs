@@ -295,5 +295,95 @@ namespace Player
             _rect.gameObject.SetActive(active);
             return _rect;
         }
+
+        /// <summary>
+        /// An icon of the decorations strip for each thing the supermarket sells, and the places
+        /// in the party each kind flies to: decorations round the stage, snacks (props of TFood)
+        /// on the counter, toys, fruit and drinks on the ground.
+        /// </summary>
+        public static void Decorations<TFood>(PartyUIDecorationManager icons, Transform counter) where TFood : PartyDragObject
+        {
+            PartyItemPositionManager _places = SceneKit.Obj<PartyItemPositionManager>("ItemPositionManager");
+            _places.DecorationPositions = new List<PartyDecorationPosition>();
+            foreach (DecorateType _type in Enum.GetValues(typeof(DecorateType)))
+            {
+                if (_type != DecorateType.None)
+                {
+                    PartyDecorationPosition _place = new PartyDecorationPosition();
+                    _place.DecorationType = _type;
+                    _place.Positions = Places(_type.ToString(), null, new Vector3((int)_type - 8, 0, 15), 1);
+                    _places.DecorationPositions.Add(_place);
+                    Icon<TFood>(icons.DecorationList, icons, _type.ToString(), x => x.DecorationType = _type);
+                }
+            }
+            PartyFoodPosition _food = new PartyFoodPosition();
+            _food.FoodType = Icons<SnackType, TFood>(icons.FoodList, icons, (x, type) => x.FoodType = type);
+            _food.Positions = Places("Food", counter, Vector3.zero, 4, 0.6f);
+            _places.FoodPositions = new List<PartyFoodPosition> { _food };
+            PartyItemPosition _toys = new PartyItemPosition();
+            _toys.ItemType = Icons<ToyType, TFood>(icons.ItemList, icons, (x, type) => x.ItemType = type);
+            _toys.Positions = Places("Toy", null, new Vector3(-9, 0, 10), 4);
+            _places.ItemPositions = new List<PartyItemPosition> { _toys };
+            PartyFruitPosition _fruit = new PartyFruitPosition();
+            _fruit.FuiteType = Icons<FruitType, TFood>(icons.FruitList, icons, (x, type) => x.Fruit = type);
+            _fruit.Positions = Places("Fruit", null, new Vector3(4, 0, 10), 2);
+            _places.FruitPositions = new List<PartyFruitPosition> { _fruit };
+            PartyDrinkPosition _drink = new PartyDrinkPosition();
+            _drink.DrinkType = Icons<Beverage, TFood>(icons.DrinkList, icons, (x, type) => x.DrinkType = type);
+            _drink.Positions = Places("Drink", null, new Vector3(8, 0, 10), 1);
+            _places.DrinkPositions = new List<PartyDrinkPosition> { _drink };
+        }
+
+        /// <summary>
+        /// An icon for each value of the enum but None; returns those values.
+        /// </summary>
+        private static List<T> Icons<T, TFood>(List<PartyUIDecorationItem> list, PartyUIDecorationManager icons, Action<PartyUIDecorationItem, T> setType) where T : Enum where TFood : PartyDragObject
+        {
+            List<T> _types = new List<T>();
+            foreach (T _type in Enum.GetValues(typeof(T)))
+            {
+                if (_type.ToString() != "None")
+                {
+                    _types.Add(_type);
+                    Icon<TFood>(list, icons, _type.ToString(), x => setType(x, _type));
+                }
+            }
+            return _types;
+        }
+
+        private static void Icon<TFood>(List<PartyUIDecorationItem> list, PartyUIDecorationManager icons, string name, Action<PartyUIDecorationItem> setType) where TFood : PartyDragObject
+        {
+            PartyUIDecorationItem _icon = SceneKit.UIImage(name, icons.DecorationContents, Vector2.zero, new Vector2(100, 100), false).gameObject.AddComponent<PartyUIDecorationItem>();
+            _icon.IconImage = _icon.GetComponent<Image>();
+            _icon.DecorationType = DecorateType.None;
+            _icon.FoodType = SnackType.None;
+            _icon.ItemType = ToyType.None;
+            _icon.Fruit = FruitType.None;
+            _icon.DrinkType = Beverage.None;
+            setType(_icon);
+            _icon.FlyEffectPrefab = Host.AsAsset(SceneKit.Effect("FlyEffect", null).gameObject).GetComponent<ParticleSystem>();
+            _icon.ItemPrefab = SceneKit.Obj(name);
+            if (_icon.FoodType != SnackType.None)
+            {
+                _icon.ItemPrefab.AddComponent<TFood>();
+                _icon.ItemPrefab.layer = LayerMask.NameToLayer(LayersName.EventTrigger);
+                SceneKit.Box(_icon.ItemPrefab, new Vector3(0.5f, 0.5f, 0.5f));
+            }
+            Host.AsAsset(_icon.ItemPrefab);
+            list.Add(_icon);
+        }
+
+        /// <summary>
+        /// Places spacing apart in a row from start.
+        /// </summary>
+        private static List<GameObject> Places(string name, Transform parent, Vector3 start, int count, float spacing = 1)
+        {
+            List<GameObject> _places = new List<GameObject>();
+            for (int i = 0; i < count; i++)
+            {
+                _places.Add(SceneKit.Obj(name + "Place" + i, parent, start + new Vector3(i * spacing, 0, 0)));
+            }
+            return _places;
+        }
     }
 }

@@ -143,6 +143,42 @@ namespace Game.Tests
         }
     
 
+        /// <summary>
+        /// Each thing bought stands on a place of its kind (Food, Toy, Fruit, Drink or its own).
+        /// </summary>
+        private static void AssertPlaced(string[] bought)
+        {
+            Assert.All(bought, x => Assert.Equal(Vector3.zero, GameObject.Find(x).transform.localPosition));
+            Assert.All(bought, x => Assert.Contains("Place", GameObject.Find(x).transform.parent.name));
+        }
+
+        [Theory]
+        [InlineData(PartyTypeEnum.沙滩派对, DecorateType.沙滩装饰1)]
+        [InlineData(PartyTypeEnum.万圣节派对, DecorateType.万圣节装饰1)]
+        public void EverythingBoughtFliesInOnTheFirstVisitAndStandsThereAtOnceLater(PartyTypeEnum party, DecorateType decoration)
+        {
+            TestGame.NewInstall();
+            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.沙滩派对);
+            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.万圣节派对);
+            PlayerStorageData.HasGuideBeachDrinkBefore = true;
+            TestGame.StartGame();
+            TestGame.ShopAndOpenParty(party);
+            Assert.Contains(decoration, CommonData.BoughtDecoration);
+            string[] _bought = new System.Collections.IEnumerable[] { CommonData.BoughtDecoration, CommonData.BoughtSnack, CommonData.BoughtItem, CommonData.BoughtFruit, CommonData.BoughtBeverage }.SelectMany(x => x.Cast<object>()).Select(x => x + "(Clone)").ToArray();
+            Assert.Equal(8, _bought.Length);
+            Host.Run(1.2f);
+            Assert.True(TestGame.Played(Sound(PartyEffectSounds.装饰物飞入)));
+            Host.Run(0.5f * _bought.Length + 1);
+            AssertPlaced(_bought);
+
+            GamePlayer.Execute("load " + party);
+            int _mark = TestGame.Mark;
+            AssertPlaced(_bought);
+            Host.Run(1.2f);
+            Assert.False(TestGame.Played(Sound(PartyEffectSounds.装饰物飞入), _mark));
+            Assert.Empty(TestGame.Errors);
+        }
+
         [Fact]
         public void OneFingerPansWithInertiaTwoTurnButNotFromTheUIOrInABuilding()
         {
