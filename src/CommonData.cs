@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using Party;
+using UnityEngine;
 
 /// <summary>
 /// State carried from one scene to the next.
@@ -67,7 +69,14 @@ public static class CommonData
     public static float currentTimeScale { get; set; } = 1;
 
     /// <summary>
-    /// The bottles' materials, one for each MaterialColor.
+    /// The bottles' materials, one for each MaterialColor, loaded on first use.
     /// </summary>
-    public static UnityEngine.Material[] BottlesMaterial { get; set; }
+    public static Material[] BottlesMaterial
+    {
+        get
+        {
+            return bottlesMaterial ?? (bottlesMaterial = Array.ConvertAll((MaterialColor[])Enum.GetValues(typeof(MaterialColor)), x => Resources.Load<Material>("Materials/Bottle" + x)));
+        }
+    }
+    private static Material[] bottlesMaterial;
 }

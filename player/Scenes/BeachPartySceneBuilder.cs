@@ -299,7 +299,7 @@ namespace Player
         /// </summary>
         private static BeachPartyBuildingTrampoline Trampoline()
         {
-            BeachPartyBuildingTrampoline _trampoline = PartySceneKit.Building<BeachPartyBuildingTrampoline>(PartyBuildingEnum.沙滩蹦床, new Vector3(6, 0, 1), 2);
+            BeachPartyBuildingTrampoline _trampoline = PartySceneKit.Building<BeachPartyBuildingTrampoline>(PartyBuildingEnum.沙滩蹦床, new Vector3(8, 0, -2), 2);
             _trampoline.TrampolineItem = new List<BeachPartyBuildingTrampolineItem>();
             foreach (Transform _place in _trampoline.PlayPosition)
             {

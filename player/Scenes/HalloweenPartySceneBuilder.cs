@@ -25,11 +25,6 @@ namespace Player
             {
                 ((HalloweenPartyCharacter)_character).CandyPrefab = _gum;
             }
-            CommonData.BottlesMaterial = new Material[3];
-            for (int i = 0; i < 3; i++)
-            {
-                CommonData.BottlesMaterial[i] = Resources.Load<Material>("Materials/Bottle" + (MaterialColor)i);
-            }
             PartySceneKit.Decorations<HalloweenPartyFood>(_ui.DecorationManager, SceneKit.Obj("SnackTable", null, new Vector3(-4, 0.8f, 10)).transform);
 
             HalloweenPartyBuildingStage _stage = PartySceneKit.Building<HalloweenPartyBuildingStage>(PartyBuildingEnum.万圣节舞台, new Vector3(0, 0, 15), 1);

@@ -13,9 +13,12 @@ namespace Party
     {
         public Camera MainCamera;
         /// <summary>
-        /// The distance from the camera to the ground it looks at.
+        /// The distance from the camera to the ground it looks at, wherever the camera is.
         /// </summary>
-        public float CameraDistance = 20;
+        public float CameraDistance
+        {
+            get { return MainCamera.transform.position.y / -MainCamera.transform.forward.y; }
+        }
         /// <summary>
         /// Where the rig stands once the party has started.
         /// </summary>

@@ -181,8 +181,12 @@ namespace Party
                 _player.ChangeCloth(_cloth, true);
             }
             createdCharacter.Add(_player);
-            // Placed straight into the building instead of being sent to wander.
-            building.PutCharacterToBuilding(_player, true);
+            // Placed straight into the building instead of being sent to wander; a building that
+            // takes no one (while another is entered) leaves it on the ground.
+            if (building.PutCharacterToBuilding(_player, true) == null)
+            {
+                _player.PutCharacterToTerrain();
+            }
             SetRemainAddCharacterCount();
         }
 

@@ -28,6 +28,7 @@ namespace Party
         // Use this for initialization
         void Start()
         {
+            Input.multiTouchEnabled = true;
         }
 
         // Update is called once per frame
