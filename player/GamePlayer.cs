@@ -149,14 +149,14 @@ namespace Player
         }
 
         /// <summary>
-        /// Presses at the point, lifts the finger a little (as a hand does, so a card lifts its
-        /// character), moves it to the target and releases it.
+        /// Presses at the point, moves the finger straight to the target, a few pixels first as a
+        /// finger starts, and releases it.
         /// </summary>
         public static void Drag(Vector2 start, Vector2 target)
         {
             Host.Press(0, start);
             Host.Step();
-            start.y += 10;
+            start = Vector2.Lerp(start, target, 10 / Vector2.Distance(start, target));
             for (int i = 0; i <= MoveSteps; i++)
             {
                 Host.Move(0, Vector2.Lerp(start, target, i / (float)MoveSteps));

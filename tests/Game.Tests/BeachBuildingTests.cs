@@ -58,7 +58,7 @@ namespace Game.Tests
         private static BeachPartyCharacter Seat(Vector2 at)
         {
             BeachPartyCharacter[] _before = Object.FindObjectsOfType<BeachPartyCharacter>();
-            Drag(Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => x.transform.position.x).First(), at);
+            TestGame.DropCard(at);
             return Object.FindObjectsOfType<BeachPartyCharacter>().Except(_before).Single();
         }
 

@@ -156,18 +156,6 @@ namespace Game.Tests
             }
         }
 
-        private static Vector2 Swipe(PartyUICharacterSelectUIItem card)
-        {
-            Vector2 _from = On(card);
-            Trace(false, _from, _from + new Vector2(0, 10), new Vector2(960, 600));
-            return _from;
-        }
-
-        private static PartyUICharacterSelectUIItem Card()
-        {
-            return Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => x.transform.position.x).First();
-        }
-
         [Fact]
         public void TheCharacterFromThePartyStandsOnTheStageAndTwoMoreAreDraggedOn()
         {
@@ -176,13 +164,12 @@ namespace Game.Tests
             Assert.NotNull(Dancer(0).transform.Find("Model/Cloth/兔子_套装1(Clone)"));
             Assert.True(TestGame.Played("你想让谁上台跳舞呢"));
             Assert.Equal("2", UI.CharacterSelectUI.CharacterNumber.text);
-            PartyUICharacterSelectUIItem _card = Card();
-            Swipe(_card);
+            PartyUICharacterSelectUIItem _card = TestGame.DropCard(new Vector2(960, 600));
             Assert.Equal(_card.PlayerClothData.CharacterType, Dancer(1).CharacterType);
             Assert.True(TestGame.Played(Sound(PartyEffectSounds.角色更换)));
             Assert.True(UI.ConfirmSelectButton.activeSelf);
             Host.Run(1);
-            Swipe(Card());
+            TestGame.DropCard(new Vector2(960, 600));
             Assert.NotNull(Dancer(2));
             Assert.False(UI.ConfirmSelectButton.activeSelf);
             Assert.True(TestGame.Played(Sound(PartyEffectSounds.倒计时)));

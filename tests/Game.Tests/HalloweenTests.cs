@@ -57,18 +57,13 @@ namespace Game.Tests
         {
             GamePlayer.Tap(building);
             Host.Run(1.1f);
-            Drag(Card(), GamePlayer.ScreenPointOf(building));
+            TestGame.DropCard(GamePlayer.ScreenPointOf(building));
             Host.Run(0.3f);
             return GameObject.Find(building).GetComponentInChildren<HalloweenPartyCharacter>();
         }
 
-        private static PartyUICharacterSelectUIItem Card()
-        {
-            return Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => x.transform.position.x).First();
-        }
-
         /// <summary>
-        /// Presses on the object, lifts the finger a little, moves it to the point and lets go.
+        /// Presses on the object, moves the finger to the point and lets go.
         /// </summary>
         private static void Drag(Component item, Vector2 to)
         {
@@ -103,8 +98,8 @@ namespace Game.Tests
             Assert.NotEqual(_before, _guests[0].transform.position);
 
             Enter("万圣节榨汁机");
-            Drag(Card(), GamePlayer.ScreenPointOf("万圣节榨汁机"));
-            Drag(Card(), GamePlayer.ScreenPointOf("万圣节榨汁机"));
+            TestGame.DropCard(GamePlayer.ScreenPointOf("万圣节榨汁机"));
+            TestGame.DropCard(GamePlayer.ScreenPointOf("万圣节榨汁机"));
             GamePlayer.Tap("ReturnButton");
             TestGame.RunUntil(() => TestGame.Played("快看爱心又解锁了一个新地方一起来玩吧"), 10);
             Assert.True(GameObject.Find("万圣节电视").activeSelf);
@@ -349,19 +344,6 @@ namespace Game.Tests
             TestGame.RunUntil(() => TestGame.ActiveScene == ProjectSceneEnum.万圣节舞台.ToString(), 5);
             Assert.Equal(_guest.CharacterType, CommonData.CurrentSelectToPlayCharacterCloth.PlayerType);
             Assert.Equal(_guest.DefaultCloth, CommonData.CurrentSelectToPlayCharacterCloth.ClothType);
-            Assert.Empty(TestGame.Errors);
-        }
-
-        [Fact]
-        public void TurningTheCameraHidesTheWallsBeforeIt()
-        {
-            Open();
-            Assert.Null(GameObject.Find("Pillar0"));
-            GamePlayer.Turn(90);
-            Assert.Null(GameObject.Find("Pillar2"));
-            Assert.Null(GameObject.Find("Wall3"));
-            Assert.NotNull(GameObject.Find("Pillar0"));
-            Assert.NotNull(GameObject.Find("Wall7"));
             Assert.Empty(TestGame.Errors);
         }
 

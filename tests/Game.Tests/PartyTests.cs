@@ -71,8 +71,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Presses on the object, lifts the finger a little, moves it to the screen point and
-        /// lets go.
+        /// Presses on the object, moves the finger to the screen point and lets go.
         /// </summary>
         private static void Drag(Component item, Vector2 to)
         {
@@ -87,14 +86,6 @@ namespace Game.Tests
         private static Vector2 On(Component target)
         {
             return GamePlayer.ScreenPointOf(target.gameObject);
-        }
-
-        /// <summary>
-        /// The first card of the list that can still be dragged out.
-        /// </summary>
-        private static PartyUICharacterSelectUIItem Card()
-        {
-            return Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => x.transform.position.x).First();
         }
 
         [Fact]
@@ -117,9 +108,9 @@ namespace Game.Tests
             Assert.True(TestGame.Played("还有空位子呢再拖2个小伙伴上去吧"));
             Assert.False(_finger.activeSelf);
             Host.Run(1);
-            Drag(Card(), On(_drinks));
+            TestGame.DropCard(On(_drinks));
             Host.Run(1);
-            Drag(Card(), On(_drinks));
+            TestGame.DropCard(On(_drinks));
             Assert.True(TestGame.Played("好多小零食呀快拖给他们吃"));
             Assert.True(PlayerStorageData.HasGuideBeachPutQiqiToChairBefore);
 
@@ -221,16 +212,16 @@ namespace Game.Tests
             Host.Run(0.6f);
             Assert.True(_list.anchoredPosition.x < -1000);
 
-            Drag(Card(), Ground(-4, 2));
+            TestGame.DropCard(Ground(-4, 2));
             Assert.Equal(4, Characters.Length);
-            Drag(Card(), On(Drinks));
+            TestGame.DropCard(On(Drinks));
             Assert.NotNull(Drinks.PlayPosition[0].GetComponentInChildren<BeachPartyCharacter>());
             Assert.Equal("7", One<PartyUICharacterSelectUI>().CharacterNumber.text);
             BeachPartyCharacter _oldest = One<PartyCharacterManager>().transform.GetChild(0).GetComponent<BeachPartyCharacter>();
             for (int i = 0; i < 8; i++)
             {
                 Host.Run(0.2f);
-                Drag(Card(), Ground(-4, 2));
+                TestGame.DropCard(Ground(-4, 2));
             }
             Host.Run(1);
             Assert.Equal(12, Characters.Length);
@@ -291,8 +282,8 @@ namespace Game.Tests
             Host.Run(4.1f);
             Assert.NotEqual(Vector3.one, Drinks.BuildingObject.transform.localScale);
 
-            Drag(Card(), On(Drinks));
-            Drag(Card(), On(Drinks));
+            TestGame.DropCard(On(Drinks));
+            TestGame.DropCard(On(Drinks));
             int _mark = TestGame.Mark;
             GamePlayer.Tap("ReturnButton");
             Assert.Equal(2, CommonData.CurrentHeartNumber);
@@ -318,7 +309,7 @@ namespace Game.Tests
             EnterDrinks();
             for (int i = 0; i < 3; i++)
             {
-                Drag(Card(), On(Drinks));
+                TestGame.DropCard(On(Drinks));
             }
             GamePlayer.Tap("ReturnButton");
             Host.Run(2);
@@ -384,10 +375,10 @@ namespace Game.Tests
             EnterDrinks();
             for (int i = 0; i < 3; i++)
             {
-                Drag(Card(), On(Drinks));
+                TestGame.DropCard(On(Drinks));
             }
             BeachPartyCharacter _first = Drinks.PlayPosition[0].GetComponentInChildren<BeachPartyCharacter>();
-            Drag(Card(), On(Drinks));
+            TestGame.DropCard(On(Drinks));
             Assert.False(_first.IsInBuilding);
             Assert.Equal(3, Characters.Count(x => x.IsInBuilding));
 

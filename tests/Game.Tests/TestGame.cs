@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Party;
 using Player;
 using Shopping;
 using UnityEngine;
@@ -143,6 +144,27 @@ namespace Game.Tests
         {
             SceneManager.LoadScene(scene.ToString());
             Host.Step();
+        }
+
+        /// <summary>
+        /// Drags the list's first free card up, which lifts its character, then on to the screen
+        /// point, and lets go; returns the card.
+        /// </summary>
+        public static PartyUICharacterSelectUIItem DropCard(Vector2 at)
+        {
+            PartyUICharacterSelectUIItem _card = UnityEngine.Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => x.transform.position.x).First();
+            Vector2 _from = GamePlayer.ScreenPointOf(_card.gameObject);
+            Host.Press(0, _from);
+            Host.Step();
+            _from.y += 10;
+            for (int i = 0; i <= 10; i++)
+            {
+                Host.Move(0, Vector2.Lerp(_from, at, i / 10f));
+                Host.Step();
+            }
+            Host.Release(0);
+            Host.Step();
+            return _card;
         }
 
         public static string ActiveScene
