@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Party;
 using Party.BeachParty;
@@ -14,20 +13,20 @@ namespace Game.Tests
     public class PartyAfterSupermarketTests
     {
         /// <summary>
-        /// A new install's party reached through the supermarket (whose fruit turns multi-touch
-        /// off), nothing bought, the drink guide done; characters come and go the same way each time.
+        /// A new install's party reached from the town through the supermarket (whose fruit turns
+        /// multi-touch off), the drink guide done, what was bought in place; characters come and go
+        /// the same way each time.
         /// </summary>
         private static void AfterTheSupermarket(PartyTypeEnum party)
         {
             TestGame.NewInstall();
             Random.InitState(1);
             PlayerStorageData.HasGuideBeachDrinkBefore = true;
-            CommonData.SelectedParty = party;
-            TestGame.Open(ProjectSceneEnum.超市室内场景);
-            TestGame.BoughtNothing();
-            LoadingScene.Load((ProjectSceneEnum)Enum.Parse(typeof(ProjectSceneEnum), party.ToString()));
-            TestGame.RunUntil(() => TestGame.ActiveScene == party.ToString(), 10);
-            Host.Run(1.2f);
+            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.沙滩派对);
+            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.万圣节派对);
+            TestGame.StartGame();
+            TestGame.ShopAndOpenParty(party);
+            Host.Run(6);
         }
 
         /// <summary>
