@@ -19,12 +19,7 @@ namespace Game.Tests
         /// </summary>
         private static void AfterTheSupermarket(PartyTypeEnum party)
         {
-            TestGame.NewInstall();
             Random.InitState(1);
-            PlayerStorageData.HasGuideBeachDrinkBefore = true;
-            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.沙滩派对);
-            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.万圣节派对);
-            TestGame.StartGame();
             TestGame.ShopAndOpenParty(party);
             Host.Run(6);
         }

@@ -148,11 +148,6 @@ namespace Game.Tests
         [InlineData(PartyTypeEnum.万圣节派对, DecorateType.万圣节装饰1)]
         public void EverythingBoughtFliesInOnTheFirstVisitAndStandsThereAtOnceLater(PartyTypeEnum party, DecorateType decoration)
         {
-            TestGame.NewInstall();
-            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.沙滩派对);
-            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.万圣节派对);
-            PlayerStorageData.HasGuideBeachDrinkBefore = true;
-            TestGame.StartGame();
             TestGame.ShopAndOpenParty(party);
             Assert.Contains(decoration, CommonData.BoughtDecoration);
             string[] _bought = new System.Collections.IEnumerable[] { CommonData.BoughtDecoration, CommonData.BoughtSnack, CommonData.BoughtItem, CommonData.BoughtFruit, CommonData.BoughtBeverage }.SelectMany(x => x.Cast<object>()).Select(x => x + "(Clone)").ToArray();

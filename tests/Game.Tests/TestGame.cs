@@ -124,12 +124,17 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The journey from the town (the game started, the party open there) to the party after
-        /// a supermarket visit: taps the party, picks every row of its list and runs until the
-        /// party has opened.
+        /// A new install with both parties open and the beach drink guide done, on the journey from
+        /// the welcome screen through the town to the party after a supermarket visit: taps the
+        /// party, picks every row of its list and runs until the party has opened.
         /// </summary>
         public static void ShopAndOpenParty(PartyTypeEnum party)
         {
+            NewInstall();
+            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.沙滩派对);
+            PlayerStorageData.ShowUnlockParty(PartyTypeEnum.万圣节派对);
+            PlayerStorageData.HasGuideBeachDrinkBefore = true;
+            StartGame();
             GamePlayer.Tap(party.ToString());
             RunUntil(() => ActiveScene == ProjectSceneEnum.超市室内场景.ToString(), 30);
             Host.Run(1);
