@@ -84,32 +84,9 @@ namespace Game.Tests
             return GamePlayer.ScreenPointOf(item.gameObject);
         }
 
-        /// <summary>
-        /// Presses on the first point, moves the finger through the others in small steps and,
-        /// unless hold, lets go.
-        /// </summary>
-        private static void Trace(bool hold, params Vector2[] points)
-        {
-            Host.Press(0, points[0]);
-            Host.Step();
-            for (int i = 1; i < points.Length; i++)
-            {
-                for (int j = 1; j <= 5; j++)
-                {
-                    Host.Move(0, Vector2.Lerp(points[i - 1], points[i], j / 5f));
-                    Host.Step();
-                }
-            }
-            if (!hold)
-            {
-                Host.Release(0);
-                Host.Step();
-            }
-        }
-
         private static void Tap(Component item)
         {
-            Trace(false, On(item));
+            TestGame.Trace(false, On(item));
         }
 
         private static PartyDanceUIButtonItem Click(PartyDanceButtonEnum type)
@@ -146,13 +123,13 @@ namespace Game.Tests
             {
                 PartyDanceUIButtonDragItem _line = Line(note.ButtonType);
                 TestGame.RunUntil(() => _line.SlideObject.activeSelf, 20);
-                Trace(false, On(note.IsReverse ? _line.DragEnd : _line.DragStart), On(note.IsReverse ? _line.DragStart : _line.DragEnd));
+                TestGame.Trace(false, On(note.IsReverse ? _line.DragEnd : _line.DragStart), On(note.IsReverse ? _line.DragStart : _line.DragEnd));
             }
             else
             {
                 PartyDanceUIButtonCircleDragItem _circle = Circle(note.ButtonType);
                 TestGame.RunUntil(() => _circle.SlideObject.activeSelf, 20);
-                Trace(false, Path(_circle, 7));
+                TestGame.Trace(false, Path(_circle, 7));
             }
         }
 
@@ -237,20 +214,20 @@ namespace Game.Tests
             PartyDanceUIButtonDragItem _line = Line(PartyDanceButtonEnum.LeftDrag);
             TestGame.RunUntil(() => _line.SlideObject.activeSelf, 8);
             Vector3 _start = _line.DragStart.transform.position;
-            Trace(false, On(_line.DragStart), (On(_line.DragStart) + On(_line.DragEnd)) / 2);
+            TestGame.Trace(false, On(_line.DragStart), (On(_line.DragStart) + On(_line.DragEnd)) / 2);
             Assert.Equal(1f, _line.SliderImage.fillAmount);
             Assert.Equal(_start, _line.DragStart.transform.position);
-            Trace(false, On(_line.DragStart), On(_line.DragEnd));
+            TestGame.Trace(false, On(_line.DragStart), On(_line.DragEnd));
             Assert.False(_line.SlideObject.activeSelf);
             Assert.True(_line.DragStart.GoodImage.gameObject.activeSelf || _line.DragStart.PerfectImage.gameObject.activeSelf);
             Assert.Equal("0", UI.HeartProgress.HeartNumber.text);
 
             PartyDanceUIButtonCircleDragItem _circle = Circle(PartyDanceButtonEnum.MoveLeftCricle);
             TestGame.RunUntil(() => _circle.SlideObject.activeSelf, 8);
-            Trace(false, Path(_circle, 4));
+            TestGame.Trace(false, Path(_circle, 4));
             Assert.Equal(1f, _circle.SliderImage.fillAmount);
             Assert.Equal(_circle.PathPoints[0].position, _circle.DragStart.transform.position);
-            Trace(false, Path(_circle, 7));
+            TestGame.Trace(false, Path(_circle, 7));
             Assert.False(_circle.SlideObject.activeSelf);
             Assert.False(_circle.DragStart.MissImage.gameObject.activeSelf);
             Host.Run(5);
@@ -352,13 +329,13 @@ namespace Game.Tests
             PartyDanceUIButtonDragItem _line = Line(PartyDanceButtonEnum.滑动36);
             TestGame.RunUntil(() => _line.SlideObject.activeSelf, 8);
             Assert.True(_line.DragStart.DragEndImage.gameObject.activeSelf);
-            Trace(false, On(_line.DragStart), On(_line.DragEnd));
+            TestGame.Trace(false, On(_line.DragStart), On(_line.DragEnd));
             Assert.True(_line.SlideObject.activeSelf);
             TestGame.RunUntil(() => !_line.SlideObject.activeSelf, 4);
             Assert.True(_line.DragEnd.MissImage.gameObject.activeSelf);
             PartyDanceUIButtonCircleDragItem _circle = Circle(PartyDanceButtonEnum.滑动圆36);
             TestGame.RunUntil(() => _circle.SlideObject.activeSelf, 8);
-            Trace(true, Path(_circle, 4));
+            TestGame.Trace(true, Path(_circle, 4));
             TestGame.RunUntil(() => !_circle.SlideObject.activeSelf, 5);
             Assert.True(_circle.DragStart.MissImage.gameObject.activeSelf);
             Host.Release(0);

@@ -159,17 +159,31 @@ namespace Game.Tests
         {
             PartyUICharacterSelectUIItem _card = UnityEngine.Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => x.transform.position.x).First();
             Vector2 _from = GamePlayer.ScreenPointOf(_card.gameObject);
-            Host.Press(0, _from);
+            Trace(false, _from, _from + new Vector2(0, 10), at);
+            return _card;
+        }
+
+        /// <summary>
+        /// Presses on the first point, moves the finger through the others in small steps and,
+        /// unless hold, lets go.
+        /// </summary>
+        public static void Trace(bool hold, params Vector2[] points)
+        {
+            Host.Press(0, points[0]);
             Host.Step();
-            _from.y += 10;
-            for (int i = 0; i <= 10; i++)
+            for (int i = 1; i < points.Length; i++)
             {
-                Host.Move(0, Vector2.Lerp(_from, at, i / 10f));
+                for (int j = 1; j <= 5; j++)
+                {
+                    Host.Move(0, Vector2.Lerp(points[i - 1], points[i], j / 5f));
+                    Host.Step();
+                }
+            }
+            if (!hold)
+            {
+                Host.Release(0);
                 Host.Step();
             }
-            Host.Release(0);
-            Host.Step();
-            return _card;
         }
 
         public static string ActiveScene
