@@ -32,6 +32,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The transform of the rigidbody it belongs to, else its own.</summary>
+        internal Transform BodyTransform
+        {
+            get
+            {
+                Rigidbody body = attachedRigidbody;
+                return body != null ? body.transform : transform;
+            }
+        }
+
         public Bounds bounds => PhysicsShape.Of(this).WorldBounds();
 
         /// <summary>Whether the collider is enabled and on an active object in a scene.</summary>

@@ -48,18 +48,7 @@ namespace UnityEngine
 
         public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
 
-        public Transform transform
-        {
-            get
-            {
-                Rigidbody body = rigidbody;
-                if (body != null)
-                {
-                    return body.transform;
-                }
-                return m_Collider != null ? m_Collider.transform : null;
-            }
-        }
+        public Transform transform => m_Collider != null ? m_Collider.BodyTransform : null;
     }
 
     /// <summary>Raycasts against the box, sphere and capsule colliders of active objects (mesh colliders as their bounds box), and global physics settings.</summary>
