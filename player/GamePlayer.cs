@@ -149,14 +149,15 @@ namespace Player
         }
 
         /// <summary>
-        /// Presses at the point, moves the finger straight to the target, a few pixels first as a
-        /// finger starts, and releases it.
+        /// Presses at the point, moves the finger a few pixels as a finger starts (straight up when
+        /// the target is higher, as a hand lifts first, else towards it), then on to the target,
+        /// and releases it.
         /// </summary>
         public static void Drag(Vector2 start, Vector2 target)
         {
             Host.Press(0, start);
             Host.Step();
-            start = Vector2.Lerp(start, target, 10 / Vector2.Distance(start, target));
+            start = target.y > start.y ? start + new Vector2(0, 10) : Vector2.Lerp(start, target, 10 / Vector2.Distance(start, target));
             for (int i = 0; i <= MoveSteps; i++)
             {
                 Host.Move(0, Vector2.Lerp(start, target, i / (float)MoveSteps));

@@ -116,23 +116,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ACardDraggedSidewaysScrollsTheListAndDraggedUpLiftsItsCharacter()
+        public void ACardDraggedSidewaysScrollsTheListAndDraggedToAnyHigherPointLiftsItsCharacter()
         {
             Enter("沙滩饮料机");
             RectTransform _content = Object.FindObjectOfType<PartyUICharacterSelectUI>().ContentTransform;
             float _scroll = _content.anchoredPosition.x;
-            int _count = Characters.Length;
-            PartyUICharacterSelectUIItem _card = Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => Mathf.Abs(GamePlayer.ScreenPointOf(x.gameObject).x - 960)).First();
+            PartyCharacter[] _before = Characters;
+            PartyUICharacterSelectUIItem _card = Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => x.transform.position.x).First();
             Vector2 _at = GamePlayer.ScreenPointOf(_card.gameObject);
             GamePlayer.Drag(_at, _at - new Vector2(300, 0));
             Assert.True(_content.anchoredPosition.x < _scroll - 100);
-            Assert.Equal(_count, Characters.Length);
+            Assert.Equal(_before.Length, Characters.Length);
             Assert.False(_card.IsSelected);
 
             _at = GamePlayer.ScreenPointOf(_card.gameObject);
-            GamePlayer.Drag(_at, _at + new Vector2(0, 400));
+            Vector2 _stand = GamePlayer.ScreenPointOf("沙滩饮料机");
+            Assert.True(Mathf.Abs(_stand.x - _at.x) > _stand.y - _at.y);
+            GamePlayer.Drag(_at, _stand);
             Assert.True(_card.IsSelected);
-            Assert.Equal(_count + 1, Characters.Length);
+            Assert.True(Characters.Except(_before).Single().IsInBuilding);
             Assert.Empty(TestGame.Errors);
         }
     }

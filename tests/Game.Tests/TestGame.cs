@@ -152,14 +152,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Drags the list's first free card up, which lifts its character, then on to the screen
-        /// point, and lets go; returns the card.
+        /// Drags the list's first free card to the higher screen point with the player's drag,
+        /// which lifts its character, and lets go; returns the card.
         /// </summary>
         public static PartyUICharacterSelectUIItem DropCard(Vector2 at)
         {
             PartyUICharacterSelectUIItem _card = UnityEngine.Object.FindObjectsOfType<PartyUICharacterSelectUIItem>().Where(x => !x.IsSelected).OrderBy(x => x.transform.position.x).First();
-            Vector2 _from = GamePlayer.ScreenPointOf(_card.gameObject);
-            Trace(false, _from, _from + new Vector2(0, 10), at);
+            GamePlayer.Drag(GamePlayer.ScreenPointOf(_card.gameObject), at);
             return _card;
         }
 
