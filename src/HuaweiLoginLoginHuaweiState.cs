@@ -33,10 +33,15 @@ public class HuaweiLoginLoginHuaweiState : HuaweiLoginStateBase
 
     /// <summary>
     /// Only "1" counts as success and stores key 1; any other reply shows a toast and returns to
-    /// the normal state.
+    /// the normal state. A reply that comes after this state exited (the user chose guest
+    /// meanwhile) is ignored.
     /// </summary>
     private void OnSignInCallback(string arg)
     {
+        if (Panel == null)
+        {
+            return;
+        }
         //登录成功
         if (arg == "1")
         {
