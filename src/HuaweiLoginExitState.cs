@@ -19,6 +19,8 @@ public class HuaweiLoginExitState : HuaweiLoginStateBase
     {
         Panel.exitConfirmWin.SetActive(true);
         bg = Panel.exitConfirmWin.transform.GetChild(0);
+        // A shrink from the last exit still running would hide the window when it ends.
+        bg.DOKill();
         bg.localScale = Vector3.zero;
          tween = bg.DOScale(1, 0.35f).SetEase(Ease.OutBack).OnComplete(() =>
         {
