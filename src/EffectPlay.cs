@@ -64,13 +64,16 @@ public class EffectPlay : Singleton<EffectPlay>
         }
     }
     /// <summary>
-    /// Unlike the keyed Stop, this does not skip entries with no object.
+    /// Like the keyed Stop, this skips entries with no object.
     /// </summary>
     public  void Stop()
     {
         foreach (EffectChars e in effects)
         {
-            e.obj.SetActive(false);
+            if (e.obj)
+            {
+                e.obj.SetActive(false);
+            }
         }
     }
 }
