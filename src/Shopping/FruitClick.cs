@@ -148,6 +148,10 @@ namespace Shopping
 
         public override void OnPointerDown(PointerEventData eventData)
         {
+            if (isflyStage)
+            {
+                return;
+            }
             ChangeToyLayer("DragObject");
             transform.localScale = m_originScale * ScaleFactor;
             // Skip the bag highlight while another fruit holds the drag gate.
@@ -159,6 +163,10 @@ namespace Shopping
 
         public override void OnPointerUp(PointerEventData eventData)
         {
+            if (isflyStage)
+            {
+                return;
+            }
             transform.localScale = m_originScale;
             ChangeToyLayer("Default");
         }

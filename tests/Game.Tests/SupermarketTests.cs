@@ -127,6 +127,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABaggedFruitStaysAsItIsWhenTapped()
+        {
+            Open(PartyTypeEnum.沙滩派对);
+            GamePlayer.Drag("西瓜", GamePlayer.ScreenPointOf("西瓜袋"));
+            Host.Run(1);
+            Transform _melon = TestGame.Find("西瓜").transform;
+            Vector3 _scale = _melon.localScale;
+            GamePlayer.Tap("柠檬");
+            Assert.False(TestGame.Find("西瓜袋/Mark"));
+            GamePlayer.Tap("西瓜");
+            Assert.Equal(_scale, _melon.localScale);
+            Assert.False(TestGame.Find("西瓜袋/Mark"));
+            Assert.Empty(Errors);
+        }
+
+        [Fact]
         public void CompletedListLeavesTheShopWithThePurchasesAndDrivesBackToTheParty()
         {
             TestGame.NewInstall();
