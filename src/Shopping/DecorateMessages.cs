@@ -27,8 +27,11 @@ namespace Shopping
         }
         public bool CheckIsTrue()
         {
-            // Each call ticks the next picture. A call after the count is reached goes past
-            // targetNum and may go past the end of the array.
+            // Each call ticks the next picture; a call after the count is reached ticks nothing.
+            if (index >= targetNum)
+            {
+                return false;
+            }
             m_spriteList[index++].transform.GetChild(0).gameObject.SetActive(true);
             // When the parent sits at x <= 45 or x >= 340, the tick's inner child is hidden.
             if (m_parent.anchoredPosition.x <= 45f || m_parent.anchoredPosition.x >= 340)

@@ -25,7 +25,11 @@ namespace Shopping
         }
         public bool CheckIsTrue()
         {
-            // Every call uses up one picture, so callers must stop once it returns true.
+            // Every call uses up one picture; once every picture is ticked a call ticks nothing.
+            if (index >= targetNum)
+            {
+                return false;
+            }
             m_spriteList[index++].transform.GetChild(0).gameObject.SetActive(true);
             SoundPlayManager.PlayEffectSound(PartyEffectSounds.正确水果打勾);
             if (index >= targetNum)

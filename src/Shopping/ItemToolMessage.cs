@@ -32,6 +32,10 @@ namespace Shopping
         }
         public bool CheckIsTrue()
         {
+            if (index >= targetNum)
+            {
+                return false;
+            }
             m_spriteList[index++].transform.GetChild(0).gameObject.SetActive(true);
             // When the scrolling parent is near either edge (x <= 45 or x >= 300), the tick's
             // inner child is hidden.

@@ -24,6 +24,10 @@ namespace Shopping
         }
         public bool CheckIsTrue()
         {
+            if (index >= targetNum)
+            {
+                return false;
+            }
             // The sound plays before the tick, so it plays even if the tick then fails.
             SoundPlayManager.PlayEffectSound(PartyEffectSounds.正确水果打勾);
             m_spriteList[index++].transform.GetChild(0).gameObject.SetActive(true);

@@ -25,6 +25,10 @@ namespace Shopping
         }
         public bool CheckIsTrue()
         {
+            if (index >= targetNum)
+            {
+                return false;
+            }
             m_spriteList[index++].transform.GetChild(0).gameObject.SetActive(true);
             if (index >= targetNum)
             {

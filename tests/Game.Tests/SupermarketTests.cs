@@ -143,6 +143,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnItemPickedAgainAfterItsEntryIsFullTicksNothing()
+        {
+            Open(PartyTypeEnum.万圣节派对);
+            foreach (string _name in new[] { "零食2", "玩具3", "万圣节装饰1" })
+            {
+                GameObject _second = Object.Instantiate(TestGame.Find(_name), TestGame.Find(_name).transform.position + new Vector3(0, 0, -4), Quaternion.identity);
+                _second.name = _name + "b";
+                // A second shelf item of the kind, wired as the manager wires the shelves.
+                _second.GetComponent<ItemCallBack>().Register((row, type) => SubSceneManager.Instance.m_sliders[row].RefreshStage(type));
+                GamePlayer.Tap(_name);
+                GamePlayer.Tap(_name + "b");
+            }
+            Assert.Empty(Errors);
+            Assert.True(Ticked("SnackRow", 0));
+            Assert.False(Ticked("SnackRow", 1));
+        }
+
+        [Fact]
         public void CompletedListLeavesTheShopWithThePurchasesAndDrivesBackToTheParty()
         {
             TestGame.NewInstall();
