@@ -45,14 +45,13 @@ namespace Shopping
 
         }
         /// <summary>
-        /// Every entry is checked against the picked snack, and only those of the same type tick.
-        /// The loop runs over the manager's full snack type array, so m_fruitAttributeList must be
-        /// at least that long.
+        /// Every entry set up this round is checked against the picked snack, and only those of
+        /// the same type tick.
         /// </summary>
         public override void RefreshStage(object m_type)
         {
             this.m_type = (SnackType)m_type;
-            for (int i = 0; i < Singleton<SubSceneManager>.Instance.m_snackTypeArray.Length; i++)
+            for (int i = 0; i < m_length; i++)
             {
                 m_fruitAttributeList[i].CheckUiIsCorrect(this.m_type);
             }

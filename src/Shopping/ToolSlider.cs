@@ -84,9 +84,8 @@ namespace Shopping
         public override void RefreshStage(object m_type)
         {
             this.m_type = (ToyType)m_type;
-            // The loop runs over the manager's toy type array, so m_fruitAttributeList must be at
-            // least that long.
-            for (int i = 0; i < Singleton<SubSceneManager>.Instance.m_toyTypeArray.Length; i++)
+            // Only the entries set up this round are checked.
+            for (int i = 0; i < m_length; i++)
             {
                 m_fruitAttributeList[i].CheckUiIsCorrect(this.m_type);
             }
