@@ -19,6 +19,7 @@ namespace Shopping
             for (int i = 0; i < targetNum; i++)
             {
                 m_spriteList[i].gameObject.SetActive(true);
+                m_spriteList[i].enabled = true;
                 m_spriteList[i].sprite = Singleton<SubSceneManager>.Instance.m_imageManager.m_fruitSprite[(int)m_fruitType];
             }
 
@@ -37,8 +38,8 @@ namespace Shopping
             return false;
         }
         /// <summary>
-        /// Unlike the other rows, this turns off the Image components but not the node itself.
-        /// OnEnable then sets the objects active again without turning the Images back on.
+        /// Unlike the other rows, this turns off the Image components but not the node itself;
+        /// OnEnable turns the Images back on.
         /// </summary>
         public void OnDisable()
         {
