@@ -162,7 +162,7 @@ namespace Shopping
             {
                 waitLeftTime = 0;
                 isRotateRight = false;
-                m_leftImage.DOFade(1f, 0.1f).SetEase(Ease.Linear);
+                m_rightImage.DOFade(1f, 0.1f).SetEase(Ease.Linear);
                 // Unparenting the camera stops it following while direction changes; Update
                 // parents it back to the player.
                 m_camera.parent = null;
@@ -171,8 +171,7 @@ namespace Shopping
             {
                 waitLeftTime = 0;
             }
-            // The fade to 0.5 comes after the fade to 1 above, so the pressed arrow ends up
-            // dimmed.
+            // The pressed arrow is dimmed.
             m_leftImage.DOFade(0.5f, 0.1f).SetEase(Ease.Linear);
             m_state = ClickState.left;
         }
