@@ -276,7 +276,8 @@ namespace DraveTia {
 				// add a magic number due to accuracy
 				if (accLength + length + 0.005f >= distance) {
 					// 求出在分割点cachedLengths[i] ~ cachedLengths[i + 1] 之间的时间t (0则为曲线的端点，1则为曲线的外端点)
-					t = (distance - accLength) / length;
+					// A segment too short to be sampled has length 0; its start stands for it.
+					t = length > 0f ? (distance - accLength) / length : 0f;
 
 					BezierCurveNode n0 = nodes[i];
 					// Wraps to node 0 for the closing segment of a loop.
