@@ -69,10 +69,14 @@ public class LoadingScene : MonoBehaviour
         DataCollection.SendEventEnd(DataCollection.DataCollectionConfig.场景时长_loading页面);
         BabySystem.HideAdView();
 
+        // Kept through the activation, which would destroy it with its scene and stop this
+        // coroutine, and removed once the clean-up below has run.
+        DontDestroyOnLoad(gameObject);
         yield return async;
 
         // Runs after the new scene is active, to drop assets left over from the previous scene.
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
+        Destroy(gameObject);
     }
 }
