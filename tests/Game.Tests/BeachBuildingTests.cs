@@ -395,6 +395,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FoodLeftCookingStaysRawAndTheNextVisitCountsItsOwnEatenFood()
+        {
+            BeachPartyBuildingBarbecue _barbecue = Enter<BeachPartyBuildingBarbecue>();
+            Vector2 _grill = GamePlayer.ScreenPointOf(_barbecue.transform.Find("烤架").gameObject);
+            BeachPartyBuildingBarbecueFood _raw = _barbecue.FoodList[0];
+            Drag(_raw, _grill);
+            Host.Run(1);
+            GamePlayer.Tap("ReturnButton");
+            Host.Run(1.5f);
+            Assert.Equal(0, _raw.FoodRenderer[0].material.GetFloat("_Multiplier"));
+            Assert.False(_raw.BakedEffect.gameObject.activeSelf);
+            Assert.False(Played(PartyEffectSounds.烧烤熟了));
+
+            BeachPartyBuildingBarbecueFood[] _eaten = { _barbecue.FoodList[2], _barbecue.FoodList[0], _barbecue.FoodList[1] };
+            for (int i = 0; i < 3; i++)
+            {
+                if (i < 2)
+                {
+                    TestGame.RunUntil(() => !PartySceneManager.Instance.IsEnterBuildingState, 5);
+                    GamePlayer.Tap(_barbecue.name);
+                    Host.Run(1.1f);
+                    Seat(On(_barbecue));
+                }
+                Drag(_eaten[i], _grill);
+                Host.Run(2.6f);
+                Drag(_eaten[i], On(_barbecue.PlayPosition[0]));
+                Host.Run(2.1f);
+                if (i == 0)
+                {
+                    GamePlayer.Tap("ReturnButton");
+                }
+            }
+            Assert.False(_eaten[1].gameObject.activeSelf || _eaten[2].gameObject.activeSelf);
+            Assert.True(_eaten[0].gameObject.activeSelf);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void ADropOnATakenLoungerSendsItsGuestToTheGround()
         {
             BeachPartyBuildingBeachChair _chair = Enter<BeachPartyBuildingBeachChair>();

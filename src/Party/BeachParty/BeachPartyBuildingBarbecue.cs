@@ -134,9 +134,10 @@ namespace Party.BeachParty
                 SeasoningList[i].SetFoodCanDrag(false);
             }
 
-            // Slots are cleared because the foods were all sent back to their rest places.
-            // eatedCount is not reset here.
+            // Slots and the eaten count are cleared because the foods were all sent back to
+            // their rest places.
             usedPosition = new Dictionary<BeachPartyBuildingBarbecueFood, Transform>();
+            eatedCount = 0;
 
             BabySystem.ShowAdView(ADPosition.TOP_CENTER);
         }

@@ -211,14 +211,18 @@ namespace Party.BeachParty
         }
 
         /// <summary>
-        /// Fully uncooks the food, but does not kill cookTweener, which could still finish and set
-        /// canEat.
+        /// Fully uncooks the food and kills cookTweener, so a cooking left on the grill cannot
+        /// finish later and set canEat.
         /// </summary>
         public void ResetFood()
         {
             this.gameObject.SetActive(true);
             BakedEffect.gameObject.SetActive(false);
             this.transform.DOKill();
+            if (cookTweener != null)
+            {
+                cookTweener.Kill();
+            }
             this.transform.localPosition = originalPosition;
             this.transform.localScale = originalScale;
             Utility.ChangeLayer(this.gameObject, LayersName.EventTrigger);
