@@ -370,6 +370,34 @@ namespace Game.Tests
             Assert.Empty(TestGame.Errors);
         }
         [Fact]
+        public void AJumperSentOutOfThePartyMidJumpFreesItsTrampoline()
+        {
+            Open();
+            BeachPartyBuildingTrampoline _trampoline = One<BeachPartyBuildingTrampoline>();
+            BeachPartyCharacter _oldest = One<PartyCharacterManager>().transform.GetChild(0).GetComponent<BeachPartyCharacter>();
+            Drag(_oldest, On(_trampoline));
+            Host.Run(1.1f);
+            Vector2 _ground = Camera.main.WorldToScreenPoint(new Vector3(6, 0, -4));
+            for (int i = 0; i < 9; i++)
+            {
+                Host.Run(0.2f);
+                TestGame.DropCard(_ground);
+            }
+            Tap(_oldest);
+            Host.Run(0.3f);
+            TestGame.DropCard(_ground);
+            Host.Run(0.3f);
+            Assert.True(_oldest == null);
+            int _mark = TestGame.Mark;
+            Host.Run(2);
+            Assert.False(Played(PartyEffectSounds.蹦床1, _mark) || Played(PartyEffectSounds.蹦床2, _mark) || Played(PartyEffectSounds.蹦床3, _mark));
+
+            Tap(Seat(On(_trampoline)));
+            Assert.True(_trampoline.TrampolineItem[0].TrampolineAnimator.GetBool("Jump"));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void ABusyEaterSendsCookedFoodBackToTheGrillAndLeavingResetsIt()
         {
             BeachPartyBuildingBarbecue _barbecue = Enter<BeachPartyBuildingBarbecue>();

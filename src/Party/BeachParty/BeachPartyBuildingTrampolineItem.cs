@@ -63,6 +63,7 @@ namespace Party.BeachParty
         }
         public void SetOutOfBuilding(BeachPartyCharacter character)
         {
+            JumpEnd();
             TrampolineAnimator.SetBool("Jump", false);
             TrampolineAnimator.SetBool("Play", false);
             if(beachCharacter!=null)
@@ -73,8 +74,8 @@ namespace Party.BeachParty
         }
 
         /// <summary>
-        /// Called when the jump animation ends. Stops the random bounce sounds, the character's
-        /// loop voice and the effect.
+        /// Called when the jump animation ends or the character leaves the spot. Stops the random
+        /// bounce sounds, the character's loop voice and the effect.
         /// </summary>
         public void JumpEnd()
         {
