@@ -35,7 +35,7 @@ namespace Party.BeachParty
 
         protected override void Update()
         {
-            base.Start();
+            base.Update();
         }
 
         /// <summary>
