@@ -54,7 +54,11 @@ namespace Party.BeachParty
                 // bowling scene.
                 CommonData.CurrentSelectToPlayCharacterCloth = Singleton<PartyCharacterClothManager>.Instance.GetUIClothItem(character.CharacterType, character.CurrentCloth);
                 DataCollection.SendEvent(DataCollection.DataCollectionConfig.进入沙滩派对_保龄球馆);
-                StartCoroutine(DelayLoadBowlingScene());
+                if (!isClicked)
+                {
+                    isClicked = true;
+                    StartCoroutine(DelayLoadBowlingScene());
+                }
             }
 
             return temp;

@@ -55,7 +55,11 @@ namespace Party.BeachParty
             if (_playPosTransform != null)
             {
                 CommonData.CurrentSelectToPlayCharacterCloth = Singleton<PartyCharacterClothManager>.Instance.GetUIClothItem(character.CharacterType, character.CurrentCloth);
-                StartCoroutine(DelayLoadStageScene());
+                if (!isClicked)
+                {
+                    isClicked = true;
+                    StartCoroutine(DelayLoadStageScene());
+                }
             }
 
             return _playPosTransform;
