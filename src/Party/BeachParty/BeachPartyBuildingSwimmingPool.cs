@@ -159,12 +159,12 @@ namespace Party.BeachParty
             }
 
             // Cancelling a slide that is still queued hands back one second of the queue, if any
-            // future slot is booked.
+            // future slot is booked and the slide was the last one booked (the last added).
             if (waitToSwimCoroutine.ContainsKey(character))
             {
                 StopCoroutine(waitToSwimCoroutine[character]);
                 waitToSwimCoroutine.Remove(character);
-                if (nextPlayTime != 0 && nextPlayTime > Time.time)
+                if (nextPlayTime != 0 && nextPlayTime > Time.time && characterList.IndexOf(character) == characterList.Count - 1)
                 {
                     nextPlayTime -= 1;
                 }
