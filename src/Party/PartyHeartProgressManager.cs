@@ -264,13 +264,17 @@ namespace Party
             yield return new WaitForSeconds(1);
             // The heart count is set to the unlock cost before the hearts fly to the box.
             CommonData.CurrentHeartNumber = heartNumber;
-            float _time = Singleton<PartyUIManager>.Instance.ReduceHeartToPosition(heartNumber, unlockBuilding.Building.BuildingBox.HeartPosition.position);
+            // Without a box the hearts fly to the building itself.
+            float _time = Singleton<PartyUIManager>.Instance.ReduceHeartToPosition(heartNumber, unlockBuilding.Building.BuildingBox != null ? unlockBuilding.Building.BuildingBox.HeartPosition.position : unlockBuilding.Building.transform.position);
             // Waits as long as the heart-flight animation reports it takes.
             yield return new WaitForSeconds(_time);
             
             Singleton<PartyUIManager>.Instance.InitUIHeartNumber();
 
-            unlockBuilding.Building.BuildingBox.Open();
+            if (unlockBuilding.Building.BuildingBox != null)
+            {
+                unlockBuilding.Building.BuildingBox.Open();
+            }
             yield return new WaitForSeconds(1);
 
             unlockBuilding.Building.BuildingObject.SetActive(true);

@@ -329,6 +329,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABuildingWithoutABoxStillOpensAndLetsTheNextOneOpen()
+        {
+            Open(true);
+            One<PartyHeartProgressManager>().LockedBuildings[0].Building.BuildingBox = null;
+            EnterDrinks();
+            for (int i = 0; i < 3; i++)
+            {
+                TestGame.DropCard(On(Drinks));
+            }
+            GamePlayer.Tap("ReturnButton");
+            TestGame.RunUntil(() => TestGame.Played("天气好热啊快休息一下吧"), 12);
+            Assert.True(GameObject.Find("沙滩休息区").activeSelf);
+            Assert.False(PartyHeartProgressManager.Instance.IsUnlocking);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void TheDrinksStandPoursDrinksAndRefillsTheSnacks()
         {
             Open(true);
