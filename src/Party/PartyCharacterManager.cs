@@ -208,6 +208,8 @@ namespace Party
                     }
                     characterMoveEndCoroutine.Remove(createdCharacter[0]);
                 }
+                // Gives up its goal sign first, so the sign's slot and scene target are freed.
+                createdCharacter[0].HideBillBoard();
                 Destroy(createdCharacter[0].gameObject);
                 createdCharacter.RemoveAt(0);
             }

@@ -346,6 +346,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SignsOfCharactersSentOutForNewOnesGoToOthers()
+        {
+            Open(true);
+            TestGame.RunUntil(() => Characters.Count(x => x.TargetType != PartyBuildingEnum.None) == 2, 30);
+            EnterDrinks();
+            for (int i = 0; i < 12; i++)
+            {
+                Host.Run(0.2f);
+                TestGame.DropCard(Ground(-4, 2));
+            }
+            Host.Run(11);
+            Assert.Equal(12, Characters.Length);
+            Assert.Equal(2, Characters.Count(x => x.TargetType != PartyBuildingEnum.None));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void TheDrinksStandPoursDrinksAndRefillsTheSnacks()
         {
             Open(true);
