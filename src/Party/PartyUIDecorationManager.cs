@@ -150,17 +150,17 @@ namespace Party
         #region Coroutine
         /// <summary>
         /// Splits the scene slots evenly per bought type. E.g. 6 food slots and 2 snacks give 3
-        /// slots each; with 7 slots the seventh is never used. The bought lists are dereferenced
-        /// without null checks here, though InitAndRun allowed them to be null.
+        /// slots each; with 7 slots the seventh is never used. A list InitAndRun found null gives no
+        /// slots.
         /// </summary>
         private IEnumerator InitSceneObjectProgress(bool needWait)
         {
             List<GameObject> _foodPosition = Singleton<PartyItemPositionManager>.Instance.GetFoodPosition();
-            int _halfFoodCount = CommonData.BoughtSnack.Count > 0 ? _foodPosition.Count / CommonData.BoughtSnack.Count : 0;
+            int _halfFoodCount = CommonData.BoughtSnack != null && CommonData.BoughtSnack.Count > 0 ? _foodPosition.Count / CommonData.BoughtSnack.Count : 0;
             List<GameObject> _itemPosition = Singleton<PartyItemPositionManager>.Instance.GetItemPosition();
-            int _halfItemCount = CommonData.BoughtItem.Count > 0 ? _itemPosition.Count / CommonData.BoughtItem.Count : 0;
+            int _halfItemCount = CommonData.BoughtItem != null && CommonData.BoughtItem.Count > 0 ? _itemPosition.Count / CommonData.BoughtItem.Count : 0;
             List<GameObject> _FuritPosition = Singleton<PartyItemPositionManager>.Instance.GetFruitPosition();
-            int _halfFruitCount = CommonData.BoughtFruit.Count > 0 ? _FuritPosition.Count / CommonData.BoughtFruit.Count : 0;
+            int _halfFruitCount = CommonData.BoughtFruit != null && CommonData.BoughtFruit.Count > 0 ? _FuritPosition.Count / CommonData.BoughtFruit.Count : 0;
             List<GameObject> _DrinkPosition = Singleton<PartyItemPositionManager>.Instance.GetDrinkPosition();
 
             if (enableItemList.Count > 0)

@@ -346,6 +346,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APartyLoadedBeforeAnyShoppingStillStartsItsGuide()
+        {
+            TestGame.NewInstall();
+            GamePlayer.Execute("load " + ProjectSceneEnum.沙滩派对);
+            TestGame.RunUntil(() => TestGame.Played("奇奇想坐在凳子上把他拖上去吧"), 10);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void SignsOfCharactersSentOutForNewOnesGoToOthers()
         {
             Open(true);
