@@ -39,6 +39,8 @@ namespace Party
         #region Public Method
         public void Show(float delay = 0, bool isImmediately = false)
         {
+            // A fade still running from an earlier call would undo this one.
+            FillImage.DOKill();
             if (isImmediately)
             {
                 FillImage.color = Color.white;
@@ -53,6 +55,7 @@ namespace Party
         }
         public void Hide(float delay = 0, bool isImmediately = false)
         {
+            FillImage.DOKill();
             if (isImmediately)
             {
                 FillImage.color = new Color(1, 1, 1, 0);
