@@ -112,7 +112,9 @@ namespace Party
             Vector3 _directionVector = Vector3.zero;
             float _totalLegth = 0;
             int _circle = 0;
-            float _lastOffset = 0;
+            // The count starts one spacing behind the destination, so the first dot lies on the
+            // destination itself and the check below drops it.
+            float _lastOffset = pointSpacing;
 
             if (points.Length > 0)
             {
@@ -126,7 +128,8 @@ namespace Party
                     _circle = (int)(_totalLegth / pointSpacing);
                     if (_circle > 0)
                     {
-                        for (int j = _circle - 1; j > -1; j--)
+                        // Nearest first, each one spacing past the last dot, measured along the path.
+                        for (int j = 1; j <= _circle; j++)
                         {
                             Vector3 result = points[i] + _directionVector.normalized * (j * pointSpacing - _lastOffset);
                             resultPoints.Add(result);
