@@ -98,11 +98,17 @@ namespace Party
 
             yield return null;
 
+            // Closed again before the slide began.
+            if (!isOpen)
+            {
+                yield break;
+            }
+
             float _tweenTime = 0;
             ListTransform.DOKill();
             // Duration scales with distance left, so a half-open list takes 0.25 s of the 0.5 s
             // full slide.
-            _tweenTime = ((listOpenPosition - ListTransform.anchoredPosition.x) / listOpenPosition) * 0.5f;
+            _tweenTime = ((listOpenPosition + ListTransform.anchoredPosition.x) / listOpenPosition) * 0.5f;
             ListTransform.DOAnchorPosX(-listOpenPosition, _tweenTime).SetDelay(0.01f);
         }
 
