@@ -13,6 +13,8 @@ namespace Party
 
         public void PlayDance()
         {
+            // A stop still waiting to hide the lights would hide them during this dance.
+            StopAllCoroutines();
             StageAnimator.SetBool("Play", true);
 
             for (int i = 0; i < LightEffects.Length; i++)
