@@ -98,6 +98,7 @@ namespace Party
                 else
                 {
                     go.transform.localPosition = Vector3.zero;
+                    Destroy(effect);
                 }
             }
             IconImage.gameObject.SetActive(false);
