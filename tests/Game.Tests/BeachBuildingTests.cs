@@ -370,6 +370,34 @@ namespace Game.Tests
             Assert.Empty(TestGame.Errors);
         }
         [Fact]
+        public void AJumperSentOutOfThePartyMidJumpFreesItsTrampoline()
+        {
+            Open();
+            BeachPartyBuildingTrampoline _trampoline = One<BeachPartyBuildingTrampoline>();
+            BeachPartyCharacter _oldest = One<PartyCharacterManager>().transform.GetChild(0).GetComponent<BeachPartyCharacter>();
+            Drag(_oldest, On(_trampoline));
+            Host.Run(1.1f);
+            Vector2 _ground = Camera.main.WorldToScreenPoint(new Vector3(6, 0, -4));
+            for (int i = 0; i < 9; i++)
+            {
+                Host.Run(0.2f);
+                TestGame.DropCard(_ground);
+            }
+            Tap(_oldest);
+            Host.Run(0.3f);
+            TestGame.DropCard(_ground);
+            Host.Run(0.3f);
+            Assert.True(_oldest == null);
+            int _mark = TestGame.Mark;
+            Host.Run(2);
+            Assert.False(Played(PartyEffectSounds.蹦床1, _mark) || Played(PartyEffectSounds.蹦床2, _mark) || Played(PartyEffectSounds.蹦床3, _mark));
+
+            Tap(Seat(On(_trampoline)));
+            Assert.True(_trampoline.TrampolineItem[0].TrampolineAnimator.GetBool("Jump"));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void ABusyEaterSendsCookedFoodBackToTheGrillAndLeavingResetsIt()
         {
             BeachPartyBuildingBarbecue _barbecue = Enter<BeachPartyBuildingBarbecue>();
@@ -391,6 +419,44 @@ namespace Game.Tests
             Assert.Equal(_rest, _second.transform.localPosition);
             Assert.Equal(0, _second.FoodRenderer[0].material.GetFloat("_Multiplier"));
             Assert.False(_second.BakedEffect.gameObject.activeSelf);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void FoodLeftCookingStaysRawAndTheNextVisitCountsItsOwnEatenFood()
+        {
+            BeachPartyBuildingBarbecue _barbecue = Enter<BeachPartyBuildingBarbecue>();
+            Vector2 _grill = GamePlayer.ScreenPointOf(_barbecue.transform.Find("烤架").gameObject);
+            BeachPartyBuildingBarbecueFood _raw = _barbecue.FoodList[0];
+            Drag(_raw, _grill);
+            Host.Run(1);
+            GamePlayer.Tap("ReturnButton");
+            Host.Run(1.5f);
+            Assert.Equal(0, _raw.FoodRenderer[0].material.GetFloat("_Multiplier"));
+            Assert.False(_raw.BakedEffect.gameObject.activeSelf);
+            Assert.False(Played(PartyEffectSounds.烧烤熟了));
+
+            BeachPartyBuildingBarbecueFood[] _eaten = { _barbecue.FoodList[2], _barbecue.FoodList[0], _barbecue.FoodList[1] };
+            for (int i = 0; i < 3; i++)
+            {
+                if (i < 2)
+                {
+                    TestGame.RunUntil(() => !PartySceneManager.Instance.IsEnterBuildingState, 5);
+                    GamePlayer.Tap(_barbecue.name);
+                    Host.Run(1.1f);
+                    Seat(On(_barbecue));
+                }
+                Drag(_eaten[i], _grill);
+                Host.Run(2.6f);
+                Drag(_eaten[i], On(_barbecue.PlayPosition[0]));
+                Host.Run(2.1f);
+                if (i == 0)
+                {
+                    GamePlayer.Tap("ReturnButton");
+                }
+            }
+            Assert.False(_eaten[1].gameObject.activeSelf || _eaten[2].gameObject.activeSelf);
+            Assert.True(_eaten[0].gameObject.activeSelf);
             Assert.Empty(TestGame.Errors);
         }
 

@@ -329,6 +329,49 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABuildingWithoutABoxStillOpensAndLetsTheNextOneOpen()
+        {
+            Open(true);
+            One<PartyHeartProgressManager>().LockedBuildings[0].Building.BuildingBox = null;
+            EnterDrinks();
+            for (int i = 0; i < 3; i++)
+            {
+                TestGame.DropCard(On(Drinks));
+            }
+            GamePlayer.Tap("ReturnButton");
+            TestGame.RunUntil(() => TestGame.Played("天气好热啊快休息一下吧"), 12);
+            Assert.True(GameObject.Find("沙滩休息区").activeSelf);
+            Assert.False(PartyHeartProgressManager.Instance.IsUnlocking);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void APartyLoadedBeforeAnyShoppingStillStartsItsGuide()
+        {
+            TestGame.NewInstall();
+            GamePlayer.Execute("load " + ProjectSceneEnum.沙滩派对);
+            TestGame.RunUntil(() => TestGame.Played("奇奇想坐在凳子上把他拖上去吧"), 10);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void SignsOfCharactersSentOutForNewOnesGoToOthers()
+        {
+            Open(true);
+            TestGame.RunUntil(() => Characters.Count(x => x.TargetType != PartyBuildingEnum.None) == 2, 30);
+            EnterDrinks();
+            for (int i = 0; i < 12; i++)
+            {
+                Host.Run(0.2f);
+                TestGame.DropCard(Ground(-4, 2));
+            }
+            Host.Run(11);
+            Assert.Equal(12, Characters.Length);
+            Assert.Equal(2, Characters.Count(x => x.TargetType != PartyBuildingEnum.None));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void TheDrinksStandPoursDrinksAndRefillsTheSnacks()
         {
             Open(true);
