@@ -294,6 +294,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSongPausesWithTheGuidesAndEndsWithTheDance()
+        {
+            Open(false);
+            PartyDanceSongData _song = Confirm();
+            AudioSource _music = One<PartyDanceGameManager>().GetComponent<AudioSource>();
+            bool[] _guided = { true, true, true, false, true, false };
+            for (int i = 0; i < _guided.Length; i++)
+            {
+                if (_guided[i])
+                {
+                    TestGame.RunUntil(() => Time.timeScale == 0, 20);
+                    Host.Run(2);
+                }
+                Hit(_song.SongNodes[i]);
+            }
+            Assert.True(_music.isPlaying);
+            TestGame.RunUntil(() => TestGame.Played(Sound(PartyEffectSounds.观众喝彩)), 10);
+            Host.Run(0.1f);
+            Assert.False(_music.isPlaying);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void TheReturnButtonGoesBackToThePartyEvenDuringAGuide()
         {
             Open(false, party: PartyTypeEnum.万圣节派对, effect: PartyDanceEffectEnum.星星拖尾特效);

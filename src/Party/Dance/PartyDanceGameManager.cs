@@ -372,9 +372,8 @@ namespace Party.Dance
         /// </summary>
         public void PauseDance()
         {
-            soundSource.Pause();
             // The 0.5 second delay lets effects finish before time freezes; it runs in scaled
-            // time, which is still 1.
+            // time, which is still 1, and the song pauses with it so notes keep to the music.
             pauseCoroutine = StartCoroutine(DelayPause());
         }
 
@@ -385,6 +384,7 @@ namespace Party.Dance
         private IEnumerator DelayPause()
         {
             yield return new WaitForSeconds(0.5f);
+            soundSource.Pause();
             Time.timeScale = 0;
             CommonData.currentTimeScale = 0;
         }
@@ -394,12 +394,13 @@ namespace Party.Dance
         /// </summary>
         public void ContinueDance()
         {
-            // Stops a pending freeze so resuming right after pausing is not overridden.
+            // Stops a pending freeze so resuming right after pausing is not overridden; the song
+            // then never paused, and UnPause leaves it playing.
             if(pauseCoroutine != null)
             {
                 StopCoroutine(pauseCoroutine);
             }
-            soundSource.Play();
+            soundSource.UnPause();
             Time.timeScale = 1;
             CommonData.currentTimeScale = 1;
         }

@@ -113,6 +113,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Resumes a paused clip from where it paused; does nothing otherwise.</summary>
+        public void UnPause()
+        {
+            if (m_Playing && m_Paused)
+            {
+                m_Start = Now - m_PausedAt / Math.Max(Rate, 1e-6f);
+                m_Paused = false;
+            }
+        }
+
         private void OnEnable()
         {
             if (playOnAwake && clip != null)
