@@ -317,6 +317,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMissJustBeforeTheEndLeavesTheDancersInTheirEndPose()
+        {
+            Open();
+            PartyDanceSongData _song = Confirm();
+            for (int i = 0; i < _song.SongNodes.Count - 1; i++)
+            {
+                Hit(_song.SongNodes[i]);
+            }
+            int _mark = TestGame.Mark;
+            TestGame.RunUntil(() => TestGame.Played(Sound(PartyEffectSounds.观众喝彩)), 10);
+            Assert.True(TestGame.Played(Sound(PartyEffectSounds.错过音符), _mark));
+            Host.Run(3.5f);
+            Assert.Equal("Base Layer.End", State(0));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void TheReturnButtonGoesBackToThePartyEvenDuringAGuide()
         {
             Open(false, party: PartyTypeEnum.万圣节派对, effect: PartyDanceEffectEnum.星星拖尾特效);

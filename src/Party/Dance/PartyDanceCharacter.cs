@@ -77,6 +77,8 @@ namespace Party.Dance
 
         public void StopDance()
         {
+            // A pending resume from PlayMiss would start the dance again.
+            CancelInvoke("PlayDance");
             CharacterAnimator.StopDance();
         }
 
@@ -85,6 +87,7 @@ namespace Party.Dance
         /// </summary>
         public void PlayEnd()
         {
+            CancelInvoke("PlayDance");
             CharacterAnimator.StopDance();
             CharacterAnimator.PlayEnd();
         }
@@ -102,7 +105,8 @@ namespace Party.Dance
                 // Cancels the pending resume so only the latest miss schedules it.
                 CancelInvoke("PlayDance");
                 CharacterAnimator.PlayMiss();
-                // Dancing resumes 3 seconds after the last accepted miss.
+                // Dancing resumes 3 seconds after the last accepted miss, unless the dance is
+                // stopped or ended first.
                 Invoke("PlayDance", 3);
             }
         }
