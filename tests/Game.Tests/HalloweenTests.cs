@@ -184,6 +184,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALeverDraggedBeforeTheTrainIsEnteredStillTakesATap()
+        {
+            Open();
+            Lever(100);
+            Enter("万圣节小火车");
+            GamePlayer.Tap("SpeedJoystick");
+            Assert.True(TestGame.Played(Sound(PartyEffectSounds.火车汽笛)));
+            Assert.Equal(0.5f, One<HalloweenPartyBuildingTrain>().TrainAnimator.speed);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void TheToiletClosesFlushesOpensAndLetsTheCharacterOut()
         {
             Open();

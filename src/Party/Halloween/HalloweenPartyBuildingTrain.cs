@@ -107,6 +107,7 @@ namespace Party.Halloween
         {
             if (!isFocused)
             {
+                speedJoystickCanClick = true;
                 return;
             }
             // Dragging left lowers the gear and any other drag raises it, by one step and without
