@@ -219,9 +219,9 @@ namespace Party.Halloween
             TrainAnimator.SetBool("Run", false);
             SoundPlayManager.StopLoopEffectSound();
 
-            // Leaving the train resets the gear to 0 and returns the lever to 45 degrees;
-            // lastGearCount is left as it was.
+            // Leaving the train resets the gear to 0 and returns the lever to 45 degrees.
             gearCount = 0;
+            lastGearCount = 0;
             float value = SpeedJoystickTransform.localEulerAngles.z;
             DOTween.To(() => value, x => value = x, 90 + (gearCount - 1) * 45, 0.5f).OnUpdate(() =>
             {
