@@ -78,11 +78,11 @@ namespace Party.Halloween
         }
 
         /// <summary>
-        /// ResetFood does not reactivate the object. Use Recreate when the food was hidden after
-        /// being eaten.
+        /// Puts the food back in place at once, shown again; Recreate instead grows it back.
         /// </summary>
         public void ResetFood()
         {
+            gameObject.SetActive(true);
             transform.DOKill();
             transform.localPosition = originalPosition;
             transform.localScale = originalScale;
