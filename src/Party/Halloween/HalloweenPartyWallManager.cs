@@ -33,7 +33,8 @@ namespace Party.Halloween {
         public List<HalloweenPartyPillar> Pillars;
         public List<GameObject> Walls;
 
-        float currentCenterAngle;
+        // No rounded angle is -1, so the first update from Start always sets the walls.
+        float currentCenterAngle = -1;
         float cameraAngle;
         float cameraAngleRemainder;
 
