@@ -54,9 +54,11 @@ namespace Party.Halloween {
 
         /// <summary>
         /// Unlike ShowRandomTV this does not check isShowing, so it can cut over a running
-        /// programme. Returns the item's TVTime so the caller can time the next step.
+        /// programme, which is closed first. Returns the item's TVTime so the caller can time the
+        /// next step.
         /// </summary>
         public float ShowTV(int index, Action endAction) {
+            TVItems[TVIndex].CloseTV();
             TVIndex = index;
 
             isShowing = true;
