@@ -30,7 +30,8 @@ namespace Party.Halloween
                 return;
             }
 
-            // isClicked is never reset, so a click loads the scene only once per instance.
+            // isClicked is never reset, so a click or a placement loads the scene only once per
+            // instance.
             if (!isClicked && Singleton<PartySceneManager>.Instance.CanControl && !Singleton<PartySceneManager>.Instance.IsFocus)
             {
                 isClicked = true;
@@ -51,9 +52,13 @@ namespace Party.Halloween
             if (targetTransform != null)
             {
                 CommonData.CurrentSelectToPlayCharacterCloth = Singleton<PartyCharacterClothManager>.Instance.GetUIClothItem(character.CharacterType, character.DefaultCloth);
-                // isClicked is not checked here, so a placement can start a load even after a
-                // click already has.
-                StartCoroutine(DelayLoadStageScene());
+                // A placement after a click or another placement only changes the dancer; the
+                // scene is loaded once.
+                if (!isClicked)
+                {
+                    isClicked = true;
+                    StartCoroutine(DelayLoadStageScene());
+                }
             }
             return targetTransform;
         }
