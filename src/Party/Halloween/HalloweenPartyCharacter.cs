@@ -48,6 +48,7 @@ namespace Party.Halloween
             animController.SetEatEndCallback(() =>
             {
                 IsEating = false;
+                EatEffect.gameObject.SetActive(false);
                 if (candy != null)
                 {
                     Destroy(candy);
@@ -106,6 +107,7 @@ namespace Party.Halloween
             animController.SetEatCandyEatEndCallback(() =>
             {
                 IsEating = false;
+                EatEffect.gameObject.SetActive(false);
                 if (candy != null)
                 {
                     Destroy(candy);
@@ -215,8 +217,7 @@ namespace Party.Halloween
         /// </summary>
         public void PlayEat()
         {
-            // EatEffect is switched on here and only switched off by the handler set in
-            // SetEatEndCallback.
+            // EatEffect is switched on here and switched off when the eating animation ends.
             animController.PlayEat();
             IsEating = true;
             EatEffect.gameObject.SetActive(true);
