@@ -37,6 +37,8 @@ namespace Party.Dance
         private Vector3 originalPosition;
         private Action<PartyDanceButtonEnum> successCallback;
         private bool needShowEffect;
+        private Material normalMaterial;
+        private Material grayMaterial;
 
 
         void IBeginDragHandler.OnBeginDrag(PointerEventData eventData)
@@ -94,6 +96,9 @@ namespace Party.Dance
                 // The first position is stored once so reuse can undo any moves from earlier
                 // drags.
                 originalPosition = transform.position;
+                // Both materials are made once and reused by every later Init and InitDragEnd.
+                normalMaterial = new Material(Shader.Find("UI/Default"));
+                grayMaterial = new Material(Shader.Find("Talmenix/Gray"));
             }
 
             this.successCallback = clickCallback;
@@ -109,7 +114,7 @@ namespace Party.Dance
             }
             DragEndImage.gameObject.SetActive(false);
             //防止序列化的material也是常规的
-            ButtonImage.material = new Material(Shader.Find("UI/Default"));
+            ButtonImage.material = normalMaterial;
             DisappearEffect.gameObject.SetActive(false);
         }
 
@@ -133,7 +138,7 @@ namespace Party.Dance
         {
             DragEndImage.gameObject.SetActive(true);
             // Marks the target end of a drag with a gray material and the end marker.
-            ButtonImage.material = new Material(Shader.Find("Talmenix/Gray"));
+            ButtonImage.material = grayMaterial;
         }
 
         public void ShowPrefectImage()
