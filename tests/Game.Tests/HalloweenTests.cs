@@ -239,6 +239,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheCameraTakesNoPictureOnceThePhotoBoothGuestIsPickedOut()
+        {
+            Open();
+            HalloweenPartyCharacter _guest = Enter("万圣节拍照");
+            Drag(_guest, new Vector2(300, 300));
+            GamePlayer.Tap("CameraObject");
+            Host.Run(1);
+            Assert.False(TestGame.Played(Sound(PartyEffectSounds.相机)));
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void GiftBoxesGiveAGiftOrScareAndATapHitsAgain()
         {
             Open();

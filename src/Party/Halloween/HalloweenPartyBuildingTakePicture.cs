@@ -93,6 +93,11 @@ namespace Party.Halloween
         {
             base.OnCharacterOutBuilding(character);
             Utility.ChangeLayer(character.gameObject, LayersName.Player);
+            // With no one left to photograph, the camera takes no tap.
+            if (characterList.Count == 0)
+            {
+                canTakePhoth = false;
+            }
         }
 
         private System.Collections.IEnumerator TakePicture(PartyCharacter character)
