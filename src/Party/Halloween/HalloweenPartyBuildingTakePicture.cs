@@ -66,12 +66,13 @@ namespace Party.Halloween
 				}
 
                 // The previous character is sent back to the terrain only when a different one
-                // arrives.
+                // arrives; lastCharacter is updated only inside this branch, so while it is null
+                // it stays null.
                 if (lastCharacter != character && lastCharacter != null)
                 {
                     lastCharacter.PutCharacterToTerrain(false);
+                    lastCharacter = character;
                 }
-                lastCharacter = character;
                 canTakePhoth = true;
 
 				CameraObject.transform.localScale = Vector3.one;

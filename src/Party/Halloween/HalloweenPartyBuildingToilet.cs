@@ -45,8 +45,8 @@ namespace Party.Halloween
                 if (lastCharacter != character && lastCharacter != null)
                 {
                     lastCharacter.PutCharacterToTerrain(false);
+                    lastCharacter = character;
                 }
-                lastCharacter = character;
 
                 // The 长颈鹿 character hides its hat and uses its own position; the hat is shown
                 // again in OnCharacterOutBuilding.
