@@ -184,6 +184,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALeverDraggedBeforeTheTrainIsEnteredStillTakesATap()
+        {
+            Open();
+            Lever(100);
+            Enter("万圣节小火车");
+            GamePlayer.Tap("SpeedJoystick");
+            Assert.True(TestGame.Played(Sound(PartyEffectSounds.火车汽笛)));
+            Assert.Equal(0.5f, One<HalloweenPartyBuildingTrain>().TrainAnimator.speed);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
         public void TheToiletClosesFlushesOpensAndLetsTheCharacterOut()
         {
             Open();
@@ -223,6 +235,18 @@ namespace Game.Tests
             Host.Run(2.1f);
             Assert.Null(_guest.RightHand.Find("ScenePhoto(Clone)"));
             Assert.Equal(_booth.ExitPosition.position, _guest.transform.position);
+            Assert.Empty(TestGame.Errors);
+        }
+
+        [Fact]
+        public void TheCameraTakesNoPictureOnceThePhotoBoothGuestIsPickedOut()
+        {
+            Open();
+            HalloweenPartyCharacter _guest = Enter("万圣节拍照");
+            Drag(_guest, new Vector2(300, 300));
+            GamePlayer.Tap("CameraObject");
+            Host.Run(1);
+            Assert.False(TestGame.Played(Sound(PartyEffectSounds.相机)));
             Assert.Empty(TestGame.Errors);
         }
 

@@ -107,6 +107,7 @@ namespace Party.Halloween
         {
             if (!isFocused)
             {
+                speedJoystickCanClick = true;
                 return;
             }
             // Dragging left lowers the gear and any other drag raises it, by one step and without
@@ -218,9 +219,9 @@ namespace Party.Halloween
             TrainAnimator.SetBool("Run", false);
             SoundPlayManager.StopLoopEffectSound();
 
-            // Leaving the train resets the gear to 0 and returns the lever to 45 degrees;
-            // lastGearCount is left as it was.
+            // Leaving the train resets the gear to 0 and returns the lever to 45 degrees.
             gearCount = 0;
+            lastGearCount = 0;
             float value = SpeedJoystickTransform.localEulerAngles.z;
             DOTween.To(() => value, x => value = x, 90 + (gearCount - 1) * 45, 0.5f).OnUpdate(() =>
             {
