@@ -133,7 +133,7 @@ namespace MainScene
             CameraController.ZoomOutCameraToNormal(() =>
             {
                 //解锁完成
-                if ((int)party.PartyType == 0)
+                if (party.PartyType == PartyTypeEnum.沙滩派对)
                 {
                     SoundPlayManager.PlayGuideSound(PartyGuideSounds.一起去奇奇的沙滩派对玩玩吧);
                 }
