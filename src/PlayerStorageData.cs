@@ -22,11 +22,10 @@ public class PlayerStorageData
         {
             if (unloekedParty == null)
             {
-                string key = "UnloekedParty";
                 // With nothing saved, the first party in ConfigData.PartyUnlockOrder starts
                 // unlocked but not yet shown. That order must have at least one entry or this
                 // indexing throws.
-                unloekedParty = PartyDataTool.GetObject(key, new Dictionary<PartyTypeEnum, bool> { { ConfigData.PartyUnlockOrder[0], false } }) as Dictionary<PartyTypeEnum, bool>;
+                unloekedParty = PartyDataTool.GetObject("UnloekedParty", new Dictionary<PartyTypeEnum, bool> { { ConfigData.PartyUnlockOrder[0], false } }) as Dictionary<PartyTypeEnum, bool>;
             }
             return unloekedParty;
         }
@@ -40,8 +39,7 @@ public class PlayerStorageData
     {
         if (unloekedParty == null)
         {
-            string key = "UnloekedParty";
-            unloekedParty = PartyDataTool.GetObject(key, new Dictionary<PartyTypeEnum, bool> { { ConfigData.PartyUnlockOrder[0], false } }) as Dictionary<PartyTypeEnum, bool>;
+            unloekedParty = PartyDataTool.GetObject("UnloekedParty", new Dictionary<PartyTypeEnum, bool> { { ConfigData.PartyUnlockOrder[0], false } }) as Dictionary<PartyTypeEnum, bool>;
         }
         if (!unloekedParty.ContainsKey(party))
         {
@@ -58,8 +56,7 @@ public class PlayerStorageData
     {
         if (unloekedParty == null)
         {
-            string key = "UnloekedParty";
-            unloekedParty = PartyDataTool.GetObject(key, new Dictionary<PartyTypeEnum, bool> { { ConfigData.PartyUnlockOrder[0], false } }) as Dictionary<PartyTypeEnum, bool>;
+            unloekedParty = PartyDataTool.GetObject("UnloekedParty", new Dictionary<PartyTypeEnum, bool> { { ConfigData.PartyUnlockOrder[0], false } }) as Dictionary<PartyTypeEnum, bool>;
         }
         unloekedParty[party] = true;
         PartyDataTool.SetObject("UnloekedParty", unloekedParty);
