@@ -38,8 +38,8 @@ public class HuaweiLoginExitState : HuaweiLoginStateBase
     {
         // Key values: 0 or missing means never signed in, 1 means the account sign-in, -1 means
         // guest.
-        int iIsFirstLogin = PlayerPrefs.GetInt("HuaweiLoginKey", 0);
-        if (iIsFirstLogin > 0)//游客登录不需要调用华为接口
+        int iLoginType = PlayerPrefs.GetInt("HuaweiLoginKey", 0);
+        if (iLoginType > 0)//游客登录不需要调用华为接口
         {
             HuaWeiAccount.SignOut(OnSignOutCallback);
         }

@@ -15,9 +15,9 @@ public class HuaweiLoginInitState : HuaweiLoginStateBase
         Panel.logout.gameObject.SetActive(false);
 
         //首次登录，获取默认值 0 ；华为登录=1 ，游客登录=-1
-        int iIsFirstLogin = PlayerPrefs.GetInt("HuaweiLoginKey", 0);
+        int iLoginType = PlayerPrefs.GetInt("HuaweiLoginKey", 0);
         //首次登录，跳转到正常登录状态
-        if(iIsFirstLogin==0)
+        if(iLoginType==0)
         {
             GotoState(STATE_NORMAL);
         }
