@@ -44,14 +44,14 @@ namespace MainScene
             aspect = mainCamera.aspect;
 
             //计算y=ax+b变化
-            float _a = longScreenRate - shortScreenRate;
-            float _b = LongCameraXPos - ShortCameraXPos;
-            float _x = _b / _a;
+            float _rateSpan = longScreenRate - shortScreenRate;
+            float _xPosSpan = LongCameraXPos - ShortCameraXPos;
+            float _xPosPerRate = _xPosSpan / _rateSpan;
 
             originalOrthoSize = mainCamera.orthographicSize;
             cameraOriginalPosition = transform.position;
             // Aspects outside 4:3 to 16:9 extrapolate along the same line, with no clamp.
-            cameraOriginalPosition.x = (aspect - shortScreenRate) * _x + ShortCameraXPos;
+            cameraOriginalPosition.x = (aspect - shortScreenRate) * _xPosPerRate + ShortCameraXPos;
             transform.position = cameraOriginalPosition;
         }
 
