@@ -42,11 +42,11 @@ public static class Util
             int k = UnityEngine.Random.Range(0, n + 1);
             // Both children are fetched before either move, because SetSiblingIndex renumbers the
             // siblings in between.
-            Transform temp = itemContainer.GetChild(k);
+            Transform chosen = itemContainer.GetChild(k);
             Transform current = itemContainer.GetChild(n);
             // Moving the child at k to n first shifts the former n down to n - 1; when k equals n
             // nothing changes.
-            temp.SetSiblingIndex(n);
+            chosen.SetSiblingIndex(n);
             current.SetSiblingIndex(k);
         }
     }
