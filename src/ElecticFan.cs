@@ -4,10 +4,6 @@ public class ElecticFan : MonoBehaviour
 {
 	public Transform myTransform;
 
-	public ElecticFan()
-	{
-	}
-
 	public void Start()
 	{
 		myTransform = GetComponent<Transform>();
