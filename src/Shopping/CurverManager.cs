@@ -31,7 +31,7 @@ namespace Shopping
         //点击按钮时间
         private float lastClickTime = 0;
         //点击按钮时间
-        private float laterClickTime = 0;
+        private float releaseTime = 0;
         /// <summary>
         /// Progress along the active curve, kept in 0..1 and wrapped at the ends.
         /// </summary>
@@ -40,7 +40,7 @@ namespace Shopping
         private bool isFirstClickLeft = false;
         private bool isFirstEnter = true;
         //向左还是又控制旋转的方向为正负
-        private float flag = 1;
+        private float moveDirection = 1;
         //检测；时玩家是不是第一次到上货区，用于检测完成右侧的旋转后，正式开启货架轨道进度 
         private bool isFirst = true;
         public GameObject m_leftArrow;
@@ -51,7 +51,7 @@ namespace Shopping
         public bool isRotateRight = false;
         //指示合理的位置
         private bool isScreenMove = false;
-        private Vector3 m_vector3;
+        private Vector3 m_startCameraAngles;
         public Transform m_camera;
         //鼠标点击状态
         public enum ClickState
@@ -81,14 +81,14 @@ namespace Shopping
         //松开控制区域
         public void LeftUp(GameObject m_obj)
         {
-            laterClickTime = Time.time;
+            releaseTime = Time.time;
             isClickButton = true;
             m_leftImage.DOFade(1f, 0.1f).SetEase(Ease.Linear);
         }
         //松开控制区域
         public void RightUp(GameObject m_obj)
         {
-            laterClickTime = Time.time;
+            releaseTime = Time.time;
             isClickButton = true;
             m_rightImage.DOFade(1f, 0.1f).SetEase(Ease.Linear);
         }
@@ -125,7 +125,7 @@ namespace Shopping
             // Runs only once; later calls leave the player where it is.
             if (isFirstEnter)
             {
-                m_vector3 = m_camera.transform.localEulerAngles;
+                m_startCameraAngles = m_camera.transform.localEulerAngles;
                 //物体位置初始化
                 if (SubSceneManager.Instance.m_currentPartyTypeNum == PartyTypeEnum.万圣节派对)
                 {
@@ -148,7 +148,7 @@ namespace Shopping
         {
             isClickButton = false;
             isRotateLeft = true;
-            flag = -1;
+            moveDirection = -1;
             lastClickTime = Time.time;
             SubSceneManager.Instance.m_playerControl.m_currentAnimator.Play(ConstantTag.characterWalk);
             SoundPlayManager.PlayEffectSound(PartyEffectSounds.上下点击);
@@ -184,7 +184,7 @@ namespace Shopping
             lastClickTime = Time.time;
             isClickButton = false;
             isRotateRight = true;
-            flag = 1;
+            moveDirection = 1;
             SetPathPosition();
             SubSceneManager.Instance.m_playerControl.m_currentAnimator.Play(ConstantTag.characterWalk);
             SoundPlayManager.PlayEffectSound(PartyEffectSounds.上下点击);
@@ -232,7 +232,7 @@ namespace Shopping
             if (direction < 0)
             {
                 isRotateLeft = true;
-                flag = -1;
+                moveDirection = -1;
                 SubSceneManager.Instance.m_playerControl.m_currentAnimator.Play(ConstantTag.characterWalk);
                 if (isFirstEnter)
                 {
@@ -254,7 +254,7 @@ namespace Shopping
             else
             {
                 isRotateRight = true;
-                flag = 1;
+                moveDirection = 1;
                 SetPathPosition();
                 SubSceneManager.Instance.m_playerControl.m_currentAnimator.Play(ConstantTag.characterWalk);
                 if (isFirstEnter)
@@ -353,7 +353,7 @@ namespace Shopping
                         scaleFactor = 1f;
                     }
                     // At full speed one pass of the curve takes 10 seconds; at 0.5 it takes 20.
-                    index += Time.deltaTime / 10 * scaleFactor * flag;
+                    index += Time.deltaTime / 10 * scaleFactor * moveDirection;
                     //索引值截取
                     index = Mathf.Clamp(index, 0f, 1f);
                     // The clamp leaves the ends exactly at 0 or 1, which then wrap to the other
@@ -384,7 +384,7 @@ namespace Shopping
                 }
                 // A short tap, released within 0.5 s of pressing, keeps walking for another 1.5 s
                 // before stopping; a longer hold stops at release.
-                if (laterClickTime - lastClickTime < 0.5f)
+                if (releaseTime - lastClickTime < 0.5f)
                 {
 
                     if (isClickButton == true)
