@@ -13,7 +13,7 @@ namespace Shopping
     {
         public float ScaleFactor = 1.4f;
         public bool m_hasDrag ;
-        private float offset;
+        private float screenDepth;
         public FruitType m_type;
         private Vector3 m_distance;
         private Vector3 m_originPosition;
@@ -43,9 +43,9 @@ namespace Shopping
             Singleton<SubSceneManager>.Instance.m_targetPoint = gameObject; //开始拖拽时记录是哪个水果在飞
             transform.localScale = m_originScale * ScaleFactor;
             // Keep the fruit's screen depth so pointer positions map back onto the same plane.
-            offset = Camera.main.WorldToScreenPoint(transform.position).z;
+            screenDepth = Camera.main.WorldToScreenPoint(transform.position).z;
             // Grab offset, so the fruit does not jump to centre on the pointer.
-            m_distance = -Camera.main.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, offset)) + transform.position;
+            m_distance = -Camera.main.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, screenDepth)) + transform.position;
             (HelperSingleton<BaseSubSceneManager>.Instance as SubFruitManager).m_hasDrag = true;
         }
         public override void OnDrag(PointerEventData eventData)
@@ -54,7 +54,7 @@ namespace Shopping
             {
                 return;
             }
-            transform.position = Camera.main.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, offset)) + m_distance;
+            transform.position = Camera.main.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, screenDepth)) + m_distance;
             ChangeToyLayer("DragObject");
         }
         public override void OnEndDrag(PointerEventData eventData)
