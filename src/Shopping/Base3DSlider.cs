@@ -40,10 +40,10 @@ namespace Shopping
             ScaleUi();
             // Press-scale feedback is switched off on every child button while the row is being
             // set up.
-            var m_arrAS = transform.GetComponentsInChildren<ButtonScaleUGUI>();
-            for (int i = 0; i < m_arrAS.Length; i++)
+            var m_scaleButtons = transform.GetComponentsInChildren<ButtonScaleUGUI>();
+            for (int i = 0; i < m_scaleButtons.Length; i++)
             {
-                m_arrAS[i].enabled = false;
+                m_scaleButtons[i].enabled = false;
             }
             // With no shelves the row hides itself; the scale tween already started still runs on
             // the inactive object.
