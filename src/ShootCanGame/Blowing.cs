@@ -182,8 +182,8 @@ namespace ShootCanGame
 
                     Vector3 vec = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, z)) - new Vector3(1.3325f, 0.544f, -0.71f);
                     vec.z = 0f;
-                    float temp = Vector3.Distance(vec, Vector3.zero);
-                    Singleton<RotateArrow>.Instance.ShowArrow(temp, m_ballAttribute.m_buffType == BowlingBUFFType.变大球);
+                    float length = Vector3.Distance(vec, Vector3.zero);
+                    Singleton<RotateArrow>.Instance.ShowArrow(length, m_ballAttribute.m_buffType == BowlingBUFFType.变大球);
                 }
             }
 
