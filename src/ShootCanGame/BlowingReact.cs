@@ -14,7 +14,7 @@ namespace ShootCanGame
         private Vector3 m_originLocalPosition;
         private bool m_isCountTime;
         private Transform m_myTransform;
-        private int random;
+        private int m_fireHitCount;
 
         public void Start()
         {
@@ -45,7 +45,7 @@ namespace ShootCanGame
                     // break ice once, and only the sound differs afterwards.
                     if (collision.gameObject.GetComponent<BallTag>().m_buffType == BowlingBUFFType.火球)
                     {
-                        random++;
+                        m_fireHitCount++;
                         SoundPlayManager.PlayEffectSound(PartyEffectSounds.火球击中);
                         Singleton<ControlMusic>.Instance.PlayBreakMusic();
                         DisolveFreeze(transform);
