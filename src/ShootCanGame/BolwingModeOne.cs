@@ -69,17 +69,17 @@ namespace ShootCanGame
             downSpawnNode = new List<SpawnNode>();
             upSpawNode = Singleton<CanSpawnManager>.Instance.m_uspawnNode;
             downSpawnNode = Singleton<CanSpawnManager>.Instance.m_spawnNode;
-            // m_ram is 0..7; up nodes use m_ram % 5, so the upper list needs 5 nodes and the lower
-            // list 8.
-            int m_ram = UnityEngine.Random.Range(0, 8);
-            int m_rateRam = UnityEngine.Random.Range(0, 2);
-            if (m_rateRam == 0)
+            // m_randomNode is 0..7; up nodes use m_randomNode % 5, so the upper list needs 5 nodes
+            // and the lower list 8.
+            int m_randomNode = UnityEngine.Random.Range(0, 8);
+            int m_randomTable = UnityEngine.Random.Range(0, 2);
+            if (m_randomTable == 0)
             {
-                upSpawNode[m_ram % 5].m_cansType = CansType.iceCans;
+                upSpawNode[m_randomNode % 5].m_cansType = CansType.iceCans;
             }
             else
             {
-                downSpawnNode[m_ram].m_cansType = CansType.iceCans;
+                downSpawnNode[m_randomNode].m_cansType = CansType.iceCans;
             }
         }
 

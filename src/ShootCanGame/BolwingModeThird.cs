@@ -50,14 +50,14 @@ namespace ShootCanGame
             downSpawNode = new List<SpawnNode>();
             upSpawNode = Singleton<CanSpawnManager>.Instance.m_uspawnNode;
             downSpawNode = Singleton<CanSpawnManager>.Instance.m_spawnNode;
-            int m_ram = UnityEngine.Random.Range(0, 8);
-            int m_rateRam = UnityEngine.Random.Range(0, 2);
+            int m_randomNode = UnityEngine.Random.Range(0, 8);
+            int m_randomTable = UnityEngine.Random.Range(0, 2);
 
-            // Level 3 always ices one upper can and two adjacent lower cans; (m_ram + 1) % 8 wraps
-            // 7 back to 0.
-            upSpawNode[m_ram % 5].m_cansType = CansType.iceCans;
-            downSpawNode[m_ram].m_cansType = CansType.iceCans;
-            downSpawNode[(m_ram + 1) % 8].m_cansType = CansType.iceCans;
+            // Level 3 always ices one upper can and two adjacent lower cans; (m_randomNode + 1) % 8
+            // wraps 7 back to 0.
+            upSpawNode[m_randomNode % 5].m_cansType = CansType.iceCans;
+            downSpawNode[m_randomNode].m_cansType = CansType.iceCans;
+            downSpawNode[(m_randomNode + 1) % 8].m_cansType = CansType.iceCans;
         }
 
         public override void ClearAllSpawnObject()
