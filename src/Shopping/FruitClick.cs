@@ -106,7 +106,7 @@ namespace Shopping
                                 (HelperSingleton<BaseSubSceneManager>.Instance as SubFruitManager).m_hasDrag = false;
                                 (HelperSingleton<BaseSubSceneManager>.Instance as SubFruitManager).m_system.enabled = true;
                             }, true);
-                            item.gameObject.GetComponent<FruitTag>().JudgeIsEmpty();
+                            item.gameObject.GetComponent<FruitTag>().JudgeIsFull();
                             (HelperSingleton<BaseSubSceneManager>.Instance as SubFruitManager).m_baseSlider.RefreshStage(m_type);
                         });
 

@@ -21,7 +21,7 @@ namespace Shopping
         }
 
         /// <summary>Marks the bag full once its last slot is taken.</summary>
-        public void JudgeIsEmpty()
+        public void JudgeIsFull()
         {
             if (m_positionId >= (HelperSingleton<BaseSubSceneManager>.Instance as SubFruitManager).m_targetPoint.Length - 1)
             {
