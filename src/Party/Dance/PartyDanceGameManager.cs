@@ -281,8 +281,8 @@ namespace Party.Dance
             // entries.
             int _index = createdCharacters.Count;
             //創建角色
-            GameObject _chraacter = Utility.InstantiateGO(Characters.Find(x => x.CharacterType == characterType).gameObject, Positions[_index].transform);
-            createdCharacters.Add(_chraacter.GetComponent<PartyDanceCharacter>());
+            GameObject _character = Utility.InstantiateGO(Characters.Find(x => x.CharacterType == characterType).gameObject, Positions[_index].transform);
+            createdCharacters.Add(_character.GetComponent<PartyDanceCharacter>());
             createdCharacters[_index].Init(AnimHash);
             //換衣服
             PartyPlayerClothItem _cloth = PartyCharacterClothManager.Instance.GetUIClothItem(characterType, cloth);

@@ -115,16 +115,16 @@ namespace Party.Dance
             }
         }
 
-        public void RewardHeart(Transform player, int numebr)
+        public void RewardHeart(Transform player, int number)
         {
             HeartManager.gameObject.SetActive(true);
-            HeartManager.AddHeart(player, numebr, null);
+            HeartManager.AddHeart(player, number, null);
         }
 
-        public void RewardHeart(Transform player, int numebr, float scale)
+        public void RewardHeart(Transform player, int number, float scale)
         {
             HeartManager.gameObject.SetActive(true);
-            HeartManager.AddHeart(player, numebr, null, scale);
+            HeartManager.AddHeart(player, number, null, scale);
         }
 
         public void ConfirmSelectButtonOnClick(GameObject target)
