@@ -19,7 +19,7 @@ namespace Party.Halloween
         private GameObject picture;
         private Coroutine takePictureCoroutine;
         private PartyCharacter lastCharacter;
-        private bool canTakePhoth;
+        private bool canTakePhoto;
 
         private DG.Tweening.Tweener cameraTweener;
 
@@ -38,16 +38,16 @@ namespace Party.Halloween
 
         private void CameraOnClick(GameObject target)
         {
-            if (canTakePhoth)
+            if (canTakePhoto)
             {
 				// Stops the attention pulse and restores the normal scale so the clicked camera
 				// does not stay enlarged.
 				CameraObject.transform.DOKill(false);
 				CameraObject.transform.localScale = Vector3.one;
-                // Only the first character in the building is photographed; canTakePhoth is
+                // Only the first character in the building is photographed; canTakePhoto is
                 // cleared so further clicks do nothing until another character is put in.
                 takePictureCoroutine = StartCoroutine(TakePicture(characterList[0]));
-                canTakePhoth = false;
+                canTakePhoto = false;
                 SoundPlayManager.PlayEffectSound(PartyEffectSounds.相机);
                 Singleton<PartyUIManager>.Instance.CloseCharacterSelectUI();
             }
@@ -73,7 +73,7 @@ namespace Party.Halloween
                     lastCharacter.PutCharacterToTerrain(false);
                     lastCharacter = character;
                 }
-                canTakePhoth = true;
+                canTakePhoto = true;
 
 				CameraObject.transform.localScale = Vector3.one;
                 // Four 0.3 s yoyo loops pulse the camera to 1.2x and back; on completion the tween
@@ -97,7 +97,7 @@ namespace Party.Halloween
             // With no one left to photograph, the camera takes no tap.
             if (characterList.Count == 0)
             {
-                canTakePhoth = false;
+                canTakePhoto = false;
             }
         }
 
@@ -157,7 +157,7 @@ namespace Party.Halloween
         {
             base.AllPlayerMoveOut();
             lastCharacter = null;
-            canTakePhoth = false;
+            canTakePhoto = false;
         }
     }
 }

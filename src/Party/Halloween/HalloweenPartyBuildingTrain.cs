@@ -98,9 +98,9 @@ namespace Party.Halloween
             totalDrag = Vector2.zero;
         }
 
-        private void SpeedJoystickOnDraging(GameObject target, Vector2 delat)
+        private void SpeedJoystickOnDraging(GameObject target, Vector2 delta)
         {
-            totalDrag += delat;
+            totalDrag += delta;
         }
 
         private void SpeedJoystickOnDragEnd(GameObject target)
