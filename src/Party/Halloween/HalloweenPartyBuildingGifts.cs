@@ -96,11 +96,11 @@ namespace Party.Halloween
             for (int i = 1; i < PlayPosition.Count; i++)
             {
                 Vector2 character_position = Singleton<PartyCameraController>.Instance.MainCamera.WorldToScreenPoint(character.transform.position);
-                Vector2 c1_position = Singleton<PartyCameraController>.Instance.MainCamera.WorldToScreenPoint(target.position);
-                Vector2 c2_position = Singleton<PartyCameraController>.Instance.MainCamera.WorldToScreenPoint(PlayPosition[i].position);
+                Vector2 target_position = Singleton<PartyCameraController>.Instance.MainCamera.WorldToScreenPoint(target.position);
+                Vector2 candidate_position = Singleton<PartyCameraController>.Instance.MainCamera.WorldToScreenPoint(PlayPosition[i].position);
                 // Vector2 values are widened to Vector3 with z set to 0, so only the screen x and
                 // y affect the distance.
-                target = Vector3.Distance(character_position, c1_position) > Vector3.Distance(character_position, c2_position) ? PlayPosition[i] : target;
+                target = Vector3.Distance(character_position, target_position) > Vector3.Distance(character_position, candidate_position) ? PlayPosition[i] : target;
             }
             return target;
         }
