@@ -149,8 +149,7 @@ namespace Party.Halloween
             PhotoCamera.gameObject.SetActive(false);
 
             // The pivot at 0.5, 0.5 centres the sprite.
-            Sprite sprite = Sprite.Create(screenShot, new Rect(0, 0, 512, 512), new Vector2(0.5f, 0.5f));
-            return sprite;
+            return Sprite.Create(screenShot, new Rect(0, 0, 512, 512), new Vector2(0.5f, 0.5f));
         }
 
         protected override void AllPlayerMoveOut()
