@@ -351,10 +351,9 @@ namespace Party
                 //移動到目標位置
                 createdCharacter[counter].BillBoard.gameObject.SetActive(false);
                 createdCharacter[counter].SetCanShowBillboard(false);
-                // 0.0174532924 converts degrees to radians; the radius is 2. _x and _z are
-                // computed but not used here.
-                float _x = 2 * Mathf.Cos(_anglePerUnit * counter * 0.0174532924f);
-                float _z = 2 * Mathf.Sin(_anglePerUnit * counter * 0.0174532924f);
+                // The radius is 2. _x and _z are computed but not used here.
+                float _x = 2 * Mathf.Cos(_anglePerUnit * counter * Mathf.Deg2Rad);
+                float _z = 2 * Mathf.Sin(_anglePerUnit * counter * Mathf.Deg2Rad);
                 createdCharacter[counter].StopMove();
                 if (characterMoveEndCoroutine.ContainsKey(createdCharacter[counter]) && characterMoveEndCoroutine[createdCharacter[counter]] != null)
                 {

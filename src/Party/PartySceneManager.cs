@@ -187,7 +187,7 @@ namespace Party
                     hitBuilding = item.collider.GetComponent<PartyBuildingItem>();
                     break;
                 }
-                else if (item.collider.tag == "Terrain")
+                else if (item.collider.tag == TagsName.Terrain)
                 {
                     // Terrain hits keep overwriting the position; the last terrain hit in the
                     // array decides where the character lands.

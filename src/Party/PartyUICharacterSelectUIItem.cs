@@ -235,7 +235,7 @@ namespace Party
                 }
                 // If neither a building nor terrain is hit, worldPosition stays Vector3.zero and
                 // the character is added there.
-                if (hit.collider.tag == "Terrain")
+                if (hit.collider.tag == TagsName.Terrain)
                 {
                     worldPosition = Singleton<PartyCameraController>.Instance.MainCamera.ScreenToWorldPoint((Vector3)screenPos + Vector3.forward * Singleton<PartyCameraController>.Instance.CameraDistance * 0.9f);
                 }
