@@ -53,7 +53,7 @@ namespace Party {
         public void ReduceNumberToZero(float time) {
             // Delay before counting so the count ends at time; 5 hearts gives 5/4 = 1.25 s of
             // delay and time - 1.25 s of counting. One heart counts down at once, with no delay.
-            float rate = heartNumber > 1 ? (float)heartNumber / (float)(heartNumber - 1) : 0;
+            float rate = heartNumber > 1 ? (float)heartNumber / (heartNumber - 1) : 0;
             int intValue = heartNumber;
 
             DOTween.To(() => {

@@ -171,9 +171,6 @@ namespace Party
                 CommonData.CurrentUnlockNeedHeartNumber = buildings.HeartNumber;
                 return buildings.HeartNumber;
             }
-            int index = PlayerStorageData.GetCurrentUnlockItemIndex(CommonData.SelectedParty);
-            index = index % LockedItems.Count;
-            string Item = GetItemStringValue(LockedItems[index]);
             CommonData.CurrentUnlockNeedHeartNumber = GetCurrentUnlockItem().HeartNumber;
             return CommonData.CurrentUnlockNeedHeartNumber;
         }

@@ -392,8 +392,7 @@ namespace Party
         public PartyBuildingItem GetGoToPartyBuilding(PartyBuildingEnum buildingType)
         {
             // Returns null when no building of that type is in the array.
-            var building = Array.Find(BuildingsInParty, x => x.BuildingType == buildingType);
-            return building;
+            return Array.Find(BuildingsInParty, x => x.BuildingType == buildingType);
         }
 
         #endregion PartyBuilding Functions
