@@ -110,8 +110,8 @@ namespace Party
         {
             List<Vector3> resultPoints = new List<Vector3>();
             Vector3 _directionVector = Vector3.zero;
-            float _totalLegth = 0;
-            int _circle = 0;
+            float _totalLength = 0;
+            int _pointCount = 0;
             // The count starts one spacing behind the destination, so the first dot lies on the
             // destination itself and the check below drops it.
             float _lastOffset = pointSpacing;
@@ -124,12 +124,12 @@ namespace Party
                 for (int i = points.Length - 1; i > 0; i--)
                 {
                     _directionVector = points[i - 1] - points[i];
-                    _totalLegth = _directionVector.magnitude + _lastOffset;
-                    _circle = (int)(_totalLegth / pointSpacing);
-                    if (_circle > 0)
+                    _totalLength = _directionVector.magnitude + _lastOffset;
+                    _pointCount = (int)(_totalLength / pointSpacing);
+                    if (_pointCount > 0)
                     {
                         // Nearest first, each one spacing past the last dot, measured along the path.
-                        for (int j = 1; j <= _circle; j++)
+                        for (int j = 1; j <= _pointCount; j++)
                         {
                             Vector3 result = points[i] + _directionVector.normalized * (j * pointSpacing - _lastOffset);
                             resultPoints.Add(result);
@@ -138,7 +138,7 @@ namespace Party
 
                     // Leftover carried to the next segment, e.g. 1.5 total with 0.6 spacing leaves
                     // 0.3.
-                    _lastOffset = _totalLegth % pointSpacing;
+                    _lastOffset = _totalLength % pointSpacing;
                 }
             }
 

@@ -94,18 +94,18 @@ namespace Party
                 return;
             }
 
-            var buildings = GetCurrentUnlockBuilding();
-            if (buildings != null)
+            var building = GetCurrentUnlockBuilding();
+            if (building != null)
             {
-                if (buildings.HeartNumber <= CommonData.CurrentHeartNumber)
+                if (building.HeartNumber <= CommonData.CurrentHeartNumber)
                 {
                     // The building is marked unlocked in storage before the sequence starts. That
                     // way the next GetCurrentUnlockBuilding call already returns the following
                     // building.
-                    DataCollection.SendUnlockBuilding(buildings.BuildingType);
+                    DataCollection.SendUnlockBuilding(building.BuildingType);
 
-                    PlayerStorageData.UnlockPartyBuildings(CommonData.SelectedParty, buildings.BuildingType);
-                    StartCoroutine(UnlockBuilding(buildings, buildings.HeartNumber));
+                    PlayerStorageData.UnlockPartyBuildings(CommonData.SelectedParty, building.BuildingType);
+                    StartCoroutine(UnlockBuilding(building, building.HeartNumber));
                     IsUnlocking = true;
                     // Renumbers the boxes of the remaining locked buildings now that this one
                     // counts as unlocked. This building itself is skipped here, so its box stays
@@ -119,14 +119,14 @@ namespace Party
                 // Wraps the stored index into the list range, for example 7 % 5 = 2. LockedItems
                 // must not be empty here.
                 index = index % LockedItems.Count;
-                string Item = GetItemStringValue(LockedItems[index]);
+                string item = GetItemStringValue(LockedItems[index]);
                 if (LockedItems[index].HeartNumber <= CommonData.CurrentHeartNumber)
                 {
                     IsUnlocking = true;
 
-                    DataCollection.SendUnlockItem(Item);
+                    DataCollection.SendUnlockItem(item);
 
-                    PlayerStorageData.UnlockPartyItem(CommonData.SelectedParty, Item);
+                    PlayerStorageData.UnlockPartyItem(CommonData.SelectedParty, item);
                     StartCoroutine(UnlockItem(LockedItems[index], LockedItems[index].HeartNumber));
                     // Advances only the stored index. The local index still points at the item
                     // just granted, so the reward checks below apply to that item.
@@ -164,12 +164,12 @@ namespace Party
 
         public int GetCurrentNeedHeart()
         {
-            var buildings = GetCurrentUnlockBuilding();
-            if (buildings != null)
+            var building = GetCurrentUnlockBuilding();
+            if (building != null)
             {
                 // Also caches the cost in CommonData for other readers.
-                CommonData.CurrentUnlockNeedHeartNumber = buildings.HeartNumber;
-                return buildings.HeartNumber;
+                CommonData.CurrentUnlockNeedHeartNumber = building.HeartNumber;
+                return building.HeartNumber;
             }
             CommonData.CurrentUnlockNeedHeartNumber = GetCurrentUnlockItem().HeartNumber;
             return CommonData.CurrentUnlockNeedHeartNumber;
@@ -208,21 +208,21 @@ namespace Party
         string GetItemStringValue(PartyHeartProgressUnlockItemData data)
         {
             // Stays empty when the item sets none of the three reward fields.
-            string Item = string.Empty;
+            string item = string.Empty;
             if (data.BowlingToy != BowlingToys.None)
             {
-                Item = CommonData.SelectedParty.ToString() + "保龄球玩具" + data.BowlingToy.ToString();
+                item = CommonData.SelectedParty.ToString() + "保龄球玩具" + data.BowlingToy.ToString();
             }
             else if (data.BowlingBallBuff != BowlingBUFFType.None)
             {
-                Item = CommonData.SelectedParty.ToString() + "保龄球增益效果" + data.BowlingBallBuff.ToString();
+                item = CommonData.SelectedParty.ToString() + "保龄球增益效果" + data.BowlingBallBuff.ToString();
             }
             else if (data.DanceEffect != PartyDanceEffectEnum.None)
             {
-                Item = "跳舞特效" + data.DanceEffect.ToString();
+                item = "跳舞特效" + data.DanceEffect.ToString();
             }
 
-            return Item;
+            return item;
         }
 
         public void ShowBuilding(PartyHeartProgressUnlockBuildingData building)

@@ -157,18 +157,18 @@ namespace Party
             // The prefab instance in the scene becomes item 0 and is initialized last; clones go
             // to its right, one cell apart.
             createdItems.Add(ItemPrefab);
-            PartyUICharacterSelectUIItem _temp = null;
+            PartyUICharacterSelectUIItem _createdItem = null;
             for (int i = 0; i < _characterNumber - 1; i++)
             {
                 GameObject _item = Utility.InstantiateGO(ItemPrefab.gameObject, ItemPrefab.transform.parent, new Vector3(cellSize.x * (i + 1) + firstItemX, 0, 0));
-                _temp = _item.GetComponent<PartyUICharacterSelectUIItem>();
+                _createdItem = _item.GetComponent<PartyUICharacterSelectUIItem>();
                 // Throws if no preview character of that type is in Characters.
-                _temp.Init(Characters.Find(x => x.CharacterType == PlayerOrderData.PlayerOrder[i + 1].CharacterType).gameObject,
+                _createdItem.Init(Characters.Find(x => x.CharacterType == PlayerOrderData.PlayerOrder[i + 1].CharacterType).gameObject,
                     PlayerOrderData.PlayerOrder[i + 1], SwitchButton.transform, SelectCharacterEnd);
-                _temp.SetDragCallback(ScrollDragStart, ScrollDraging, ScrollDragEnd);
-                _temp.SetDragScale(dragScale);
+                _createdItem.SetDragCallback(ScrollDragStart, ScrollDraging, ScrollDragEnd);
+                _createdItem.SetDragScale(dragScale);
 
-                createdItems.Add(_temp);
+                createdItems.Add(_createdItem);
             }
 
             ItemPrefab.Init(Characters.Find(x => x.CharacterType == PlayerOrderData.PlayerOrder[0].CharacterType).gameObject,

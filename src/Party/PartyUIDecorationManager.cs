@@ -51,9 +51,9 @@ namespace Party
         /// i counts enabled icons across every list, so the row runs in the order decoration,
         /// snack, fruit, toy, drink.
         /// </summary>
-        public void InitAndRun(Action<bool> endCallbcak)
+        public void InitAndRun(Action<bool> endCallback)
         {
-            runEndAction = endCallbcak;
+            runEndAction = endCallback;
             int i = 0;
 
             enableItemList = new List<PartyUIDecorationItem>();
@@ -159,9 +159,9 @@ namespace Party
             int _halfFoodCount = CommonData.BoughtSnack != null && CommonData.BoughtSnack.Count > 0 ? _foodPosition.Count / CommonData.BoughtSnack.Count : 0;
             List<GameObject> _itemPosition = Singleton<PartyItemPositionManager>.Instance.GetItemPosition();
             int _halfItemCount = CommonData.BoughtItem != null && CommonData.BoughtItem.Count > 0 ? _itemPosition.Count / CommonData.BoughtItem.Count : 0;
-            List<GameObject> _FuritPosition = Singleton<PartyItemPositionManager>.Instance.GetFruitPosition();
-            int _halfFruitCount = CommonData.BoughtFruit != null && CommonData.BoughtFruit.Count > 0 ? _FuritPosition.Count / CommonData.BoughtFruit.Count : 0;
-            List<GameObject> _DrinkPosition = Singleton<PartyItemPositionManager>.Instance.GetDrinkPosition();
+            List<GameObject> _fruitPosition = Singleton<PartyItemPositionManager>.Instance.GetFruitPosition();
+            int _halfFruitCount = CommonData.BoughtFruit != null && CommonData.BoughtFruit.Count > 0 ? _fruitPosition.Count / CommonData.BoughtFruit.Count : 0;
+            List<GameObject> _drinkPosition = Singleton<PartyItemPositionManager>.Instance.GetDrinkPosition();
 
             if (enableItemList.Count > 0)
             {
@@ -204,16 +204,16 @@ namespace Party
                         List<GameObject> _item = new List<GameObject>();
                         for (int k = 0; k < _halfFruitCount; k++)
                         {
-                            _item.Add(_FuritPosition[k]);
+                            _item.Add(_fruitPosition[k]);
                         }
-                        _FuritPosition.RemoveRange(0, _halfFruitCount);
+                        _fruitPosition.RemoveRange(0, _halfFruitCount);
                         enableItemList[j].CreateItemAndMoveToPosition(_item, needWait);
                     }
                     else if (enableItemList[j].DrinkType != Beverage.None)
                     {
                         // Every drink icon gets the full drink slot list, so several drinks fill
                         // the same slots.
-                        enableItemList[j].CreateItemAndMoveToPosition(_DrinkPosition, needWait);
+                        enableItemList[j].CreateItemAndMoveToPosition(_drinkPosition, needWait);
                     }
                     //update ui
                     DecorationContents.DOAnchorPosX(DecorationContents.anchoredPosition.x - cellSpan, 0.4f);

@@ -43,9 +43,9 @@ namespace Party
             CharacterSelectUI.SelectRandomCharacter(StartCharacterNumber);
         }
 
-        public void InitDecoration(Action<bool> isFirst)
+        public void InitDecoration(Action<bool> endCallback)
         {
-            DecorationManager.InitAndRun(isFirst);
+            DecorationManager.InitAndRun(endCallback);
         }
 
         public void ShowAllUI()
