@@ -64,11 +64,11 @@ namespace Party.BeachParty
 
         public override Transform PutCharacterToBuilding(PartyCharacter character, bool isFromUI = false)
         {
-            Transform character_Child = base.PutCharacterToBuilding(character, isFromUI);
-            if (character_Child != null)
+            Transform _playPosTransform = base.PutCharacterToBuilding(character, isFromUI);
+            if (_playPosTransform != null)
                     character.StopMove();
 
-            return character_Child;
+            return _playPosTransform;
         }
 
         private void PutFoodToGrill(BeachPartyBuildingBarbecueFood food)

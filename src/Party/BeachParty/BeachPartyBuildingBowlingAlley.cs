@@ -47,8 +47,8 @@ namespace Party.BeachParty
 
         public override Transform PutCharacterToBuilding(PartyCharacter character, bool isFromUI = false)
         {
-            Transform temp = base.PutCharacterToBuilding(character, isFromUI);
-            if (temp != null)
+            Transform _playPosTransform = base.PutCharacterToBuilding(character, isFromUI);
+            if (_playPosTransform != null)
             {
                 // Dropping a character carries that character and its current outfit into the
                 // bowling scene.
@@ -61,7 +61,7 @@ namespace Party.BeachParty
                 }
             }
 
-            return temp;
+            return _playPosTransform;
         }
 
         private IEnumerator DelayLoadBowlingScene()

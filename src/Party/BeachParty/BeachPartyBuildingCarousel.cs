@@ -113,8 +113,8 @@ namespace Party.BeachParty
 
         public override Transform PutCharacterToBuilding(PartyCharacter character, bool isFromUI = false)
         {
-            Transform temp = base.PutCharacterToBuilding(character, isFromUI);
-            if (temp != null)
+            Transform _playPosTransform = base.PutCharacterToBuilding(character, isFromUI);
+            if (_playPosTransform != null)
             {
                 (character as BeachPartyCharacter).PlayCarousel();
                 // A character joining a running carousel gets the up-and-down effect synced to the
@@ -128,7 +128,7 @@ namespace Party.BeachParty
                     PressButtonEffect.gameObject.SetActive(true);
                 }
             }
-            return temp;
+            return _playPosTransform;
         }
 
         public override void OnCharacterOutBuilding(PartyCharacter character)
@@ -151,9 +151,9 @@ namespace Party.BeachParty
             totalDrag = Vector2.zero;
         }
 
-        private void UpDownSwitchOnDraging(GameObject target, Vector2 delat)
+        private void UpDownSwitchOnDraging(GameObject target, Vector2 delta)
         {
-            totalDrag += delat;
+            totalDrag += delta;
         }
 
         private void UpDownSwitchOnDragEnd(GameObject target)
@@ -194,16 +194,16 @@ namespace Party.BeachParty
         /// </summary>
         private void SpeedUpButtonDown(GameObject target)
         {
-            float _blenderShape = SpeedUpButtonRenderer.GetBlendShapeWeight(0);
+            float _blendShape = SpeedUpButtonRenderer.GetBlendShapeWeight(0);
             DOTween.To(() =>
             {
-                return _blenderShape;
+                return _blendShape;
             }, x =>
             {
-                _blenderShape = x;
+                _blendShape = x;
             }, 100, 0.5f).OnUpdate(() =>
             {
-                SpeedUpButtonRenderer.SetBlendShapeWeight(0, _blenderShape);
+                SpeedUpButtonRenderer.SetBlendShapeWeight(0, _blendShape);
             });
             PartyUIManager.Instance.CloseCharacterSelectUI();
             SoundPlayManager.PlayEffectSound(PartyEffectSounds.木桶按键);
@@ -223,16 +223,16 @@ namespace Party.BeachParty
 
         private void SpeedUpButtonUp(GameObject target)
         {
-            float _blenderShape = SpeedUpButtonRenderer.GetBlendShapeWeight(0);
+            float _blendShape = SpeedUpButtonRenderer.GetBlendShapeWeight(0);
             DOTween.To(() =>
             {
-                return _blenderShape;
+                return _blendShape;
             }, x =>
             {
-                _blenderShape = x;
+                _blendShape = x;
             }, 0, 0.5f).OnUpdate(() =>
             {
-                SpeedUpButtonRenderer.SetBlendShapeWeight(0, _blenderShape);
+                SpeedUpButtonRenderer.SetBlendShapeWeight(0, _blendShape);
             });
             SoundPlayManager.PlayEffectSound(PartyEffectSounds.木桶按键);
             OnFingerUp();
@@ -280,19 +280,19 @@ namespace Party.BeachParty
             // cycle.
             float currentAniTime = CarouselAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime;
             //摇杆动画
-            float _blenderShape = UpDownSwitchRenderer.GetBlendShapeWeight(0);
+            float _blendShape = UpDownSwitchRenderer.GetBlendShapeWeight(0);
             // The bool must be set to isUpDownState already toggled by the caller.
             CarouselAnimator.SetBool("UpDown", isUpDownState);
             UpDownEffect.gameObject.SetActive(isUpDownState);
             DOTween.To(() =>
             {
-                return _blenderShape;
+                return _blendShape;
             }, x =>
             {
-                _blenderShape = x;
+                _blendShape = x;
             }, 100, 0.5f).OnUpdate(() =>
             {
-                UpDownSwitchRenderer.SetBlendShapeWeight(0, _blenderShape);
+                UpDownSwitchRenderer.SetBlendShapeWeight(0, _blendShape);
             });
             CarouselAnimator.CrossFade("高低旋转", 0.1f, 0, currentAniTime);
             for (int i = 0; i < characterList.Count; i++)
@@ -307,18 +307,18 @@ namespace Party.BeachParty
         {
             float currentAniTime = CarouselAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime;
             //摇杆动画
-            float _blenderShape = UpDownSwitchRenderer.GetBlendShapeWeight(0);
+            float _blendShape = UpDownSwitchRenderer.GetBlendShapeWeight(0);
             CarouselAnimator.SetBool("UpDown", isUpDownState);
             UpDownEffect.gameObject.SetActive(isUpDownState);
             DOTween.To(() =>
             {
-                return _blenderShape;
+                return _blendShape;
             }, x =>
             {
-                _blenderShape = x;
+                _blendShape = x;
             }, 0, 0.5f).OnUpdate(() =>
             {
-                UpDownSwitchRenderer.SetBlendShapeWeight(0, _blenderShape);
+                UpDownSwitchRenderer.SetBlendShapeWeight(0, _blendShape);
             });
             CarouselAnimator.CrossFade("普通旋转", 0.1f, 0, currentAniTime);
 

@@ -54,12 +54,12 @@ namespace Party.BeachParty
         }
         public override bool FocuesToBuilding()
         {
-            bool hasCharacter = base.FocuesToBuilding();
-            if (hasCharacter)
+            bool focused = base.FocuesToBuilding();
+            if (focused)
             {
                 BabySystem.HideAdView();
             }
-            return hasCharacter;
+            return focused;
         }
         public override Transform PutCharacterToBuilding(PartyCharacter character, bool isFromUI = false)
         {

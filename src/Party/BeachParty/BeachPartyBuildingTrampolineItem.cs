@@ -17,7 +17,7 @@ namespace Party.BeachParty
 
         BeachPartyCharacter beachCharacter;
 
-        Coroutine soundPlayCoroutines;
+        Coroutine soundPlayCoroutine;
 
         bool isPlaying = false;
         // Start is called before the first frame update
@@ -42,7 +42,7 @@ namespace Party.BeachParty
                 beachCharacter.SetTrampolineJumpEndCallback(JumpEnd);
                 isPlaying = true;
 
-                soundPlayCoroutines = StartCoroutine(PlaySound());
+                soundPlayCoroutine = StartCoroutine(PlaySound());
 
                 JumpEffect.gameObject.SetActive(true);
                 JumpEffect.Play();
@@ -81,9 +81,9 @@ namespace Party.BeachParty
         {
             isPlaying = false;
             TrampolineAnimator.SetBool("Jump", false);
-            if(soundPlayCoroutines!=null)
+            if(soundPlayCoroutine!=null)
             {
-                StopCoroutine(soundPlayCoroutines);
+                StopCoroutine(soundPlayCoroutine);
             }
             if (beachCharacter != null)
             {

@@ -55,17 +55,17 @@ namespace Party.BeachParty
                     // first such hit decides and ends the check.
                     if (item.transform.name.Contains("沙滩椅"))
                     {
-                        BeachPartyCharacter temp = item.transform.GetComponentInChildren<BeachPartyCharacter>();
-                        if (temp != null && temp.IsInBuilding)
+                        BeachPartyCharacter character = item.transform.GetComponentInChildren<BeachPartyCharacter>();
+                        if (character != null && character.IsInBuilding)
                         {
                             // Switching to another character stops the previous one, so at most
                             // one plays the sunscreen animation.
-                            if (lastSelectCharacter != null && lastSelectCharacter != temp)
+                            if (lastSelectCharacter != null && lastSelectCharacter != character)
                             {
                                 lastSelectCharacter.StopSunscreenCream();
                             }
-                            lastSelectCharacter = temp;
-                            temp.PlaySunscreenCream();
+                            lastSelectCharacter = character;
+                            character.PlaySunscreenCream();
                         }
                         else if (lastSelectCharacter != null)
                         {

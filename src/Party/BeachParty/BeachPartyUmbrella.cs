@@ -45,8 +45,8 @@ namespace Party.BeachParty
                 float blendShape = Umbrella.GetBlendShapeWeight(0);
                 // Duration scales with the remaining distance at half a second per 100 weight, so
                 // a weight of 60 opens in 0.3s, and a full close takes 0.5s.
-                float value = blendShape * 0.01f * 0.5f;
-                tweener = DOTween.To(() => blendShape, x => blendShape = x, 0, value)
+                float time = blendShape * 0.01f * 0.5f;
+                tweener = DOTween.To(() => blendShape, x => blendShape = x, 0, time)
                     .OnUpdate(() =>
                               Umbrella.SetBlendShapeWeight(0, blendShape));
                 SoundPlayManager.PlayEffectSound(PartyEffectSounds.遮阳伞2);
@@ -54,8 +54,8 @@ namespace Party.BeachParty
             else
             {
                 float blendShape = Umbrella.GetBlendShapeWeight(0);
-                float value = (100 - blendShape) * 0.01f * 0.5f;
-                tweener = DOTween.To(() => blendShape, x => blendShape = x, 100, value)
+                float time = (100 - blendShape) * 0.01f * 0.5f;
+                tweener = DOTween.To(() => blendShape, x => blendShape = x, 100, time)
                     .OnUpdate(() =>
                               Umbrella.SetBlendShapeWeight(0, blendShape));
                 SoundPlayManager.PlayEffectSound(PartyEffectSounds.遮阳伞1);
