@@ -333,7 +333,7 @@ namespace Party
 
             yield return new WaitForSeconds(1);
             // Range(0, 3) returns 0, 1 or 2, so one of guide sounds 3, 4 or 5 is played.
-            SoundPlayManager.PlayGuideSound((PartyGuideSounds)(3 + UnityEngine.Random.Range(0, 3)));
+            SoundPlayManager.PlayGuideSound(PartyGuideSounds.这是送你的新道具跳舞会有神奇的效果哦 + UnityEngine.Random.Range(0, 3));
             CommonData.CurrentHeartNumber = heartNumber;
             // The hearts fly to a point 0.7 units below the item holder.
             float _time = Singleton<PartyUIManager>.Instance.ReduceHeartToPosition(heartNumber, ItemParent.position - Vector3.up * 0.7f);
