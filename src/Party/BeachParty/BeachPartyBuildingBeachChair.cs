@@ -135,14 +135,14 @@ namespace Party.BeachParty
             character.SetPickUpAction(OnCharacterPickUp);
             character.SetDestroyAction(OnCharacterOutBuilding);
 
-            Transform tempTarget = SelectNearest(character);
+            Transform lounger = SelectNearest(character);
             // A lounger holds one character: whoever already sits on the chosen spot is moved back
             // to the terrain before the new one takes it.
-            if (characterInBuilding.ContainsValue(tempTarget))
+            if (characterInBuilding.ContainsValue(lounger))
             {
                 foreach (var item in characterInBuilding.Keys)
                 {
-                    if (characterInBuilding[item] == tempTarget)
+                    if (characterInBuilding[item] == lounger)
                     {
                         characterInBuilding.Remove(item);
                         characterList.Remove(item);
@@ -154,8 +154,8 @@ namespace Party.BeachParty
                 }
             }
 
-            characterInBuilding[character] = tempTarget;
-            character.PutCharacterToBuilding(tempTarget);
+            characterInBuilding[character] = lounger;
+            character.PutCharacterToBuilding(lounger);
             characterList.Add(character);
             // Once every lounger is taken the selection UI closes, as no further character can be
             // added without displacing one.
@@ -166,7 +166,7 @@ namespace Party.BeachParty
             (character as BeachPartyCharacter).PlayBeachChair();
             SoundPlayManager.PlayEffectSound(PartyEffectSounds.躺椅);
 
-            return tempTarget;
+            return lounger;
         }
 
         /// <summary>
@@ -192,15 +192,15 @@ namespace Party.BeachParty
         /// </summary>
         private Transform SelectNearest(PartyCharacter character)
         {
-            Transform tempTarget = PlayPosition[0];
+            Transform nearest = PlayPosition[0];
             for (int i = 1; i < PlayPosition.Count; i++)
             {
                 Vector2 characterPos = PartyCameraController.Instance.MainCamera.WorldToScreenPoint(character.transform.position);
-                Vector2 target1Pos = PartyCameraController.Instance.MainCamera.WorldToScreenPoint(tempTarget.position);
+                Vector2 target1Pos = PartyCameraController.Instance.MainCamera.WorldToScreenPoint(nearest.position);
                 Vector2 target2Pos = PartyCameraController.Instance.MainCamera.WorldToScreenPoint(PlayPosition[i].position);
-                tempTarget = Vector3.Distance(characterPos, target1Pos) > Vector3.Distance(characterPos, target2Pos) ? PlayPosition[i] : tempTarget;
+                nearest = Vector3.Distance(characterPos, target1Pos) > Vector3.Distance(characterPos, target2Pos) ? PlayPosition[i] : nearest;
             }
-            return tempTarget;
+            return nearest;
         }
 
         public override void OnCharacterOutBuilding(PartyCharacter character)
