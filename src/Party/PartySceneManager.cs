@@ -187,7 +187,7 @@ namespace Party
                     hitBuilding = item.collider.GetComponent<PartyBuildingItem>();
                     break;
                 }
-                else if (item.collider.tag == "Terrain")
+                else if (item.collider.tag == TagsName.Terrain)
                 {
                     // Terrain hits keep overwriting the position; the last terrain hit in the
                     // array decides where the character lands.
@@ -392,8 +392,7 @@ namespace Party
         public PartyBuildingItem GetGoToPartyBuilding(PartyBuildingEnum buildingType)
         {
             // Returns null when no building of that type is in the array.
-            var building = Array.Find(BuildingsInParty, x => x.BuildingType == buildingType);
-            return building;
+            return Array.Find(BuildingsInParty, x => x.BuildingType == buildingType);
         }
 
         #endregion PartyBuilding Functions
